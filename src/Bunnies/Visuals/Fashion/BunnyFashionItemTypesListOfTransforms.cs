@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+namespace Bunnies.Visuals.Fashion
+{
+    /// <summary>
+    /// A non-generic subclass so the inspector can serialize this slot list.
+    /// </summary>
+    [Serializable]
+    public class BunnyFashionItemTypesListOfTransforms : BunnyFashionItemTypesList<Transform>
+    {
+    }
+}

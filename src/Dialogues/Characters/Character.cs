@@ -1,0 +1,11 @@
+namespace Dialogues.Characters
+{
+    /// <summary>
+    /// Speaking characters in dialogues.
+    /// </summary>
+    public enum Character
+    {
+        Paquerette,
+        Opheline,
+    }
+}

@@ -1,0 +1,13 @@
+namespace Genetics.Diversity.EarsShapeGene
+{
+    /// <summary>
+    /// Allele kinds for the ears shape gene.
+    /// </summary>
+    public enum EarsShapeAlleleType
+    {
+        Lop,
+        Long,
+        Small,
+        Fuzzy
+    }
+}

@@ -1,0 +1,12 @@
+namespace Genetics.Diversity.FaceShapeGene
+{
+    /// <summary>
+    /// Allele kinds for the face shape gene.
+    /// </summary>
+    public enum FaceShapeAlleleType
+    {
+        A,
+        B,
+        C
+    }
+}

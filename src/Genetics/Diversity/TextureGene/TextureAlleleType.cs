@@ -1,0 +1,12 @@
+namespace Genetics.Diversity.TextureGene
+{
+    /// <summary>
+    /// Allele kinds for the texture gene.
+    /// </summary>
+    public enum TextureAlleleType
+    {
+        A,
+        B,
+        C
+    }
+}

@@ -1,0 +1,11 @@
+namespace Misc.SteamTeaserScripts
+{
+    /// <summary>
+    /// Languages the teaser scripts can show.
+    /// </summary>
+    public enum TeaserLanguage
+    {
+        French,
+        English
+    }
+}

@@ -1,0 +1,14 @@
+namespace Misc.SteamTeaserScripts
+{
+    /// <summary>
+    /// Scene steps used by the teaser scripts.
+    /// </summary>
+    public enum TeaserMode
+    {
+        Feed,
+        Brush,
+        Clean,
+        GreenScreen,
+        Background
+    }
+}

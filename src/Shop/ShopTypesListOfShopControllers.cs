@@ -1,0 +1,9 @@
+namespace Shop {
+    using System;
+
+    [Serializable]
+    public class ShopTypesListOfShopControllers : ShopTypesListOf<ShopController> {
+        public ShopTypesListOfShopControllers() {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Shop {
+    using System;
+
+    [Serializable]
+    public class ShopTypesListOfSignControllers : ShopTypesListOf<ShopSignController> {
+        public ShopTypesListOfSignControllers() {
+        }
+    }
+}
