@@ -38,9 +38,9 @@ namespace Audio
 
         private void HandleLocationChange(Location location)
         {
-            // Bunny sounds are audible only in the bathroom location or the bunnies view, and
+            // Bunny sounds are audible only in the bunnies view, and
             // muted everywhere else.
-            if (location == Location.BathRoom)
+            if (location == Location.Bunnies)
                 ResetBunnyFX();
             else
                 MuteBunnyFX();

@@ -80,7 +80,7 @@ namespace Instructors
 
         private void HandleLocationChangeAfterShop(Location location)
         {
-            if (location == Location.Backyard)
+            if (location == Location.Bunnies)
             {
                 LocationsManager.OnLocationChange -= HandleLocationChangeAfterShop;
 
@@ -125,7 +125,7 @@ namespace Instructors
                 }
             }
 
-            while (LocationsManager.CurrentLocation != Location.Backyard)
+            while (LocationsManager.CurrentLocation != Location.Bunnies)
             {
                 yield return null;
             }
@@ -332,9 +332,9 @@ namespace Instructors
                 }
             }
 
-            while (LocationsManager.CurrentLocation != Location.Backyard || GameManager.UIController.PhotoController.IsActive || GameManager.IsPaused)
+            while (LocationsManager.CurrentLocation != Location.Bunnies || GameManager.UIController.PhotoController.IsActive || GameManager.IsPaused)
             {
-                yield return new WaitUntil(() => { return LocationsManager.CurrentLocation == Location.Backyard && !GameManager.UIController.PhotoController.IsActive && !GameManager.IsPaused; });
+                yield return new WaitUntil(() => { return LocationsManager.CurrentLocation == Location.Bunnies && !GameManager.UIController.PhotoController.IsActive && !GameManager.IsPaused; });
                 yield return new WaitForSeconds(2f);
             }
         }
@@ -440,7 +440,7 @@ namespace Instructors
                 yield return new WaitForSeconds(1.5f);
 
                 // And we return to the title screen scene
-                SceneManager.LoadScene((int)GameManager.SceneIndex.TitleScreen);
+                SceneSwitcher.ResetGame();
             }
         }
     }

@@ -116,7 +116,7 @@ namespace Instructors
             bottomRightCage.SetItemDropAvailability(false);
             bottomRightCage.ChangeBackground(AssetsManager.CageBackgrounds["CageBackgroundOpheline3"]);
 
-            GameManager.MainCameraController.UnzoomFromBunnies();
+            GameManager.MainCameraController.UnzoomFromBunnies(true);
 
             // Each spawn goes into an already active cage. The activation lines above must
             // therefore come before these calls.
@@ -346,7 +346,7 @@ namespace Instructors
         {
             DialogueManager.EndDialogue();
             GameManager.UIController.RaycastBlockCanvasController.EndBlockingRaycasts();
-            GameManager.UIController.LocationIconExtensionController.LocationIconControllers[Location.Orders].Enable();
+            GameManager.UIController.LocationIconExtensionController.LocationIconControllers[Location.Orders].Enable(true);
             GameManager.UIController.LocationIconExtensionController.LocationIconControllers[Location.Orders].ShowArrow();
             DialogueManager.OnDialogueEvent -= HandleDialogueEvent;
             NotifyInstructorOver();

@@ -30,7 +30,7 @@ namespace Instructors
             GameManager.UIController.RaycastBlockCanvasController.StartBlockingRaycasts();
             // The back button stays disabled, so the player cannot leave the orders screen during
             // this tutorial.
-            GameManager.UIController.BackButtonIconController.ForceBackButtonToStayDisabled();
+            GameManager.UIController.BackButtonIconController.ForceBackButtonToStayDisabled(true);
             DialogueManager.StartDialogue(AssetsManager.Dialogues["DemoDialogue6-OphelineOnOrdersScreen"]);
         }
         

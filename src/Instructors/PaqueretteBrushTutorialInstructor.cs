@@ -1,6 +1,7 @@
 using Bunnies;
 using Cages;
 using Dialogues;
+using Inventory;
 using Locations;
 using Managers;
 using UnityEngine;

@@ -33,7 +33,7 @@ namespace Instructors
 
             // Clears and hides every cage so the tutorial always starts from an empty room. Only
             // the top-centre cage is shown again.
-            foreach (var cage in cagesList)
+            foreach (GameObject cage in cagesList)
             {
                 cage.GetComponent<CageController>().DestroyAllBunnies();
                 cage.SetActive(false);
@@ -139,7 +139,7 @@ namespace Instructors
         private void HandleFirstDialogueEnd()
         {
             GameManager.UIController.RaycastBlockCanvasController.EndBlockingRaycasts();
-            GameManager.UIController.LocationIconExtensionController.LocationIconControllers[Location.Shop].Enable();
+            GameManager.UIController.LocationIconExtensionController.LocationIconControllers[Location.Shop].Enable(true);
             GameManager.UIController.LocationIconExtensionController.LocationIconControllers[Location.Shop].ShowArrow();
             DialogueManager.EndDialogue();
             DialogueManager.OnDialogueEvent -= HandleDialogueEvent;

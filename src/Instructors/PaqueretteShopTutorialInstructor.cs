@@ -26,7 +26,7 @@ namespace Instructors
             GameManager.UIController.LocationIconExtensionController.LocationIconControllers[Location.Shop].HideArrow();
 
             // Do not let the player go to other shops
-            GameManager.UIController.ShopSignsController.SignControllers[ShopType.Commodities].EnableContent();
+            GameManager.UIController.ShopSignsController.SignControllers[ShopType.Commodities].EnableContent(true);
             GameManager.UIController.ShopSignsController.SignControllers[ShopType.Advanced].EnableContent(false);
             GameManager.UIController.ShopSignsController.SignControllers[ShopType.Cosmetics].EnableContent(false);
 

@@ -162,6 +162,7 @@ namespace Managers
             pauseCanvasController.OnPauseStart += pauseStartHandler;
             pauseCanvasController.OnPauseEnd += pauseEndHandler;
             //Initialization
+            SceneSwitcher.Initialize();
             DialogueManager.Initialize();
             LocationsManager.Initialize();
             InventoryManager.Initialize();
@@ -292,6 +293,7 @@ namespace Managers
             IsInitialized = false;
             OnManagerDestroy.Invoke();
             StopAllCoroutines();
+            SceneSwitcher.HandleMainSceneExit();
             if (playerActivityChecker != null)
             {
                 playerActivityChecker.OnInactive -= SceneSwitcher.ResetGame;

@@ -1,4 +1,3 @@
-using Inputs.Clipboard;
 using Managers;
 using Orders.Checklist;
 using System;

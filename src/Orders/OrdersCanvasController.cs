@@ -1,6 +1,5 @@
 using Dialogues;
 using Dialogues.Data;
-using Inputs.Clipboard;
 using Managers;
 using Orders.Reward;
 using System;

@@ -54,7 +54,7 @@ namespace Bunnies.Data
         /// Copying overload. Each texture entry is duplicated, so edits to the copy leave the
         /// source list untouched. A null list stays null.
         /// </summary>
-        public BunnyBodyPartVisualsData(Sprite sprite, Color? baseColor, IReadOnlyCollection<BunnyBodyPartTextureData> bunnyTextures)
+        public BunnyBodyPartVisualsData(Sprite sprite, Color? baseColor = null, IReadOnlyCollection<BunnyBodyPartTextureData> bunnyTextures = null)
         {
             Sprite = sprite;
 

@@ -1,6 +1,5 @@
 using Bunnies.Visuals.BodyParts;
 using Bunnies.Visuals.BodyParts.Reacts;
-using Bunnies.Visuals.Masks;
 using Managers;
 using UnityEngine;
 

@@ -49,10 +49,10 @@ namespace Bunnies.SubControllers {
             yield return new WaitForSeconds(UnityEngine.Random.Range(30f / this.excitement, 120f / this.excitement));
 
             while (true) {
-                if (GameManager.IsPaused || LocationsManager.CurrentLocation != LocationType.Farm || (GameManager.IsInitialized && GameManager.UIController.PhotoController.IsActive)) {
+                if (GameManager.IsPaused || LocationsManager.CurrentLocation != Location.Bunnies || (GameManager.IsInitialized && GameManager.UIController.PhotoController.IsActive)) {
                     // After a pause, location change or photo mode, seeking resumes only after a
                     // further 5–10 s delay.
-                    yield return new WaitUntil(() => !GameManager.IsPaused && LocationsManager.CurrentLocation == LocationType.Farm && !GameManager.UIController.PhotoController.IsActive);
+                    yield return new WaitUntil(() => !GameManager.IsPaused && LocationsManager.CurrentLocation == Location.Bunnies && !GameManager.UIController.PhotoController.IsActive);
                     yield return new WaitForSeconds(UnityEngine.Random.Range(5f, 10f));
                 }
 

@@ -19,9 +19,9 @@ namespace Inventory.InventoryAnimation
 
         private void HandleLocationChange(Location location)
         {
-            // -1 in the main room and 1 anywhere else, so the animation can play forward or in
+            // -1 in the bunnies view and 1 anywhere else, so the animation can play forward or in
             // reverse from one float.
-            animator.SetFloat(Exiting, location == Location.MainRoom ? -1 : 1);
+            animator.SetFloat(Exiting, location == Location.Bunnies ? -1 : 1);
         }
 
         private void OnDestroy()

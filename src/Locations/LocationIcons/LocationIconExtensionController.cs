@@ -147,7 +147,7 @@ namespace Locations.LocationIcons
 
 			// The strip only expands from the base location; elsewhere an open only restores
 			// raycasts.
-			if (LocationsManager.CurrentLocation == Location.Base)
+			if (LocationsManager.CurrentLocation == Location.Bunnies)
 			{
 				StartExpansion();
 			}
@@ -192,8 +192,8 @@ namespace Locations.LocationIcons
 			
 			foreach (Location location in EnumHelpers.GetValues<Location>())
 			{
-				// Base is skipped because its icon stays shown when collapsed.
-				if (location != Location.Base)
+				// Bunnies is skipped because its icon stays shown when collapsed.
+				if (location != Location.Bunnies)
 				{
 					locationIconControllers[location].Animator.SetFloat(Expansion, -1);
 				}
@@ -201,13 +201,13 @@ namespace Locations.LocationIcons
 		}
 
 		/// <summary>
-		/// Hides every icon except Base, which is forced visible.
+		/// Hides every icon except Bunnies, which is forced visible.
 		/// </summary>
 		private void RefreshIcons()
 		{
 			foreach (Location location in EnumHelpers.GetValues<Location>())
 			{
-				if (location != Location.Base)
+				if (location != Location.Bunnies)
 				{
 					locationIconControllers[location].Animator.SetBool(ForceShow, false);
 					locationIconControllers[location].Animator.SetBool(ForceHide, true);
@@ -223,7 +223,7 @@ namespace Locations.LocationIcons
 		private void AllowRaycasting()
 		{
 			// Away from the base, only the Bunnies icon takes clicks.
-			if (LocationsManager.CurrentLocation == Location.Base)
+			if (LocationsManager.CurrentLocation == Location.Bunnies)
 			{
 				foreach (LocationIconController locationIconController in locationIconControllers)
 				{
@@ -241,7 +241,7 @@ namespace Locations.LocationIcons
 		{
 			foreach (Location location in EnumHelpers.GetValues<Location>())
 			{
-				if (location != Location.Base)
+				if (location != Location.Bunnies)
 				{
 					locationIconControllers[location].EnableRaycast(false);
 				}

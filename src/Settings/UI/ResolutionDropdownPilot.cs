@@ -1,3 +1,4 @@
+using System;
 using UI.Dropdown;
 using UI.Fonts;
 using Settings.Backend;

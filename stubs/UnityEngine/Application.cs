@@ -1,0 +1,170 @@
+// Stand-in for UnityEngine's Application, Debug, Input, Screen, Cursor and PlayerPrefs. Input holds key, button
+// and mouse states that the host sets before a frame; PlayerPrefs are kept in a JSON file under
+// Application.persistentDataPath; OpenURL prints the address; Quit ends the host's loop.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { WindowsPlayer = 2, LinuxPlayer = 13 }
+    public enum SystemLanguage { English = 10, French = 14, Unknown = 43 }
+
+    public static class Application
+    {
+        public static string dataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Data");
+        public static string persistentDataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "PersistentData");
+        public static bool isEditor => false;
+        public static bool isPlaying => true;
+        public static string version { get; set; } = "1.0";
+        public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        public static int targetFrameRate { get; set; } = -1;
+        public static void OpenURL(string url) => Engine.Log("[open] " + url);
+        public static void Quit() => Engine.Quit();
+    }
+
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Engine.Log("[log] " + message);
+        public static void LogWarning(object message) => Engine.Log("[warning] " + message);
+        public static void LogError(object message) => Engine.Log("[error] " + message);
+        public static void LogException(Exception e) => Engine.Log("[exception] " + e);
+        public static void Assert(bool condition, string message = "") { if (!condition) LogError("Assertion failed " + message); }
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Delete = 127, Keypad0 = 256, KeypadEnter = 271, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
+        Mouse0 = 323, Mouse1, Mouse2
+    }
+
+    public static class Input
+    {
+        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), wasHeld = new HashSet<KeyCode>();
+        private static readonly HashSet<string> buttons = new HashSet<string>(), wasButtons = new HashSet<string>();
+        /// <summary>The pointer, in screen pixels; the host sets it.</summary>
+        public static Vector3 mousePosition { get; set; }
+        /// <summary>Sets a key as held or released from this frame on (the host calls it).</summary>
+        public static void SetKey(KeyCode key, bool down) { if (down) held.Add(key); else held.Remove(key); }
+        /// <summary>Sets a virtual button (from the input settings) as held or released.</summary>
+        public static void SetButton(string name, bool down) { if (down) buttons.Add(name); else buttons.Remove(name); }
+        public static bool GetKey(KeyCode key) => held.Contains(key);
+        public static bool GetKey(string name) => GetKey(ToKeyCode(name));
+        public static bool GetKeyDown(string name) => GetKeyDown(ToKeyCode(name));
+        public static bool GetKeyUp(string name) => GetKeyUp(ToKeyCode(name));
+        /// <summary>Unity's key names: "a", "1", "space", "return", "escape", "left shift"...</summary>
+        public static KeyCode ToKeyCode(string name)
+        {
+            if (name.Length == 1 && char.IsLetter(name[0])) return KeyCode.A + (char.ToLowerInvariant(name[0]) - 'a');
+            if (name.Length == 1 && char.IsDigit(name[0])) return KeyCode.Alpha0 + (name[0] - '0');
+            return Enum.TryParse(name.Replace(" ", ""), true, out KeyCode k) ? k : KeyCode.None;
+        }
+        public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !wasHeld.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => !held.Contains(key) && wasHeld.Contains(key);
+        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
+        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
+        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
+        public static bool GetButton(string name) => buttons.Contains(name);
+        public static bool GetButtonDown(string name) => buttons.Contains(name) && !wasButtons.Contains(name);
+        public static bool GetButtonUp(string name) => !buttons.Contains(name) && wasButtons.Contains(name);
+        public static bool anyKey => held.Count > 0 || buttons.Count > 0;
+        public static bool anyKeyDown
+        {
+            get { foreach (KeyCode k in held) if (!wasHeld.Contains(k)) return true; return false; }
+        }
+        internal static void EndFrame()
+        {
+            wasHeld.Clear(); wasHeld.UnionWith(held);
+            wasButtons.Clear(); wasButtons.UnionWith(buttons);
+        }
+    }
+
+    public static class ScreenCapture
+    {
+        /// <summary>The screen as a texture; with no renderer it is blank, at the screen's size times superSize.</summary>
+        public static Texture2D CaptureScreenshotAsTexture(int superSize = 1) =>
+            new Texture2D(Screen.width * Mathf.Max(1, superSize), Screen.height * Mathf.Max(1, superSize));
+    }
+
+    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
+
+    public struct Resolution
+    {
+        public int width, height;
+        public override string ToString() => width + " x " + height;
+    }
+
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1920;
+        public static int height { get; private set; } = 1080;
+        public static bool fullScreen { get; set; } = true;
+        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
+        public static Resolution currentResolution => new Resolution { width = width, height = height };
+        public static Resolution[] resolutions { get; set; } =
+        {
+            new Resolution { width = 1280, height = 720 }, new Resolution { width = 1600, height = 900 },
+            new Resolution { width = 1920, height = 1080 }
+        };
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static void SetResolution(int w, int h, FullScreenMode mode) { width = w; height = h; fullScreenMode = mode; fullScreen = mode != FullScreenMode.Windowed; }
+    }
+
+    public enum CursorLockMode { None, Locked, Confined }
+
+    public enum CursorMode { Auto, ForceSoftware }
+
+    public static class Cursor
+    {
+        /// <summary>The cursor's image; the host prints it when it changes.</summary>
+        public static Texture2D current { get; private set; }
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) => current = texture;
+        public static bool visible { get; set; } = true;
+        public static CursorLockMode lockState { get; set; }
+    }
+
+    public static class PlayerPrefs
+    {
+        private static Dictionary<string, object> values;
+        private static string loadedFrom;
+        private static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+        private static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (values == null || loadedFrom != FilePath)
+                {
+                    loadedFrom = FilePath;
+                    values = File.Exists(FilePath)
+                        ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath))
+                        : new Dictionary<string, object>();
+                }
+                return values;
+            }
+        }
+        private static void Set(string key, object value) { Values[key] = value; Save(); }
+        public static void Save()
+        {
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values));
+        }
+        public static bool HasKey(string key) => Values.ContainsKey(key);
+        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+        public static void DeleteAll() { Values.Clear(); Save(); }
+        public static void SetInt(string key, int value) => Set(key, value);
+        public static void SetFloat(string key, float value) => Set(key, value);
+        public static void SetString(string key, string value) => Set(key, value);
+        public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) ? Convert.ToInt32(v) : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out object v) ? Convert.ToSingle(v) : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) ? Convert.ToString(v) : defaultValue;
+    }
+}

@@ -1,0 +1,150 @@
+// Stand-in for UnityEngine's 2D physics, only as far as the scripts use it: colliders with bounds, point and
+// circle queries by layer mask, trigger and collision enter/exit messages from overlaps, and Rigidbody2D
+// positions and velocities. No forces or solving: bodies move by their velocity.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        internal static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
+        public int value;
+        public static implicit operator int(LayerMask mask) => mask.value;
+        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
+        public static int NameToLayer(string name) => System.Array.IndexOf(names, name);
+        public static string LayerToName(int layer) => names[layer];
+        public static int GetMask(params string[] layerNames)
+        {
+            int mask = 0;
+            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
+            return mask;
+        }
+    }
+
+    [System.Flags]
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
+
+    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity { get; set; }
+        public float gravityScale { get; set; } = 1f;
+        public bool simulated { get; set; } = true;
+        public RigidbodyConstraints2D constraints { get; set; }
+        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
+        public RigidbodyType2D bodyType { get; set; }
+        public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
+        public void MovePosition(Vector2 p) => position = p;
+    }
+
+    public class Collision2D
+    {
+        public Collider2D collider { get; internal set; }
+        public Collider2D otherCollider { get; internal set; }
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+        public Rigidbody2D rigidbody => collider.attachedRigidbody;
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger { get; set; }
+        public Vector2 offset { get; set; }
+        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+        public virtual Bounds bounds => new Bounds(transform.position + (Vector3)offset, Vector3.zero);
+        public bool OverlapPoint(Vector2 point) => isActiveAndEnabled && bounds.Contains(point);
+        public virtual bool Overlaps(Collider2D other) => bounds.Intersects(other.bounds);
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; } = Vector2.one;
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                return new Bounds(transform.TransformPoint(offset), new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), 0));
+            }
+        }
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius { get; set; } = 0.5f;
+        private float WorldRadius => radius * Mathf.Max(Mathf.Abs(transform.lossyScale.x), Mathf.Abs(transform.lossyScale.y));
+        public override Bounds bounds => new Bounds(transform.TransformPoint(offset), Vector3.one * 2f * WorldRadius);
+        public new bool OverlapPoint(Vector2 point) => isActiveAndEnabled && Vector2.Distance(point, transform.TransformPoint(offset)) <= WorldRadius;
+    }
+
+    public static class Physics2D
+    {
+        public const int AllLayers = -1;
+        public const int DefaultRaycastLayers = ~(1 << 2);
+        private static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+        private static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+
+        public static void IgnoreLayerCollision(int a, int b, bool ignore = true)
+        {
+            if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); }
+            else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
+        }
+        public static bool GetIgnoreLayerCollision(int a, int b) => ignored.Contains((a, b));
+
+        private static IEnumerable<Collider2D> Colliders(int layerMask) =>
+            Object.FindObjectsOfType<Collider2D>().Where(c => c.isActiveAndEnabled && (layerMask & (1 << c.gameObject.layer)) != 0);
+        private static bool Contains(Collider2D c, Vector2 p) => c is CircleCollider2D circle ? circle.OverlapPoint(p) : c.OverlapPoint(p);
+
+        /// <summary>The collider under the point; among several, the one nearest the camera (lowest z), as a raycast finds it.</summary>
+        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) => OverlapPointAll(point, layerMask).FirstOrDefault();
+        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = DefaultRaycastLayers) =>
+            Colliders(layerMask).Where(c => Contains(c, point)).OrderBy(c => c.transform.position.z).ToArray();
+        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) => OverlapCircleAll(point, radius, layerMask).FirstOrDefault();
+        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) =>
+            Colliders(layerMask).Where(c => Vector2.Distance(c.bounds.ClosestPoint(point), point) <= radius)
+                .OrderBy(c => Vector2.Distance(c.bounds.center, point)).ToArray();
+
+        /// <summary>Moves the bodies by their velocity and sends the enter and exit messages of the pairs that began or ended touching.</summary>
+        internal static void Simulate()
+        {
+            Collider2D[] all = Colliders(AllLayers).ToArray();
+            foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
+                if (body.simulated && body.bodyType != RigidbodyType2D.Static && body.velocity != Vector2.zero)
+                    body.position += new Vector2((body.constraints & RigidbodyConstraints2D.FreezePositionX) == 0 ? body.velocity.x : 0f,
+                        (body.constraints & RigidbodyConstraints2D.FreezePositionY) == 0 ? body.velocity.y : 0f) * Time.fixedDeltaTime;
+            var now = new HashSet<(Collider2D, Collider2D)>();
+            for (int i = 0; i < all.Length; i++)
+                for (int j = i + 1; j < all.Length; j++)
+                {
+                    Collider2D a = all[i], b = all[j];
+                    if ((a.attachedRigidbody == null && b.attachedRigidbody == null) || a.attachedRigidbody == b.attachedRigidbody && a.attachedRigidbody != null) continue;
+                    if (ignored.Contains((a.gameObject.layer, b.gameObject.layer)) || !a.Overlaps(b)) continue;
+                    now.Add((a, b));
+                    if (!touching.Contains((a, b))) Message(a, b, "Enter");
+                }
+            foreach (var pair in touching.ToArray())
+                if (!now.Contains(pair))
+                {
+                    touching.Remove(pair);
+                    if (pair.Item1 != null && pair.Item2 != null) Message(pair.Item1, pair.Item2, "Exit");
+                }
+            touching.UnionWith(now);
+        }
+
+        private static void Message(Collider2D a, Collider2D b, string phase)
+        {
+            if (a.isTrigger || b.isTrigger)
+            {
+                Engine.Send(a.gameObject, "OnTrigger" + phase + "2D", b);
+                Engine.Send(b.gameObject, "OnTrigger" + phase + "2D", a);
+            }
+            else
+            {
+                Engine.Send(a.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = b, otherCollider = a });
+                Engine.Send(b.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = a, otherCollider = b });
+            }
+        }
+    }
+}
