@@ -124,6 +124,7 @@ namespace Tests
         [Fact]
         public void ScreenshotKeyPathReachesSceneSwitcher()
         {
+            string persistentDataPath = Application.persistentDataPath;
             Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
             (int width, int height) = (Screen.width, Screen.height);
             Screen.SetResolution(192, 108, Screen.fullScreen);
@@ -169,6 +170,8 @@ namespace Tests
             Object.DestroyImmediate(uiObject);
             SetStatic("UIController", null);
             Screen.SetResolution(width, height, Screen.fullScreen);
+            Directory.Delete(Application.persistentDataPath, true);
+            Application.persistentDataPath = persistentDataPath;
         }
 
         private static DetailedPlayerInputs NextFrame()

@@ -69,7 +69,7 @@ namespace UnityEngine
         public Transform transform { get; }
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] componentTypes) : this(name, false)
+        public GameObject(string name, params Type[] componentTypes) : this(name, Array.IndexOf(componentTypes, typeof(RectTransform)) >= 0)
         {
             foreach (Type t in componentTypes) AddComponent(t);
         }

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Host
+{
+    /// <summary>The scenes in build order, each made by its builder (0 the menu, 1 the main scene).</summary>
+    public static class Scenes
+    {
+        public static void Register()
+        {
+            Engine.RegisterScene("Menu", MenuScene.Build);
+        }
+    }
+}
