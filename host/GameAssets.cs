@@ -20,11 +20,15 @@ namespace Host
             if (registered) return;
             registered = true;
             RegisterLocalization();
-            foreach (Action part in Parts) part();
+            RegisterShared();
+            RegisterMenu();
+            RegisterMain();
         }
 
-        /// <summary>The registration of each part of the game (menu, main scene, ...).</summary>
-        private static readonly List<Action> Parts = new List<Action>();
+        /// <summary>Each part of the game registers its own assets in its own file.</summary>
+        static partial void RegisterShared();
+        static partial void RegisterMenu();
+        static partial void RegisterMain();
 
         /// <summary>
         /// The localization tables, from host/Localization/{area}_{language}.json: each file maps table names to

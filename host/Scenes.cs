@@ -8,6 +8,7 @@ namespace Host
         public static void Register()
         {
             Engine.RegisterScene("Menu", MenuScene.Build);
+            Engine.RegisterScene("Main", MainScene.Build);
         }
     }
 }
