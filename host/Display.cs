@@ -1,7 +1,9 @@
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Host
 {
@@ -19,9 +21,24 @@ namespace Host
         private static void Append(StringBuilder text, Transform t, int depth)
         {
             if (!t.gameObject.activeInHierarchy) return;
+            // A group faded out (as the menu's credits until opened) is not on screen.
+            CanvasGroup group = t.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha <= 0f) return;
+            // So is what a disabled canvas holds (the raycast block when off).
+            if (t.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled) return;
             text.Append(' ', depth * 2).Append(t.name);
             TMP_Text label = t.GetComponent<TMP_Text>();
-            if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) text.Append(" \"").Append(label.GetParsedText()).Append('"');
+            // Only the characters typed so far (maxVisibleCharacters) are on screen.
+            if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
+                text.Append(" \"").Append(new string(label.GetParsedText().Take(Mathf.Max(0, label.maxVisibleCharacters)).ToArray())).Append('"');
+            // A bar that grows from its bottom edge (a gauge's fill) shows how full it is against its parent.
+            if (t is RectTransform bar && bar.pivot.y == 0f && t.parent is RectTransform frame && frame.sizeDelta.y > 0f)
+                text.Append(" [").Append((bar.sizeDelta.y / frame.sizeDelta.y).ToString("0.00", CultureInfo.InvariantCulture)).Append(']');
+            Slider slider = t.GetComponent<Slider>();
+            if (slider != null) text.Append(" [").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
+            // An image whose sprite the game has swapped (a ticked checkbox) shows that sprite's name.
+            Image image = t.GetComponent<Image>();
+            if (image != null && image.sprite != null && image.sprite.name != t.name.Replace("(Clone)", "")) text.Append(" (").Append(image.sprite.name).Append(')');
             AudioSource audio = t.GetComponent<AudioSource>();
             if (audio != null && audio.isPlaying) text.Append(" (playing ").Append(audio.clip.name).Append(')');
             text.AppendLine();

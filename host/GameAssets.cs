@@ -23,6 +23,7 @@ namespace Host
             RegisterShared();
             RegisterMenu();
             RegisterMain();
+            RegisterTeaser();
         }
 
         /// <summary>Each part of the game registers its own assets in its own file.</summary>

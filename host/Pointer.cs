@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -17,7 +18,7 @@ namespace Host
         public static void Key(string name)
         {
             // A name that is no key is a virtual button of the input settings (Debug).
-            KeyCode key = Enum.TryParse(name, true, out KeyCode k) ? k : Input.ToKeyCode(name);
+            KeyCode key = Input.ToKeyCode(name);
             if (key == KeyCode.None) Input.SetButton(name, true); else Input.SetKey(key, true);
             Engine.Step(Program.Frame);
             if (key == KeyCode.None) Input.SetButton(name, false); else Input.SetKey(key, false);
@@ -38,7 +39,8 @@ namespace Host
             Engine.Step(Program.Frame);
         }
 
-        public static void Drag(string from, string to)
+        /// <summary>Press on the first, move over the second, (rub over it for the seconds given,) release there.</summary>
+        public static void Drag(string from, string to, float seconds = 0f)
         {
             GameObject source = Find(from), target = Find(to);
             MoveTo(source);
@@ -51,15 +53,16 @@ namespace Host
             EventSystem.Execute<IBeginDragHandler>(source, h => h.OnBeginDrag(data));
             Vector2 start = ScreenPosition(source), end = ScreenPosition(target);
             const int steps = 20;
-            for (int i = 1; i <= steps; i++)
+            void Move(Vector2 p)
             {
-                Vector2 p = Vector2.Lerp(start, end, (float)i / steps);
                 data.delta = p - data.position;
                 data.position = p;
                 Input.mousePosition = p;
                 EventSystem.Execute<IDragHandler>(source, h => h.OnDrag(data));
                 Engine.Step(Program.Frame);
             }
+            for (int i = 1; i <= steps; i++) Move(Vector2.Lerp(start, end, (float)i / steps));
+            for (int i = 1; i <= seconds / Program.Frame; i++) Move(end + new Vector2(Mathf.Cos(i * 0.5f), Mathf.Sin(i * 0.5f)) * 8f);
             Hover(target, data);
             Input.SetKey(KeyCode.Mouse0, false);
             if (IsUI(target)) EventSystem.Execute<IDropHandler>(target, h => h.OnDrop(data));
@@ -69,25 +72,30 @@ namespace Host
             Engine.Step(Program.Frame);
         }
 
-        /// <summary>The active object of that name (or path, parent/child), first in the hierarchy's order.</summary>
+        /// <summary>
+        /// The active object of that name (or path, parent/child), first in the hierarchy's order; else the first
+        /// text showing those words (as the options that a dropdown makes, all of one name).
+        /// </summary>
         public static GameObject Find(string name)
         {
-            foreach (GameObject root in Engine.RootObjects().Where(r => r.activeInHierarchy))
-            {
-                GameObject found = Find(root.transform, name);
-                if (found != null) return found;
-            }
+            foreach (bool byText in new[] { false, true })
+                foreach (GameObject root in Engine.RootObjects().Where(r => r.activeInHierarchy))
+                {
+                    GameObject found = Find(root.transform, name, byText);
+                    if (found != null) return found;
+                }
             throw new ArgumentException("No active object named " + name);
         }
 
-        private static GameObject Find(Transform t, string name)
+        private static GameObject Find(Transform t, string name, bool byText)
         {
             if (!t.gameObject.activeInHierarchy) return null;
-            if (t.name == name || (name.Contains('/') && t.parent != null && t.parent.Find(name.Substring(name.IndexOf('/') + 1)) == t && t.parent.name == name.Split('/')[0]))
+            if (byText ? t.GetComponent<TMP_Text>() is TMP_Text label && label.enabled && label.GetParsedText() == name
+                : t.name == name || (name.Contains('/') && t.parent != null && t.parent.Find(name.Substring(name.IndexOf('/') + 1)) == t && t.parent.name == name.Split('/')[0]))
                 return t.gameObject;
             foreach (Transform child in t)
             {
-                GameObject found = Find(child, name);
+                GameObject found = Find(child, name, byText);
                 if (found != null) return found;
             }
             return null;

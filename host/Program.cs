@@ -8,7 +8,7 @@ namespace Host
     /// <summary>
     /// The start, in place of the Unity player: registers the scene builders and the assets, loads the first
     /// scene (the first argument: a build index or a scene name, 0 by default), then runs frames and reads one
-    /// command a line from standard input: wait S, key K, click NAME, drag NAME NAME, show [NAME], quit.
+    /// command a line from standard input: wait S, key K, click NAME, drag NAME NAME [S], show [NAME], quit.
     /// </summary>
     public static class Program
     {
@@ -62,8 +62,8 @@ namespace Host
                     break;
                 case "drag":
                     string[] names = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                    if (names.Length != 2) throw new ArgumentException("drag takes two names");
-                    Pointer.Drag(names[0], names[1]);
+                    if (names.Length != 2 && names.Length != 3) throw new ArgumentException("drag takes two names (and seconds to rub over the second)");
+                    Pointer.Drag(names[0], names[1], names.Length == 3 ? float.Parse(names[2], CultureInfo.InvariantCulture) : 0f);
                     break;
                 case "show":
                     Console.Write(Display.Show(rest));

@@ -18,6 +18,7 @@ namespace Inventory
         public static int Money { get; private set; }
 
         public static event Action OnMoneyUpdate = delegate { };
+        public static event Action OnInventoryUpdate = delegate { };
         #endregion
 
         #region INITIALIZE
@@ -29,6 +30,7 @@ namespace Inventory
         {
             Money = 0;
             OnMoneyUpdate = delegate { };
+            OnInventoryUpdate = delegate { };
             stores = new Dictionary<InventoryStoreType, Dictionary<InventoryItem, int>>();
             foreach (InventoryStoreType store in EnumHelpers.GetValues<InventoryStoreType>())
             {
@@ -52,6 +54,28 @@ namespace Inventory
             Dictionary<InventoryItem, int> store = stores[inventoryItem.InventoryStore];
             store.TryGetValue(inventoryItem, out int ownedQuantity);
             store[inventoryItem] = inventoryItem.IsQuantifiable ? ownedQuantity + quantity : 1;
+            OnInventoryUpdate.Invoke();
+        }
+
+        /// <summary>
+        /// Takes one of an owned item out of its store, as an item used in game (food put in a
+        /// cage); the item leaves the store when none is left.
+        /// </summary>
+        public static void RemoveInventoryItem(InventoryItem inventoryItem)
+        {
+            Dictionary<InventoryItem, int> store = stores[inventoryItem.InventoryStore];
+            if (store.TryGetValue(inventoryItem, out int ownedQuantity))
+            {
+                if (ownedQuantity > 1)
+                {
+                    store[inventoryItem] = ownedQuantity - 1;
+                }
+                else
+                {
+                    store.Remove(inventoryItem);
+                }
+                OnInventoryUpdate.Invoke();
+            }
         }
         #endregion
 

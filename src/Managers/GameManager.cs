@@ -196,7 +196,11 @@ namespace Managers
             {
                 DontDestroyOnLoad(musicPlayerGameObject);
             }
-            new MainTutorialInstructor().Init(cagesList, clockController);
+            // Editor sessions without the tutorial start from the seeded shops, inventory and orders.
+            if (startTutorial)
+                new MainTutorialInstructor().Init(cagesList, clockController);
+            else
+                GetComponent<EditorInitializer>().Initialize();
             // Update does nothing until this point, so input cannot reach unloaded systems.
             isReady = true;
         }

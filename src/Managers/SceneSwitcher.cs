@@ -5,8 +5,7 @@ using UnityEngine.SceneManagement;
 namespace Managers
 {
     /// <summary>
-    /// Handles returning to the menu scene and collecting screenshot paths; Initialize must run
-    /// before the paths are used.
+    /// Handles returning to the menu scene and collecting screenshot paths.
     /// </summary>
     public static class SceneSwitcher
     {
@@ -14,7 +13,7 @@ namespace Managers
         /// Build index 0 is taken to be the menu scene.
         /// </summary>
         private const int MenuSceneIndex = 0;
-        private static List<string> screenshotPaths;
+        private static List<string> screenshotPaths = new List<string>();
         public static IReadOnlyList<string> ScreenshotPaths => screenshotPaths.AsReadOnly();
 
         public static void Initialize()

@@ -38,8 +38,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Plus = 43, Minus = 45, Period = 46,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, At = 64, Underscore = 95,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         Delete = 127, Keypad0 = 256, KeypadEnter = 271, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
         F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
@@ -66,9 +66,22 @@ namespace UnityEngine
         {
             if (name.Length == 1 && char.IsLetter(name[0])) return KeyCode.A + (char.ToLowerInvariant(name[0]) - 'a');
             if (name.Length == 1 && char.IsDigit(name[0])) return KeyCode.Alpha0 + (name[0] - '0');
+            if (name.Length == 1 && Enum.IsDefined(typeof(KeyCode), (int)name[0])) return (KeyCode)name[0];
             return Enum.TryParse(name.Replace(" ", ""), true, out KeyCode k) ? k : KeyCode.None;
         }
         public static bool GetKeyDown(KeyCode key) => held.Contains(key) && !wasHeld.Contains(key);
+        /// <summary>The characters typed this frame: the printable keys that went down, backspace as '\b', return as '\n'.</summary>
+        public static string inputString
+        {
+            get
+            {
+                string typed = "";
+                foreach (KeyCode k in held)
+                    if (!wasHeld.Contains(k) && ((k >= KeyCode.Space && k < KeyCode.Delete) || k == KeyCode.Backspace || k == KeyCode.Return))
+                        typed += k == KeyCode.Return ? '\n' : (char)k;
+                return typed;
+            }
+        }
         public static bool GetKeyUp(KeyCode key) => !held.Contains(key) && wasHeld.Contains(key);
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);

@@ -114,11 +114,19 @@ namespace UnityEngine
         [NonSerialized] private Material materialValue;
         public bool enabled { get; set; } = true;
         public Material sharedMaterial { get; set; }
-        /// <summary>The renderer's own copy of its shared material, made on first use as in Unity.</summary>
+        /// <summary>
+        /// The renderer's own copy of its shared material, made on first use (and again after the shared material
+        /// changes), which then becomes the shared one, as in Unity; setting it sets the shared material.
+        /// </summary>
         public Material material
         {
-            get => materialValue ??= sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null);
-            set => materialValue = value;
+            get
+            {
+                if (materialValue == null || materialValue != sharedMaterial)
+                    sharedMaterial = materialValue = sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null);
+                return materialValue;
+            }
+            set { sharedMaterial = value; materialValue = null; }
         }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";

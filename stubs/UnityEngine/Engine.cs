@@ -213,6 +213,7 @@ namespace UnityEngine
                 var all = new List<Component>();
                 CollectTree(go.transform, all);
                 foreach (Component c in all) Disable(c);
+                foreach (Collider2D c in all.OfType<Collider2D>()) Physics2D.Removed(c);
                 foreach (Component c in all) if (c.awoken) Invoke(c, "OnDestroy");
                 go.transform.parent?.children.Remove(go.transform);
                 MarkDestroyed(go.transform);
@@ -220,6 +221,7 @@ namespace UnityEngine
             else if (obj is Component c)
             {
                 Disable(c);
+                if (c is Collider2D collider) Physics2D.Removed(collider);
                 if (c.awoken) Invoke(c, "OnDestroy");
                 c.destroyed = true;
                 c.gameObject?.components.Remove(c);
@@ -257,7 +259,7 @@ namespace UnityEngine
                 root.transform.SetParent(parent, false);
                 if (placed) { root.transform.position = position; root.transform.rotation = rotation; }
                 foreach (var pair in map.ToArray())
-                    if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
+                    if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
             }
             finally { loading--; }
             if (loading == 0) FlushDeferred();
@@ -394,19 +396,21 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             Time.frameCount++;
             BeforeFrame();
-            foreach (MonoBehaviour b in Running().Where(b => !b.started).ToArray())
+            // The scripts running as the frame begins; those made during the frame start on the next one.
+            MonoBehaviour[] running = Running().ToArray();
+            foreach (MonoBehaviour b in running)
                 if (b.isActiveAndEnabled && !b.started) { b.started = true; Invoke(b, "Start"); }
             fixedAccumulator += Time.deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
-                foreach (MonoBehaviour b in Running().ToArray()) if (b.isActiveAndEnabled) Invoke(b, "FixedUpdate");
+                foreach (MonoBehaviour b in running) if (b.isActiveAndEnabled && b.started) Invoke(b, "FixedUpdate");
                 Physics2D.Simulate();
                 RunCoroutines(typeof(WaitForFixedUpdate));
             }
-            foreach (MonoBehaviour b in Running().ToArray()) if (b.isActiveAndEnabled && b.started) Invoke(b, "Update");
+            foreach (MonoBehaviour b in running) if (b.isActiveAndEnabled && b.started) Invoke(b, "Update");
             RunCoroutines(null);
-            foreach (MonoBehaviour b in Running().ToArray()) if (b.isActiveAndEnabled && b.started) Invoke(b, "LateUpdate");
+            foreach (MonoBehaviour b in running) if (b.isActiveAndEnabled && b.started) Invoke(b, "LateUpdate");
             RunCoroutines(typeof(WaitForEndOfFrame));
             foreach (var d in toDestroy.Where(d => d.time <= Time.time).ToArray())
             {
@@ -486,6 +490,7 @@ namespace UnityEngine
 
         private static void Advance(Coroutine co)
         {
+            HashSet<IEnumerator> fresh = null;
             while (!co.done && co.stack.Count > 0)
             {
                 if (co.owner == null || !co.owner.gameObject.activeInHierarchy) { co.done = true; break; }
@@ -493,9 +498,11 @@ namespace UnityEngine
                 bool more;
                 try { more = top.MoveNext(); }
                 catch (Exception e) { Debug.LogException(e); co.done = true; break; }
-                if (!more) { co.stack.Pop(); continue; }
+                // As in Unity, a nested coroutine that ends without ever waiting hands back to its parent at the next
+                // pass (one that waited hands back at once): code after it never runs in the call that started it.
+                if (!more) { co.stack.Pop(); if (co.stack.Count > 0 && fresh != null && fresh.Contains(top)) { co.waitingFor = null; return; } continue; }
                 object y = top.Current;
-                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
+                if (y is IEnumerator nested) { co.stack.Push(nested); (fresh ??= new HashSet<IEnumerator>()).Add(nested); continue; }
                 co.waitingFor = y;
                 if (y is WaitForSeconds w) co.resumeTime = Time.time + w.seconds;
                 return;

@@ -4,6 +4,8 @@ using System;
 
 namespace UnityEngine
 {
+    /// <summary>Written to JSON as its x and y only, as Unity's JSON converters do (not its computed properties).</summary>
+    [Newtonsoft.Json.JsonObject(Newtonsoft.Json.MemberSerialization.Fields)]
     public struct Vector2 : IEquatable<Vector2>
     {
         public float x, y;

@@ -115,12 +115,18 @@ namespace UnityEngine
                     body.position += new Vector2((body.constraints & RigidbodyConstraints2D.FreezePositionX) == 0 ? body.velocity.x : 0f,
                         (body.constraints & RigidbodyConstraints2D.FreezePositionY) == 0 ? body.velocity.y : 0f) * Time.fixedDeltaTime;
             var now = new HashSet<(Collider2D, Collider2D)>();
+            // Each collider's body and bounds, read once for the step.
+            Rigidbody2D[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
+            Bounds[] bounds = all.Select(c => c.bounds).ToArray();
             for (int i = 0; i < all.Length; i++)
                 for (int j = i + 1; j < all.Length; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    if ((a.attachedRigidbody == null && b.attachedRigidbody == null) || a.attachedRigidbody == b.attachedRigidbody && a.attachedRigidbody != null) continue;
-                    if (ignored.Contains((a.gameObject.layer, b.gameObject.layer)) || !a.Overlaps(b)) continue;
+                    Rigidbody2D ra = bodies[i], rb = bodies[j];
+                    if ((ra == null && rb == null) || ra == rb && ra != null) continue;
+                    if (ignored.Contains((a.gameObject.layer, b.gameObject.layer)) || !bounds[i].Intersects(bounds[j])) continue;
+                    // As in Unity, solid contacts need a dynamic body: a kinematic one passes static colliders silently.
+                    if (!a.isTrigger && !b.isTrigger && !IsDynamic(ra) && !IsDynamic(rb)) continue;
                     now.Add((a, b));
                     if (!touching.Contains((a, b))) Message(a, b, "Enter");
                 }
@@ -131,6 +137,19 @@ namespace UnityEngine
                     if (pair.Item1 != null && pair.Item2 != null) Message(pair.Item1, pair.Item2, "Exit");
                 }
             touching.UnionWith(now);
+        }
+
+        private static bool IsDynamic(Rigidbody2D body) => body != null && body.bodyType == RigidbodyType2D.Dynamic;
+
+        /// <summary>A collider being destroyed ends its contacts, with their exit messages, as Unity sends them on destruction.</summary>
+        internal static void Removed(Collider2D collider)
+        {
+            foreach (var pair in touching.ToArray())
+                if (pair.Item1 == collider || pair.Item2 == collider)
+                {
+                    touching.Remove(pair);
+                    if (pair.Item1 != null && pair.Item2 != null) Message(pair.Item1, pair.Item2, "Exit");
+                }
         }
 
         private static void Message(Collider2D a, Collider2D b, string phase)

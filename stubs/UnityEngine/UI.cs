@@ -101,14 +101,21 @@ namespace UnityEngine.UI
         public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
     }
 
-    public class Slider : Selectable
+    /// <summary>
+    /// A horizontal slider: a press or a drag sets the value from the pointer's place along the handle's parent
+    /// (the slider itself by default), a press on the handle keeps its offset, and the handle follows the value.
+    /// </summary>
+    public class Slider : Selectable, IPointerDownHandler, IDragHandler
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         private float valueField;
+        private RectTransform handle;
+        private float offset;
         public float minValue { get; set; }
         public float maxValue { get; set; } = 1f;
         public bool wholeNumbers { get; set; }
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+        public RectTransform handleRect { get => handle; set { handle = value; UpdateVisuals(); } }
         public float value
         {
             get => valueField;
@@ -117,10 +124,43 @@ namespace UnityEngine.UI
                 float v = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue);
                 if (v == valueField) return;
                 valueField = v;
+                UpdateVisuals();
                 onValueChanged.Invoke(v);
             }
         }
-        public void SetValueWithoutNotify(float v) => valueField = Mathf.Clamp(v, minValue, maxValue);
+        public float normalizedValue
+        {
+            get => maxValue == minValue ? 0f : (value - minValue) / (maxValue - minValue);
+            set => this.value = minValue + Mathf.Clamp01(value) * (maxValue - minValue);
+        }
+        public void SetValueWithoutNotify(float v) { valueField = Mathf.Clamp(v, minValue, maxValue); UpdateVisuals(); }
+
+        public void OnPointerDown(PointerEventData eventData)
+        {
+            offset = 0f;
+            if (handle != null && Mathf.Abs(eventData.position.x - ScreenX(handle)) <= handle.sizeDelta.x / 2f
+                && Mathf.Abs(eventData.position.y - ScreenY(handle)) <= handle.sizeDelta.y / 2f)
+                offset = eventData.position.x - ScreenX(handle);
+            else
+                OnDrag(eventData);
+        }
+
+        public void OnDrag(PointerEventData eventData)
+        {
+            RectTransform area = Area;
+            normalizedValue = (eventData.position.x - offset - ScreenX(area)) / area.sizeDelta.x + 0.5f;
+        }
+
+        private RectTransform Area => handle != null && handle.parent is RectTransform parent ? parent : (RectTransform)transform;
+        // UI positions are canvas pixels from the screen's centre, as the host places them.
+        private static float ScreenX(Transform t) => Screen.width / 2f + t.position.x;
+        private static float ScreenY(Transform t) => Screen.height / 2f + t.position.y;
+
+        private void UpdateVisuals()
+        {
+            if (handle == null) return;
+            handle.localPosition = new Vector3((normalizedValue - 0.5f) * Area.sizeDelta.x, handle.localPosition.y, handle.localPosition.z);
+        }
     }
 
     public class Toggle : Selectable

@@ -249,7 +249,9 @@ namespace Misc.SteamTeaserScripts {
 
         private void HandleAssetsLoaded() {
             // Debug keys are only hooked up after assets load, since playback needs loaded
-            // dialogues and items.
+            // dialogues and items. Here the debug key plays a scene instead of going back to the
+            // menu.
+            SceneSwitcher.HandleMainSceneExit();
             GameManager.OnDebugKeyDown += HandleDebugKeyDown;
 
             DataManager.LoadData();

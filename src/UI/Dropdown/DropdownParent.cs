@@ -69,12 +69,25 @@ namespace UI.Dropdown {
                 DropdownElement dropdownElement = Instantiate(dropdownElementPrefab, optionsParent);
                 dropdownElement.Init(data);
                 dropdownElement.Button.OnClick += data.CallbackAction;
+                dropdownElement.Button.OnClick += () => ShowChosen(dropdownElement, data);
                 dropdownElements.Add(dropdownElement);
 
                 if (data.IsDefault)
                 {
                     headTextComponent.text = data.DisplayString;
                 }
+            }
+        }
+
+        /// <summary>
+        /// The clicked option becomes the marked one and the head shows it.
+        /// </summary>
+        private void ShowChosen(DropdownElement chosen, DropdownData data)
+        {
+            headTextComponent.text = data.DisplayString;
+            foreach (DropdownElement dropdownElement in dropdownElements)
+            {
+                dropdownElement.Button.Select(dropdownElement == chosen);
             }
         }
 

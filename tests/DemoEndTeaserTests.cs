@@ -1,0 +1,174 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Audio;
+using Bunnies;
+using Bunnies.Data;
+using Host;
+using Localization;
+using Managers;
+using TMPro;
+using UnityEngine;
+using UnityEngine.AddressableAssets;
+using Xunit;
+using Object = UnityEngine.Object;
+using Pointer = Host.Pointer;
+
+namespace Tests
+{
+    /// <summary>
+    /// The demo-end and teaser scenes as the host builds them, driven by the host's commands, each test from a
+    /// fresh persistent data folder; and the bunny looks store that the teaser loads.
+    /// </summary>
+    [Collection("Engine")]
+    public class DemoEndTeaserTests : IDisposable
+    {
+        private const string StoreAddress = "[open] https://store.steampowered.com/app/0/Horribunnies/";
+        private readonly string persistentPath = Path.Combine(Path.GetTempPath(), "demoend-teaser-tests-" + Guid.NewGuid());
+
+        public DemoEndTeaserTests() => NewRun();
+
+        public void Dispose() => NewRun();
+
+        /// <summary>A new start of the game, as in MenuTests: no objects, assets or loaded tables left, no quit asked.</summary>
+        private static void NewRun()
+        {
+            foreach (GameObject root in Engine.RootObjects().ToArray()) Object.DestroyImmediate(root);
+            Addressables.Clear();
+            const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
+            foreach (FieldInfo field in typeof(GameAssets).GetFields(statics))
+                if (field.GetValue(null) is IDictionary registeredAssets) registeredAssets.Clear();
+            typeof(GameAssets).GetField("registered", statics).SetValue(null, false);
+            typeof(AssetsManager).GetField("areAssetsLoaded", statics).SetValue(null, false);
+            typeof(AssetsManager).GetProperty(nameof(AssetsManager.LanguageLocalizedAssetsLoadedIn)).SetValue(null, null);
+            typeof(MusicManager).GetField("hasMusicPlayer", statics).SetValue(null, false);
+            typeof(Engine).GetProperty(nameof(Engine.QuitRequested)).SetValue(null, false);
+        }
+
+        private void Start(string scene, float seconds)
+        {
+            Program.Start(scene, persistentPath);
+            Program.Execute("wait " + seconds);
+        }
+
+        private static string Text(string name) => Pointer.Find(name).GetComponent<TMP_Text>().text;
+
+        private static bool IsShown(string name)
+        {
+            try { return Pointer.Find(name) != null; }
+            catch (ArgumentException) { return false; }
+        }
+
+        private static BunnyController Moko => Pointer.Find("Moko").GetComponentInChildren<BunnyController>();
+
+        private static string HeadSprite(BunnyController bunny) => bunny.BunnyVisualsReferencesHolder.BunnyBodyPartsListOfSpriteRenderers.Head.sprite.name;
+
+        private static List<string> Logged(Action action)
+        {
+            var lines = new List<string>();
+            Action<string> log = Engine.Log;
+            Engine.Log = lines.Add;
+            try { action(); }
+            finally { Engine.Log = log; }
+            return lines;
+        }
+
+        [Fact]
+        public void ContinueShowsTheRoadmapThenEscapeQuits()
+        {
+            Start("DemoEnd", 2f);
+            Program.Execute("key Escape");
+            Assert.False(Engine.QuitRequested);
+
+            Program.Execute("click ContinueButton");
+
+            Assert.False(IsShown("DemoEndText") || IsShown("ContinueButton"));
+            Assert.Equal("What comes next", Text("RoadmapTitle"));
+            Assert.Equal("Press Escape to quit", Text("EscapeMessage"));
+            Program.Execute("key Escape");
+            Assert.True(Engine.QuitRequested);
+        }
+
+        [Fact]
+        public void TeaserKeysStageAScenePlayItAndReloadTheScene()
+        {
+            Start("Teaser", 2f);
+            Program.Execute("key m");
+            Assert.True(IsShown("MokoSyringe"));
+
+            Program.Execute("key Debug");
+            Program.Execute("wait 3");
+            Assert.Contains("I want a bunny just like it", Text("DialogueText"));
+            Program.Execute("key d");
+            Assert.False(IsShown("TeaserDialogueBox"));
+
+            List<string> lines = Logged(() => Program.Execute("key r"));
+            Program.Execute("wait 2");
+
+            Assert.Contains("[scene] loaded Teaser", lines);
+            Assert.False(IsShown("MokoSyringe"));
+            Program.Execute("key d");
+            Assert.True(IsShown("TeaserDialogueBox"));
+        }
+
+        [Fact]
+        public void MokoWearsTheLooksSavedUnderItsTeaserIds()
+        {
+            Start("Teaser", 2f);
+            Assert.Equal("HeadA", HeadSprite(Moko));
+
+            Program.Execute("key m");
+
+            Assert.Equal(31, Moko.SerializationId);
+            Assert.Equal("HeadE", HeadSprite(Moko));
+        }
+
+        [Fact]
+        public void WithoutASteamClientTheGameKeepsEnglishOrTheSavedLanguageAndTheStoreOpensInTheBrowser()
+        {
+            Start("Menu", 2f);
+            Start("DemoEnd", 2f);
+            Assert.Equal("Add to wishlist", Text("WishlistButtonText"));
+            Assert.Equal(new[] { StoreAddress }, Logged(() => Program.Execute("click WishlistButton")));
+
+            LocalizationManager.ChangePlayerPreferences(SupportedLanguage.French);
+            Start("DemoEnd", 2f);
+
+            Assert.Equal("Ajouter à la liste de souhaits", Text("WishlistButtonText"));
+        }
+
+        [Fact]
+        public void SavedBunniesGetTheNextIdAreOverriddenInPlaceAndCanAllBeDeleted()
+        {
+            Start("DemoEnd", 2f);
+            string file = Path.Combine(Application.dataPath, "Database", "EditorBunnyDataSave.json");
+            string shipped = File.ReadAllText(file);
+            try
+            {
+                DataManager.LoadData();
+                BunnyData moko = DataManager.GetSpecificBunnyDataController(15).GetBunnyDataCopy();
+
+                DataManager.SaveWithNewBunnyData(moko);
+                DataManager.LoadData();
+                Assert.Equal(new[] { 15, 31, 32 }, DataManager.BunniesDataControllers.Select(c => c.Id));
+
+                DataManager.OverrideBunnyData(1, new BunnyData(31, moko));
+                DataManager.LoadData();
+                Assert.Equal(new[] { 15, 31, 32 }, DataManager.BunniesDataControllers.Select(c => c.Id));
+                Assert.Equal("FacesPackA", DataManager.GetSpecificBunnyDataController(31).GetBunnyDataCopy().BunnyFacesPack.name);
+
+                DataManager.DeleteAllSavedBunnies();
+                DataManager.LoadData();
+                Assert.Empty(DataManager.BunniesDataControllers);
+                Assert.False(DataManager.AreThereBunniesDataControllers);
+            }
+            finally
+            {
+                File.WriteAllText(file, shipped);
+            }
+        }
+    }
+}

@@ -1,0 +1,247 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Audio;
+using Bunnies;
+using Cages;
+using Host;
+using Managers;
+using TMPro;
+using UnityEngine;
+using UnityEngine.AddressableAssets;
+using Xunit;
+using Object = UnityEngine.Object;
+using Pointer = Host.Pointer;
+
+namespace Tests
+{
+    /// <summary>
+    /// The main scene (1) as the host builds it, driven by the host's commands: with the tutorial, as the demo is
+    /// saved, or as in the editor without it (the bunnies placed in the cages), each test from a fresh run.
+    /// </summary>
+    [Collection("Engine")]
+    public class MainSceneTests : IDisposable
+    {
+        private readonly string persistentPath = Path.Combine(Path.GetTempPath(), "main-tests-" + Guid.NewGuid());
+
+        public MainSceneTests() => NewRun();
+
+        public void Dispose()
+        {
+            MainScene.StartTutorial = true;
+            NewRun();
+        }
+
+        /// <summary>No objects, registered assets or loaded tables left from other tests, and no quit requested.</summary>
+        private static void NewRun()
+        {
+            foreach (GameObject root in Engine.RootObjects().ToArray()) Object.DestroyImmediate(root);
+            Addressables.Clear();
+            const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
+            foreach (FieldInfo field in typeof(GameAssets).GetFields(statics))
+                if (field.GetValue(null) is IDictionary registeredAssets) registeredAssets.Clear();
+            typeof(GameAssets).GetField("registered", statics).SetValue(null, false);
+            typeof(AssetsManager).GetField("areAssetsLoaded", statics).SetValue(null, false);
+            typeof(AssetsManager).GetProperty(nameof(AssetsManager.LanguageLocalizedAssetsLoadedIn)).SetValue(null, null);
+            typeof(MusicManager).GetField("hasMusicPlayer", statics).SetValue(null, false);
+            typeof(Engine).GetProperty(nameof(Engine.QuitRequested)).SetValue(null, false);
+        }
+
+        private void StartMain(bool tutorial)
+        {
+            MainScene.StartTutorial = tutorial;
+            Program.Start("1", persistentPath);
+            Program.Execute("wait 2");
+        }
+
+        private static T Find<T>(string name) => Pointer.Find(name).GetComponent<T>();
+        private static string Text(string name) => Find<TMP_Text>(name).GetParsedText();
+        private static CageController Cage(string name) => Find<CageController>(name);
+        private static float Fill(string gauge) => ((RectTransform)Pointer.Find(gauge + "GaugeFill").transform).sizeDelta.y / 200f;
+
+        private static void Until(Func<bool> condition, float seconds)
+        {
+            for (float t = 0f; t < seconds && !condition(); t += 0.1f) Engine.Run(0.1f);
+            Assert.True(condition(), "not within " + seconds + " s");
+        }
+
+        /// <summary>Lets the line type out, then passes it with Return, as a player reads it.</summary>
+        private static void PassLine()
+        {
+            TMP_Text text = Find<TMP_Text>("DialogueText");
+            Until(() => text.text.Length > 0 && text.maxVisibleCharacters >= text.textInfo.characterCount, 5f);
+            Program.Execute("wait 0.3");
+            Program.Execute("key Return");
+            Program.Execute("wait 0.2");
+        }
+
+        /// <summary>The intro to the feeding: Moko comes, and the fourth line hands the hay over.</summary>
+        private static BunnyController MeetMoko()
+        {
+            for (int i = 0; i < 4; i++) PassLine();
+            return Assert.Single(Cage("TopCenterCage").BunniesList);
+        }
+
+        [Fact]
+        public void StartButtonLoadsMainSceneWithMusicAndTheTutorialTypesItsLines()
+        {
+            Program.Start("0", persistentPath);
+            Program.Execute("wait 2");
+            Program.Execute("click StartButton");
+            Assert.Equal("Main", Engine.ActiveScene);
+            Until(() => Text("DialogueText").Length > 0, 3f);
+            TMP_Text text = Find<TMP_Text>("DialogueText");
+            Assert.InRange(text.maxVisibleCharacters, 0, text.textInfo.characterCount - 1);
+            Assert.True(Find<AudioSource>("MusicPlayer(Clone)").isPlaying);
+
+            PassLine();
+            PassLine();
+            Until(() => Cage("TopCenterCage").BunniesList.Count == 1, 2f);
+            Assert.Equal("Moko", Text("TopCenterCageNameTag"));
+            string yelling = Text("DialogueText");
+            Program.Execute("wait 2");
+            Program.Execute("click RaycastBlock");
+            Program.Execute("wait 0.2");
+            Assert.NotEqual(yelling, Text("DialogueText"));
+        }
+
+        [Fact]
+        public void HayDraggedIntoTheCageIsEatenByHungryMoko()
+        {
+            StartMain(true);
+            BunnyController moko = MeetMoko();
+            Assert.Equal("20", Text("HayCount"));
+
+            Program.Execute("drag Hay TopCenterCage");
+
+            Assert.Single(Cage("TopCenterCage").FoodList);
+            Assert.Equal("19", Text("HayCount"));
+            Until(() => moko.BunnyFeedingController.IsEating, 5f);
+            Until(() => Cage("TopCenterCage").FoodList.Count == 0, 15f);
+            Assert.True(moko.BunnyHungerController.HungerScore < 0.1f);
+            Assert.True(Fill("TopCenterCageHunger") > 0.9f);
+            Until(() => Text("DialogueText").StartsWith("Well fed"), 3f);
+        }
+
+        [Fact]
+        public void BunniesPooOverTimeAndAClickCleansAPoo()
+        {
+            StartMain(false);
+            CageController[] cages = { Cage("TopLeftCage"), Cage("TopRightCage") };
+            Until(() => cages.Any(c => c.PoosCounter > 0), 90f);
+            CageController dirty = cages.First(c => c.PoosCounter > 0);
+            Program.Execute("wait 0.1");
+            Assert.All(dirty.BunniesList, b => Assert.Equal(dirty.PoosCounter, b.BunnyHygieneController.CageCleanlinessScore));
+
+            int poos = dirty.PoosCounter;
+            for (int i = 0; i < 10 && dirty.PoosCounter >= poos; i++)
+            {
+                Program.Execute("click " + dirty.name + "Poos/Poo(Clone)");
+                Program.Execute("wait 1");
+            }
+            Assert.True(dirty.PoosCounter < poos || dirty.PoosCounter == 0);
+        }
+
+        [Fact]
+        public void BrushingMokoRaisesHisHappinessToEuphoria()
+        {
+            StartMain(true);
+            BunnyController moko = MeetMoko();
+            Program.Execute("drag Hay TopCenterCage");
+            Until(() => Text("DialogueText").StartsWith("Well fed"), 20f);
+            PassLine();
+            Until(() => Cage("TopCenterCage").PoosCounter == 5, 3f);
+            for (int i = 0; i < 20 && Cage("TopCenterCage").PoosCounter > 0; i++)
+            {
+                Program.Execute("click Poo(Clone)");
+                Program.Execute("wait 0.5");
+            }
+            PassLine();
+            PassLine();
+            Program.Execute("click ShopIcon");
+            PassLine();
+            PassLine();
+            Program.Execute("click CommoditiesLowerShelf/ShopItem(Clone)");
+            Until(() => Text("DialogueText").StartsWith("A fine purchase"), 3f);
+            PassLine();
+            PassLine();
+            Program.Execute("click BunniesIcon");
+            PassLine();
+            PassLine();
+            Program.Execute("click ToolboxTab");
+            float before = moko.BunnyHappinessController.HappinessScore;
+
+            Program.Execute("drag Brush TopCenterCageBunnies/Bunny(Clone) 2");
+            Assert.True(moko.BunnyHappinessController.HappinessScore > before + 0.08f);
+            Program.Execute("drag Brush TopCenterCageBunnies/Bunny(Clone) 4");
+
+            Assert.True(moko.BunnyHappinessController.HappinessScore >= 0.95f);
+            Assert.Equal(1f, Fill("TopCenterCageHappiness"));
+            Until(() => Text("DialogueText").StartsWith("Look at him"), 3f);
+        }
+
+        [Fact]
+        public void ABunnyDraggedIntoAnotherCageMovesThereAndElsewhereGoesBack()
+        {
+            StartMain(false);
+            BunnyController moko = Find<BunnyController>("Moko/Moko");
+
+            Program.Execute("drag Moko TopCenterCage");
+            Program.Execute("wait 0.2");
+            Assert.Same(Cage("TopCenterCage"), moko.CageController);
+            Assert.Equal("TopCenterCageBunnies", moko.BunnyRootTransform.parent.name);
+            Assert.Equal("Moko", Text("TopCenterCageNameTag"));
+            Assert.Single(Cage("TopLeftCage").BunniesList);
+
+            Program.Execute("drag Moko BunniesCameraHandle");
+            Program.Execute("wait 0.2");
+            Assert.Same(Cage("TopCenterCage"), moko.CageController);
+            Assert.Equal("TopCenterCageBunnies", moko.BunnyRootTransform.parent.name);
+        }
+
+        [Fact]
+        public void TwoAdultsBreedBehindTheCurtainAndTheBabyTakesGenesFromBoth()
+        {
+            StartMain(false);
+            CageController cage = Cage("TopLeftCage");
+            BunnyController moko = Find<BunnyController>("Moko/Moko"), cachou = Find<BunnyController>("Cachou/Cachou");
+            bool curtain = false;
+            Until(() => (curtain |= cage.IsReproductionHappening) && cage.BunniesList.Count > 2, 150f);
+            Until(() => !cage.IsReproductionHappening, 5f);
+
+            Assert.Equal(-1f, Find<Animator>("TopLeftCageCurtain").GetFloat("expanding"));
+            BunnyController baby = cage.BunniesList.First(b => !b.IsAdult);
+            var head = baby.BunnyGeneticsController.Genome.HeadShapeGene.AllelesPair;
+            var alleles = new[] { head.LeftAllele, head.RightAllele };
+            foreach (BunnyController parent in new[] { moko, cachou })
+            {
+                var pair = parent.BunnyGeneticsController.Genome.HeadShapeGene.AllelesPair;
+                Assert.Contains(alleles, a => a == pair.LeftAllele || a == pair.RightAllele);
+            }
+            Assert.Equal(0.7f, baby.BunnyVisualsReferencesHolder.BunnyScaleGroup.localScale.x, 3);
+        }
+
+        [Fact]
+        public void CageGaugesFollowTheBunniesHungerAndHappiness()
+        {
+            StartMain(false);
+            BunnyController azur = Find<BunnyController>("Azur/Azur");
+            Assert.Equal(1f, Fill("TopRightCageHappiness"));
+            Assert.Equal(1f, Fill("TopRightCageHunger"));
+
+            Program.Execute("wait 20");
+
+            float hunger = azur.BunnyHungerController.HungerScore;
+            Assert.InRange(hunger, 0.04f, 0.07f);
+            Assert.Equal(1f - hunger, Fill("TopRightCageHunger"), 2);
+            Assert.Equal(azur.BunnyHappinessController.HappinessScore >= 0.95f ? 1f : azur.BunnyHappinessController.HappinessScore, Fill("TopRightCageHappiness"), 2);
+            Assert.Equal("Full", Find<UnityEngine.UI.Image>("TopRightCageHungerGaugeForeground").sprite.name);
+            Assert.Equal(Bunnies.Visuals.BodyParts.Reacts.Emotion.None, azur.BunnyEmotionController.CurrentEmotion);
+            CageController both = Cage("TopLeftCage");
+            float average = both.BunniesList.Average(b => b.BunnyHungerController.HungerScore);
+            Assert.Equal(1f - average, Fill("TopLeftCageHunger"), 2);
+        }
+    }
+}
