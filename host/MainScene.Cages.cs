@@ -65,8 +65,9 @@ namespace Host
             Transform poos = Make.Go(name + "Poos", t).transform;
             Transform bunnies = Make.Go(name + "Bunnies", t, 0f, FloorLevel).transform;
             Transform items = Make.Go(name + "Items", t).transform;
-            GameObject floor = Make.Go(name + "Floor", t, 0f, FloorLevel - 0.2f);
-            Collider(floor, CageWidth, 0.6f, false);
+            // Nothing falls here: the floor reaches up over the zone where a drop is gentle, so a bunny let go there lands.
+            GameObject floor = Make.Go(name + "Floor", t, 0f, FloorLevel + 0.1f);
+            Collider(floor, CageWidth, 1.2f, false);
             floor.AddComponent<CageFloorController>();
 
             GameObject dropZone = Make.Go(name + "DropZone", t);

@@ -24,37 +24,9 @@ namespace Tests
     /// fresh persistent data folder; and the bunny looks store that the teaser loads.
     /// </summary>
     [Collection("Engine")]
-    public class DemoEndTeaserTests : IDisposable
+    public class DemoEndTeaserTests : HostRun
     {
-        private const string StoreAddress = "[open] https://store.steampowered.com/app/0/Horribunnies/";
-        private readonly string persistentPath = Path.Combine(Path.GetTempPath(), "demoend-teaser-tests-" + Guid.NewGuid());
-
-        public DemoEndTeaserTests() => NewRun();
-
-        public void Dispose() => NewRun();
-
-        /// <summary>A new start of the game, as in MenuTests: no objects, assets or loaded tables left, no quit asked.</summary>
-        private static void NewRun()
-        {
-            foreach (GameObject root in Engine.RootObjects().ToArray()) Object.DestroyImmediate(root);
-            Addressables.Clear();
-            const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
-            foreach (FieldInfo field in typeof(GameAssets).GetFields(statics))
-                if (field.GetValue(null) is IDictionary registeredAssets) registeredAssets.Clear();
-            typeof(GameAssets).GetField("registered", statics).SetValue(null, false);
-            typeof(AssetsManager).GetField("areAssetsLoaded", statics).SetValue(null, false);
-            typeof(AssetsManager).GetProperty(nameof(AssetsManager.LanguageLocalizedAssetsLoadedIn)).SetValue(null, null);
-            typeof(MusicManager).GetField("hasMusicPlayer", statics).SetValue(null, false);
-            typeof(Engine).GetProperty(nameof(Engine.QuitRequested)).SetValue(null, false);
-        }
-
-        private void Start(string scene, float seconds)
-        {
-            Program.Start(scene, persistentPath);
-            Program.Execute("wait " + seconds);
-        }
-
-        private static string Text(string name) => Pointer.Find(name).GetComponent<TMP_Text>().text;
+        private const string StoreAddress = "[open] " + PlatformSpecific.SteamworksManager.StoreURL;
 
         private static bool IsShown(string name)
         {

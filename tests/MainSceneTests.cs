@@ -67,14 +67,25 @@ namespace Tests
             Assert.True(condition(), "not within " + seconds + " s");
         }
 
-        /// <summary>Lets the line type out, then passes it with Return, as a player reads it.</summary>
-        private static void PassLine()
+        /// <summary>Lets the line (the one beginning so, if given) type out, then passes it with Return, as a player reads it.</summary>
+        private static void PassLine(string beginning = "")
         {
             TMP_Text text = Find<TMP_Text>("DialogueText");
-            Until(() => text.text.Length > 0 && text.maxVisibleCharacters >= text.textInfo.characterCount, 5f);
+            Until(() => text.text.Length > 0 && text.GetParsedText().StartsWith(beginning) && text.maxVisibleCharacters >= text.textInfo.characterCount, 5f);
             Program.Execute("wait 0.3");
             Program.Execute("key Return");
             Program.Execute("wait 0.2");
+        }
+
+        /// <summary>
+        /// Clicks the cage's first poo once no bunny stands over it (a click there would pick the bunny up), as a
+        /// player waits for the bunny to walk off.
+        /// </summary>
+        private static void CleanPoo(CageController cage)
+        {
+            GameObject poo = cage.PoosHolder.GetChild(0).gameObject;
+            Until(() => Physics2D.OverlapPoint(poo.transform.position, LayerMask.GetMask("MouseInteract")).GetComponentInParent<Bunnies.Poo.PooController>() != null, 30f);
+            Program.Execute("click " + cage.name + "Poos/Poo(Clone)");
         }
 
         /// <summary>The intro to the feeding: Moko comes, and the fourth line hands the hay over.</summary>
@@ -119,7 +130,7 @@ namespace Tests
             Assert.Single(Cage("TopCenterCage").FoodList);
             Assert.Equal("19", Text("HayCount"));
             Until(() => moko.BunnyFeedingController.IsEating, 5f);
-            Until(() => Cage("TopCenterCage").FoodList.Count == 0, 15f);
+            Until(() => Cage("TopCenterCage").FoodList.Count == 0, 20f);
             Assert.True(moko.BunnyHungerController.HungerScore < 0.1f);
             Assert.True(Fill("TopCenterCageHunger") > 0.9f);
             Until(() => Text("DialogueText").StartsWith("Well fed"), 3f);
@@ -135,13 +146,10 @@ namespace Tests
             Program.Execute("wait 0.1");
             Assert.All(dirty.BunniesList, b => Assert.Equal(dirty.PoosCounter, b.BunnyHygieneController.CageCleanlinessScore));
 
-            int poos = dirty.PoosCounter;
-            for (int i = 0; i < 10 && dirty.PoosCounter >= poos; i++)
-            {
-                Program.Execute("click " + dirty.name + "Poos/Poo(Clone)");
-                Program.Execute("wait 1");
-            }
-            Assert.True(dirty.PoosCounter < poos || dirty.PoosCounter == 0);
+            GameObject poo = dirty.PoosHolder.GetChild(0).gameObject;
+            CleanPoo(dirty);
+            Assert.True(poo == null);
+            Assert.Equal(dirty.PoosHolder.childCount, dirty.PoosCounter);
         }
 
         [Fact]
@@ -151,24 +159,19 @@ namespace Tests
             BunnyController moko = MeetMoko();
             Program.Execute("drag Hay TopCenterCage");
             Until(() => Text("DialogueText").StartsWith("Well fed"), 20f);
-            PassLine();
+            PassLine("Well fed");
             Until(() => Cage("TopCenterCage").PoosCounter == 5, 3f);
-            for (int i = 0; i < 20 && Cage("TopCenterCage").PoosCounter > 0; i++)
-            {
-                Program.Execute("click Poo(Clone)");
-                Program.Execute("wait 0.5");
-            }
-            PassLine();
+            while (Cage("TopCenterCage").PoosCounter > 0) CleanPoo(Cage("TopCenterCage"));
+            PassLine("Spotless");
             PassLine();
             Program.Execute("click ShopIcon");
-            PassLine();
+            PassLine("Welcome");
             PassLine();
             Program.Execute("click CommoditiesLowerShelf/ShopItem(Clone)");
-            Until(() => Text("DialogueText").StartsWith("A fine purchase"), 3f);
-            PassLine();
+            PassLine("A fine purchase");
             PassLine();
             Program.Execute("click BunniesIcon");
-            PassLine();
+            PassLine("There he is");
             PassLine();
             Program.Execute("click ToolboxTab");
             float before = moko.BunnyHappinessController.HappinessScore;

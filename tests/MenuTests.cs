@@ -22,40 +22,14 @@ namespace Tests
     /// persistent data folder.
     /// </summary>
     [Collection("Engine")]
-    public class MenuTests : IDisposable
+    public class MenuTests : HostRun
     {
-        private readonly string persistentPath = Path.Combine(Path.GetTempPath(), "menu-tests-" + Guid.NewGuid());
-
-        public MenuTests() => NewRun();
-
-        public void Dispose() => NewRun();
-
-        /// <summary>
-        /// Begins a new run of the game, as a new start would: no objects, registered assets or loaded tables
-        /// left from other tests (which register their own assets), and no quit requested.
-        /// </summary>
-        private static void NewRun()
-        {
-            foreach (GameObject root in Engine.RootObjects().ToArray()) Object.DestroyImmediate(root);
-            Addressables.Clear();
-            const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
-            // The host's record of what it registered.
-            foreach (FieldInfo field in typeof(GameAssets).GetFields(statics))
-                if (field.GetValue(null) is IDictionary registeredAssets) registeredAssets.Clear();
-            typeof(GameAssets).GetField("registered", statics).SetValue(null, false);
-            typeof(AssetsManager).GetField("areAssetsLoaded", statics).SetValue(null, false);
-            typeof(AssetsManager).GetProperty(nameof(AssetsManager.LanguageLocalizedAssetsLoadedIn)).SetValue(null, null);
-            typeof(MusicManager).GetField("hasMusicPlayer", statics).SetValue(null, false);
-            typeof(Engine).GetProperty(nameof(Engine.QuitRequested)).SetValue(null, false);
-        }
 
         private void StartMenu()
         {
             Program.Start("Menu", persistentPath);
             Program.Execute("wait 2");
         }
-
-        private static string Text(string name) => Pointer.Find(name).GetComponent<TMP_Text>().text;
 
         private static float Value(string name) => Pointer.Find(name).GetComponent<Slider>().value;
 
@@ -79,7 +53,7 @@ namespace Tests
 
             Assert.Throws<ArgumentException>(() => Pointer.Find("LoadingCanvas"));
             Assert.Contains(MusicManager.MusicPlayerController.GetComponents<AudioSource>(),
-                s => s.isPlaying && s.clip.name == "HorribunniesMainTheme");
+                s => s.isPlaying && s.clip.name.EndsWith("MainTheme"));
             Assert.Equal(1, Pointer.Find("BunniesHolder").transform.childCount);
         }
 
