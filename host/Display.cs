@@ -18,15 +18,24 @@ namespace Host
             return text.ToString();
         }
 
+        /// <summary>
+        /// Active, and not in a group faded out (as the menu's credits until opened) nor on a disabled canvas (the
+        /// raycast block when off).
+        /// </summary>
+        private static bool IsShown(Transform t) => t.gameObject.activeInHierarchy
+            && !(t.GetComponent<CanvasGroup>() is CanvasGroup group && group.alpha <= 0f) && !(t.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled);
+
         private static void Append(StringBuilder text, Transform t, int depth)
         {
-            if (!t.gameObject.activeInHierarchy) return;
-            // A group faded out (as the menu's credits until opened) is not on screen.
-            CanvasGroup group = t.GetComponent<CanvasGroup>();
-            if (group != null && group.alpha <= 0f) return;
-            // So is what a disabled canvas holds (the raycast block when off).
-            if (t.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled) return;
+            if (!IsShown(t)) return;
             text.Append(' ', depth * 2).Append(t.name);
+            // Nor is what lies wholly outside the view, itself and all it holds (a screen the camera has panned away
+            // from, the clock waiting above the screen's edge): named, and not looked into.
+            if (IsOffView(t) == true)
+            {
+                text.AppendLine(" (off view)");
+                return;
+            }
             TMP_Text label = t.GetComponent<TMP_Text>();
             // Only the characters typed so far (maxVisibleCharacters) are on screen.
             if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
@@ -36,13 +45,64 @@ namespace Host
                 text.Append(" [").Append((bar.sizeDelta.y / frame.sizeDelta.y).ToString("0.00", CultureInfo.InvariantCulture)).Append(']');
             Slider slider = t.GetComponent<Slider>();
             if (slider != null) text.Append(" [").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
-            // An image whose sprite the game has swapped (a ticked checkbox) shows that sprite's name.
+            // An image whose sprite the game has swapped (a ticked checkbox) shows that sprite's name, or the size of
+            // a picture that the game has made (a photo).
             Image image = t.GetComponent<Image>();
-            if (image != null && image.sprite != null && image.sprite.name != t.name.Replace("(Clone)", "")) text.Append(" (").Append(image.sprite.name).Append(')');
+            if (image != null && image.sprite != null && image.sprite.name != t.name.Replace("(Clone)", ""))
+                text.Append(" (").Append(image.sprite.name.Length > 0 ? image.sprite.name
+                    : "picture " + image.sprite.rect.width.ToString(CultureInfo.InvariantCulture) + " x " + image.sprite.rect.height.ToString(CultureInfo.InvariantCulture)).Append(')');
+            // A turned UI piece (a clock's hand) shows its angle.
+            int angle = Mathf.RoundToInt(Mathf.Repeat(t.localEulerAngles.z + 180f, 360f) - 180f);
+            if (t is RectTransform && angle != 0) text.Append(" (turned ").Append(angle).Append("°)");
             AudioSource audio = t.GetComponent<AudioSource>();
             if (audio != null && audio.isPlaying) text.Append(" (playing ").Append(audio.clip.name).Append(')');
             text.AppendLine();
             foreach (Transform child in t) Append(text, child, depth + 1);
+        }
+
+        /// <summary>
+        /// Whether what the object draws or takes the pointer on (its rect, collider or renderer) and what all it
+        /// holds draw lie wholly outside the view (the screen canvas's rect for UI on the screen, the main camera's
+        /// view for the world and the canvases in it): null when none of it draws (a manager, a handle).
+        /// </summary>
+        private static bool? IsOffView(Transform t)
+        {
+            bool? off = null;
+            foreach (Transform child in t)
+                if (IsShown(child))
+                    switch (IsOffView(child))
+                    {
+                        case false: return false;
+                        case true: off = true; break;
+                    }
+            Vector2 centre = t.position, size = Vector2.zero;
+            if (t is RectTransform rect)
+            {
+                size = Vector2.Scale(rect.sizeDelta, t.lossyScale);
+                centre += Vector2.Scale(new Vector2(0.5f, 0.5f) - rect.pivot, size);
+            }
+            else if (t.GetComponent<Collider2D>() is Collider2D collider)
+            {
+                centre = collider.bounds.center;
+                size = collider.bounds.size;
+            }
+            else if (t.GetComponent<Renderer>() == null) return off;
+            Vector2 viewCentre = Vector2.zero, viewSize;
+            if (t is RectTransform && !Pointer.InWorld(t.gameObject))
+            {
+                RectTransform screen = Pointer.RootCanvas(t) is Canvas canvas ? canvas.transform as RectTransform : null;
+                if (screen == null || screen == t) return false;
+                viewSize = screen.sizeDelta;
+            }
+            else
+            {
+                Camera camera = Camera.main;
+                if (camera == null) return false;
+                viewCentre = camera.transform.position;
+                viewSize = new Vector2(camera.aspect, 1f) * camera.orthographicSize * 2f;
+            }
+            Vector2 gap = centre - viewCentre, reach = (size + viewSize) / 2f;
+            return Mathf.Abs(gap.x) > reach.x || Mathf.Abs(gap.y) > reach.y;
         }
     }
 }

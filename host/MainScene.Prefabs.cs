@@ -27,7 +27,8 @@ namespace Host
         {
             ((RectTransform)root.transform).sizeDelta = new Vector2(400f, 60f);
             GameObject box = Make.Image("ChecklistCheckbox", root.transform, -170f, 0f, 40f, 40f).gameObject;
-            GameObject tick = Make.Image("ChecklistTick", box.transform, 0f, 0f, 40f, 40f).gameObject;
+            // The tick stands apart from the box, which the checklists hide: a met requirement is ticked all the same.
+            GameObject tick = Make.Image("ChecklistTick", root.transform, -170f, 0f, 40f, 40f).gameObject;
             Make.Add<ChecklistPointController>(root, "animator", Animator(root, "ChecklistPointAnimator"),
                 "textBox", Make.Text("ChecklistText", root.transform, "", 30f, 0f), "checkbox", box, "checkboxTick", tick);
         }, true);

@@ -28,8 +28,8 @@ namespace Host
     {
         /// <summary>
         /// The canvases over the world and every part the UI controller hands out. Screens away from the bunnies
-        /// (shop, orders) sit on canvases that the camera reaches by panning; buttons over the world are placed
-        /// where no bunny or poo lies under them.
+        /// (shop, orders) sit on canvases in the world, where the camera pans to (both at one place: their
+        /// animators slide one in); buttons over the world are placed where no bunny or poo lies under them.
         /// </summary>
         private static UIController UI(out PauseCanvasController pause, out ClockController clock)
         {
@@ -170,12 +170,13 @@ namespace Host
         }
 
         /// <summary>
-        /// The shops' screen: three shops one above the other (the group scrolls to the chosen one), each with its
-        /// two shelves that the shop's items fill, and the signs that choose a shop.
+        /// The shops' screen: three shops one above the other, a screen apart (the group scrolls to the chosen one,
+        /// the others lie out of view), each with its two shelves that the shop's items fill, and the signs that
+        /// choose a shop.
         /// </summary>
         private static ShopsController Shops(out ShopSignsController signs)
         {
-            Canvas canvas = Canvas("ShopsCanvas", 2);
+            Canvas canvas = ScreenInWorld("ShopsCanvas", 2);
             GameObject shops = Make.Ui("Shops", canvas.transform, 0f, 0f, 1400f, 900f);
             GameObject group = Make.Ui("ShopsGroup", shops.transform, 0f, -66.8f, 1400f, 900f);
             ShopController Shop(ShopType type, float y)
@@ -185,7 +186,7 @@ namespace Host
                     "lowerShelf", Make.Ui(type + "LowerShelf", shop.transform, 0f, -150f, 1200f, 200f).transform);
             }
             var shopList = Make.Set(new ShopTypesListOfShopControllers(), "commodities", Shop(ShopType.Commodities, 0f),
-                "advanced", Shop(ShopType.Advanced, -800f), "cosmetics", Shop(ShopType.Cosmetics, -1600f));
+                "advanced", Shop(ShopType.Advanced, -1100f), "cosmetics", Shop(ShopType.Cosmetics, -2200f));
             GameObject signsObject = Make.Ui("ShopSigns", canvas.transform, 800f, 0f, 250f, 600f);
             ShopSignController Sign(ShopType type, float y)
             {
@@ -206,7 +207,7 @@ namespace Host
         /// </summary>
         private static OrdersCanvasController OrdersUI()
         {
-            Canvas canvas = Canvas("OrdersCanvas", 3);
+            Canvas canvas = ScreenInWorld("OrdersCanvas", 3);
             GameObject orders = Make.Ui("Orders", canvas.transform, 0f, 0f, 1600f, 900f);
             Transform notes = Make.Ui("OrderNotesHolder", orders.transform, 0f, 100f, 1400f, 500f).transform;
             Animator ordersAnimator = Animator(orders, "OrdersAnimator");

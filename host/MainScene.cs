@@ -26,10 +26,14 @@ namespace Host
     /// </summary>
     public static partial class MainScene
     {
+        /// <summary>The camera's height and zoom over the bunnies, and where the screens (shop, orders) stand.</summary>
+        private const float CameraY = 1.32f, CameraSize = 5.13f, ScreensX = 40f;
+
         /// <summary>
-        /// GameManager's serialized startTutorial, as the scene is saved for the demo. Without it (START_TUTORIAL=0),
-        /// the game starts as in the editor: the bunnies placed in the cages, and the shops, inventory, money and
-        /// orders that the EditorInitializer seeds.
+        /// GameManager's serialized startTutorial, as the scene is saved for the demo, which also goes back to the
+        /// menu after 90 s without input (checkForPlayerActivity). Without it (START_TUTORIAL=0), the game starts as
+        /// in the editor: no such check, the bunnies placed in the cages, and the shops, inventory, money and orders
+        /// that the EditorInitializer seeds.
         /// </summary>
         public static bool StartTutorial = Environment.GetEnvironmentVariable("START_TUTORIAL") != "0";
 
@@ -44,14 +48,14 @@ namespace Host
             // drawn by the UI canvases (x 40); the camera inside it zooms.
             GameObject rig = Make.Go("CameraRig");
             rig.transform.position = new Vector3(0f, 0f, -10f);
-            GameObject cameraObject = Make.Go("MainCamera", rig.transform, 0f, 1.32f);
+            GameObject cameraObject = Make.Go("MainCamera", rig.transform, 0f, CameraY);
             cameraObject.tag = "MainCamera";
-            Camera camera = Make.Add<Camera>(cameraObject, "orthographicSize", 5.13f);
+            Camera camera = Make.Add<Camera>(cameraObject, "orthographicSize", CameraSize);
             cameraObject.AddComponent<AudioListener>();
             Transform Handle(string name, float x) => Make.Go(name, null, x, 0f).transform;
             CameraController cameraController = Make.Add<CameraController>(rig, "cameraRigTransform", rig.transform,
                 "cameraTransform", cameraObject.transform, "bunniesCameraRigHandle", Handle("BunniesCameraHandle", 0f),
-                "noBunniesCameraRigHandle", Handle("ScreensCameraHandle", 40f), "bunniesOrderCameraRigHandle", Handle("OrderCameraHandle", 4f));
+                "noBunniesCameraRigHandle", Handle("ScreensCameraHandle", ScreensX), "bunniesOrderCameraRigHandle", Handle("OrderCameraHandle", 4f));
 
             Transform draggedBunnyHolder = Make.Go("DraggedBunnyHolder").transform;
             Transform orderCagesHolder = Make.Go("OrderCagesHolder", null, 100f, 0f).transform;
@@ -68,7 +72,7 @@ namespace Host
             UIController ui = UI(out var pause, out var clock);
 
             Make.Set(manager, "mainCamera", camera, "mainCameraController", cameraController, "draggedBunnyHolder", draggedBunnyHolder,
-                "orderCagesHolder", orderCagesHolder, "checkForPlayerActivity", false, "startTutorial", StartTutorial,
+                "orderCagesHolder", orderCagesHolder, "checkForPlayerActivity", StartTutorial, "startTutorial", StartTutorial,
                 "dragCanvas", dragCanvas, "backgroundCanvas", backgroundCanvas, "loadingCanvas", loading, "uiController", ui,
                 "pauseCanvasController", pause, "boxOrderController", box, "cagesList", cagesList, "clockController", clock);
             Seed(editorInitializer);
@@ -108,6 +112,19 @@ namespace Host
             GameObject canvas = Make.Ui(name, parent, 0f, 0f, 1920f, 1080f);
             canvas.AddComponent<GraphicRaycaster>();
             return Make.Add<Canvas>(canvas, "renderMode", RenderMode.ScreenSpaceCamera, "sortingOrder", order);
+        }
+
+        /// <summary>
+        /// A screen's canvas in the world, at the place where the camera rig's screens handle (x 40) brings the
+        /// camera: its 1920 x 1080 canvas pixels fill the camera's view.
+        /// </summary>
+        private static Canvas ScreenInWorld(string name, int order)
+        {
+            Canvas canvas = Canvas(name, order);
+            canvas.renderMode = RenderMode.WorldSpace;
+            canvas.transform.position = new Vector3(ScreensX, CameraY, 0f);
+            canvas.transform.localScale = Vector3.one * (2f * CameraSize / 1080f);
+            return canvas;
         }
 
         /// <summary>An image with its button controller, tinted on hover, with a label if a text is given.</summary>

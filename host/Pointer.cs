@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -39,6 +40,13 @@ namespace Host
             Engine.Step(Program.Frame);
         }
 
+        /// <summary>Moves the pointer over the object (no button), for a frame.</summary>
+        public static void MoveOver(string name)
+        {
+            MoveTo(Find(name));
+            Engine.Step(Program.Frame);
+        }
+
         /// <summary>Press on the first, move over the second, (rub over it for the seconds given,) release there.</summary>
         public static void Drag(string from, string to, float seconds = 0f)
         {
@@ -73,40 +81,57 @@ namespace Host
         }
 
         /// <summary>
-        /// The active object of that name (or path, parent/child), first in the hierarchy's order; else the first
-        /// text showing those words (as the options that a dropdown makes, all of one name).
+        /// The active object of that name (or path, parent/child), first in the hierarchy's order, or the Nth with
+        /// NAME#N (one of several alike, as the bunnies of a cage); else the first text showing those words (as the
+        /// options that a dropdown makes, all of one name).
         /// </summary>
         public static GameObject Find(string name)
         {
-            foreach (bool byText in new[] { false, true })
-                foreach (GameObject root in Engine.RootObjects().Where(r => r.activeInHierarchy))
-                {
-                    GameObject found = Find(root.transform, name, byText);
-                    if (found != null) return found;
-                }
-            throw new ArgumentException("No active object named " + name);
-        }
-
-        private static GameObject Find(Transform t, string name, bool byText)
-        {
-            if (!t.gameObject.activeInHierarchy) return null;
-            if (byText ? t.GetComponent<TMP_Text>() is TMP_Text label && label.enabled && label.GetParsedText() == name
-                : t.name == name || (name.Contains('/') && t.parent != null && t.parent.Find(name.Substring(name.IndexOf('/') + 1)) == t && t.parent.name == name.Split('/')[0]))
-                return t.gameObject;
-            foreach (Transform child in t)
+            int mark = name.LastIndexOf('#'), index = 1;
+            if (mark > 0 && int.TryParse(name.Substring(mark + 1), out int n))
             {
-                GameObject found = Find(child, name, byText);
+                index = n;
+                name = name.Substring(0, mark);
+            }
+            foreach (bool byText in new[] { false, true })
+            {
+                GameObject found = Engine.RootObjects().Where(r => r.activeInHierarchy)
+                    .SelectMany(r => Matches(r.transform, name, byText)).Skip(index - 1).FirstOrDefault();
                 if (found != null) return found;
             }
-            return null;
+            throw new ArgumentException("No active object named " + name + (index > 1 ? " #" + index : ""));
+        }
+
+        private static IEnumerable<GameObject> Matches(Transform t, string name, bool byText)
+        {
+            if (!t.gameObject.activeInHierarchy) yield break;
+            if (byText ? t.GetComponent<TMP_Text>() is TMP_Text label && label.enabled && label.GetParsedText() == name
+                : t.name == name || (t.parent != null && name == t.parent.name + "/" + t.name))
+                yield return t.gameObject;
+            foreach (Transform child in t)
+                foreach (GameObject found in Matches(child, name, byText)) yield return found;
         }
 
         private static bool IsUI(GameObject go) => go.transform is RectTransform;
 
-        /// <summary>UI positions are canvas pixels from the screen's centre; world positions go through the main camera.</summary>
+        /// <summary>Whether the object is UI on a canvas that stands in the world (a cage's gauges), not on the screen.</summary>
+        public static bool InWorld(GameObject go) => RootCanvas(go.transform) is Canvas canvas && canvas.renderMode == RenderMode.WorldSpace;
+
+        /// <summary>The outermost canvas the object is on (a nested canvas takes its place and mode from it).</summary>
+        public static Canvas RootCanvas(Transform t)
+        {
+            Canvas root = null;
+            for (; t != null; t = t.parent) root = t.GetComponent<Canvas>() ?? root;
+            return root;
+        }
+
+        /// <summary>
+        /// Screen UI positions are canvas pixels from the screen's centre; world positions (UI on a world canvas
+        /// too) go through the main camera.
+        /// </summary>
         public static Vector2 ScreenPosition(GameObject go)
         {
-            if (IsUI(go)) return new Vector2(Screen.width / 2f, Screen.height / 2f) + (Vector2)go.transform.position;
+            if (IsUI(go) && !InWorld(go)) return new Vector2(Screen.width / 2f, Screen.height / 2f) + (Vector2)go.transform.position;
             Collider2D collider = go.GetComponent<Collider2D>();
             Vector3 world = collider != null ? collider.bounds.center : go.transform.position;
             return Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(world) : (Vector2)world;

@@ -8,7 +8,8 @@ namespace Host
     /// <summary>
     /// The start, in place of the Unity player: registers the scene builders and the assets, loads the first
     /// scene (the first argument: a build index or a scene name, 0 by default), then runs frames and reads one
-    /// command a line from standard input: wait S, key K, click NAME, drag NAME NAME [S], show [NAME], quit.
+    /// command a line from standard input: wait S, key K, click NAME, drag NAME NAME [S], hover NAME, show [NAME],
+    /// quit.
     /// </summary>
     public static class Program
     {
@@ -36,6 +37,9 @@ namespace Host
         {
             Application.dataPath = Path.Combine(AppContext.BaseDirectory, "Data");
             Application.persistentDataPath = persistentDataPath ?? Path.Combine(AppContext.BaseDirectory, "PersistentData");
+            // The programs the game starts (Windows Explorer, for the photo gallery) are found beside the host first.
+            string path = Environment.GetEnvironmentVariable("PATH") ?? "";
+            if (!path.StartsWith(AppContext.BaseDirectory)) Environment.SetEnvironmentVariable("PATH", AppContext.BaseDirectory + Path.PathSeparator + path);
             Scenes.Register();
             GameAssets.Register();
             string name = int.TryParse(scene, out int index) ? Engine.SceneName(index) : scene;
@@ -65,6 +69,9 @@ namespace Host
                     if (names.Length != 2 && names.Length != 3) throw new ArgumentException("drag takes two names (and seconds to rub over the second)");
                     Pointer.Drag(names[0], names[1], names.Length == 3 ? float.Parse(names[2], CultureInfo.InvariantCulture) : 0f);
                     break;
+                case "hover":
+                    Pointer.MoveOver(rest);
+                    break;
                 case "show":
                     Console.Write(Display.Show(rest));
                     break;
@@ -72,7 +79,7 @@ namespace Host
                     Engine.Quit();
                     break;
                 default:
-                    throw new ArgumentException("Unknown command " + words[0] + " (wait, key, click, drag, show, quit)");
+                    throw new ArgumentException("Unknown command " + words[0] + " (wait, key, click, drag, hover, show, quit)");
             }
         }
     }

@@ -17,10 +17,10 @@ using Object = UnityEngine.Object;
 namespace Host
 {
     /// <summary>
-    /// The teaser scene, a copy of the main scene (MainScene.Build) set up for filming: no tutorial, Moko alone in
-    /// the centre cage, the other cages in two rows out of view, the green screen canvas with its own dialogue box
-    /// and headshot, the big box, the baby and overflow bunnies' spawners, and the instructor that stages a scene
-    /// per key and plays it on the debug key.
+    /// The teaser scene, a copy of the main scene (MainScene.Build) set up for filming: no tutorial nor reset when
+    /// idle, Moko alone in the centre cage, the other cages in two rows out of view, the green screen canvas with its
+    /// own dialogue box and headshot, the big box, the baby and overflow bunnies' spawners, and the instructor that
+    /// stages a scene per key and plays it on the debug key.
     /// </summary>
     public static class TeaserScene
     {
@@ -31,7 +31,7 @@ namespace Host
         {
             MainScene.Build();
             GameManager manager = Object.FindObjectOfType<GameManager>();
-            Make.Set(manager, "startTutorial", false);
+            Make.Set(manager, "startTutorial", false, "checkForPlayerActivity", false);
             CagesList cages = Make.Get<CagesList>(manager, "cagesList");
             Camera camera = Make.Get<Camera>(manager, "mainCamera");
             BoxOrderController box = Make.Get<BoxOrderController>(manager, "boxOrderController");

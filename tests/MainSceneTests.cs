@@ -22,31 +22,12 @@ namespace Tests
     /// saved, or as in the editor without it (the bunnies placed in the cages), each test from a fresh run.
     /// </summary>
     [Collection("Engine")]
-    public class MainSceneTests : IDisposable
+    public class MainSceneTests : HostRun
     {
-        private readonly string persistentPath = Path.Combine(Path.GetTempPath(), "main-tests-" + Guid.NewGuid());
-
-        public MainSceneTests() => NewRun();
-
-        public void Dispose()
+        public override void Dispose()
         {
             MainScene.StartTutorial = true;
-            NewRun();
-        }
-
-        /// <summary>No objects, registered assets or loaded tables left from other tests, and no quit requested.</summary>
-        private static void NewRun()
-        {
-            foreach (GameObject root in Engine.RootObjects().ToArray()) Object.DestroyImmediate(root);
-            Addressables.Clear();
-            const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
-            foreach (FieldInfo field in typeof(GameAssets).GetFields(statics))
-                if (field.GetValue(null) is IDictionary registeredAssets) registeredAssets.Clear();
-            typeof(GameAssets).GetField("registered", statics).SetValue(null, false);
-            typeof(AssetsManager).GetField("areAssetsLoaded", statics).SetValue(null, false);
-            typeof(AssetsManager).GetProperty(nameof(AssetsManager.LanguageLocalizedAssetsLoadedIn)).SetValue(null, null);
-            typeof(MusicManager).GetField("hasMusicPlayer", statics).SetValue(null, false);
-            typeof(Engine).GetProperty(nameof(Engine.QuitRequested)).SetValue(null, false);
+            base.Dispose();
         }
 
         private void StartMain(bool tutorial)
@@ -57,7 +38,7 @@ namespace Tests
         }
 
         private static T Find<T>(string name) => Pointer.Find(name).GetComponent<T>();
-        private static string Text(string name) => Find<TMP_Text>(name).GetParsedText();
+        private static new string Text(string name) => Find<TMP_Text>(name).GetParsedText();
         private static CageController Cage(string name) => Find<CageController>(name);
         private static float Fill(string gauge) => ((RectTransform)Pointer.Find(gauge + "GaugeFill").transform).sizeDelta.y / 200f;
 

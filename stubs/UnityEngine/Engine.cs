@@ -133,7 +133,9 @@ namespace UnityEngine
 
         #region OBJECTS
         internal static void Register(GameObject go) => objects.Add(go);
-        internal static IEnumerable<GameObject> SceneObjects() => objects.Where(g => !g.destroyed && !IsAsset(g)).ToArray();
+        /// <summary>The scene's objects (no assets); those that pass the test, if given (a quick one, read before the rest).</summary>
+        internal static IEnumerable<GameObject> SceneObjects(Func<GameObject, bool> test = null) =>
+            objects.Where(g => !g.destroyed && (test == null || test(g)) && !IsAsset(g)).ToArray();
         public static IEnumerable<GameObject> RootObjects() => SceneObjects().Where(g => g.transform.parent == null);
 
         private static bool IsAsset(GameObject go) => go.isAsset || go.transform.root.gameObject.isAsset;
@@ -381,7 +383,7 @@ namespace UnityEngine
         }
 
         private static IEnumerable<MonoBehaviour> Running() =>
-            objects.ToArray().Where(g => !g.destroyed && g.activeInHierarchy && !IsAsset(g))
+            objects.ToArray().Where(g => !g.destroyed && g.components.Exists(c => c is MonoBehaviour) && g.activeInHierarchy && !IsAsset(g))
                 .SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>()
                 .Where(b => !b.destroyed && b.enabledValue && b.enabledCalled);
         #endregion
@@ -450,6 +452,20 @@ namespace UnityEngine
             return co;
         }
 
+        /// <summary>
+        /// Stops a coroutine. In Unity a yielded IEnumerator runs as a coroutine of its own that its parent waits for,
+        /// so the nested routines that it was waiting on run on, as one coroutine.
+        /// </summary>
+        internal static void Stop(Coroutine co)
+        {
+            if (co.done) return;
+            co.done = true;
+            if (co.stack.Count < 2) return;
+            co.detached = new Coroutine { owner = co.owner, waitingFor = co.waitingFor, resumeTime = co.resumeTime };
+            foreach (IEnumerator nested in co.stack.Reverse().Skip(1)) co.detached.stack.Push(nested);
+            coroutines.Add(co.detached);
+        }
+
         internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
         {
             foreach (Coroutine co in coroutines)
@@ -498,6 +514,8 @@ namespace UnityEngine
                 bool more;
                 try { more = top.MoveNext(); }
                 catch (Exception e) { Debug.LogException(e); co.done = true; break; }
+                // Stopped from inside a nested routine: that routine goes on in the coroutine that took it over.
+                if (co.done && co.detached != null) co = co.detached;
                 // As in Unity, a nested coroutine that ends without ever waiting hands back to its parent at the next
                 // pass (one that waited hands back at once): code after it never runs in the call that started it.
                 if (!more) { co.stack.Pop(); if (co.stack.Count > 0 && fresh != null && fresh.Contains(top)) { co.waitingFor = null; return; } continue; }

@@ -52,7 +52,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
         public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object =>
-            Engine.SceneObjects().Where(g => includeInactive || g.activeInHierarchy)
+            Engine.SceneObjects(g => typeof(T) == typeof(GameObject) || g.components.Exists(c => c is T)).Where(g => includeInactive || g.activeInHierarchy)
                 .SelectMany(g => typeof(T) == typeof(GameObject) ? new Object[] { g } : g.components.Cast<Object>())
                 .OfType<T>().Where(o => includeInactive || !(o is Behaviour b) || b.enabled).ToArray();
     }
@@ -177,12 +177,14 @@ namespace UnityEngine
         internal object waitingFor;
         internal float resumeTime;
         internal bool done;
+        /// <summary>The nested routines that ran on when this one was stopped.</summary>
+        internal Coroutine detached;
     }
 
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
+        public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.Stop(routine); }
         /// <summary>Starts the coroutine method of that name, as Unity finds it by reflection.</summary>
         public Coroutine StartCoroutine(string methodName) =>
             StartCoroutine((IEnumerator)GetType().GetMethod(methodName, Engine.AnyInstance).Invoke(this, null));

@@ -1,0 +1,350 @@
+using System;
+using System.IO;
+using System.Linq;
+using Bunnies;
+using Cages;
+using Host;
+using Inventory;
+using Locations;
+using Managers;
+using TMPro;
+using Tools;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Pointer = Host.Pointer;
+
+namespace Tests
+{
+    /// <summary>
+    /// The main scene's jobs through the host's commands: the places, the orders, the shop, the inventory, photos,
+    /// pause, the reset to the menu, the bunnies' sounds and breeding by place, and the demo's tutorial to its end.
+    /// </summary>
+    [Collection("Engine")]
+    public class MainSceneOrdersTests : HostRun
+    {
+        public override void Dispose()
+        {
+            MainScene.StartTutorial = true;
+            base.Dispose();
+        }
+
+        private void StartMain(bool tutorial)
+        {
+            MainScene.StartTutorial = tutorial;
+            Start("1", 2f);
+        }
+
+        private static T Find<T>(string name) => Pointer.Find(name).GetComponent<T>();
+        private static string Shown(string name) => Find<TMP_Text>(name).GetParsedText();
+        private static float RigX => Pointer.Find("CameraRig").transform.position.x;
+        private static int Ticks(string checklist) => Pointer.Find(checklist).GetComponentsInChildren<Transform>().Count(t => t.name == "ChecklistTick");
+
+        private static void Run(params string[] commands)
+        {
+            foreach (string command in commands) Program.Execute(command);
+        }
+
+        private static void Until(Func<bool> condition, float seconds)
+        {
+            for (float t = 0f; t < seconds && !condition(); t += 0.1f) Engine.Run(0.1f);
+            Assert.True(condition(), "not within " + seconds + " s");
+        }
+
+        /// <summary>Waits for the line beginning so to type out, then passes it with Return, as a player reads it.</summary>
+        private static void PassLine(string beginning)
+        {
+            TMP_Text text = Find<TMP_Text>("DialogueText");
+            Until(() => text.GetParsedText().StartsWith(beginning) && text.maxVisibleCharacters >= text.textInfo.characterCount, 30f);
+            Run("wait 0.3", "key Return", "wait 0.2");
+        }
+
+        /// <summary>The NAME#N that points at the first bunny of the holder that passes the test.</summary>
+        private static string BunnyIn(string holder, Func<BunnyController, bool> test)
+        {
+            Transform bunnies = Pointer.Find(holder).transform;
+            int index = Enumerable.Range(0, bunnies.childCount).First(i => test(bunnies.GetChild(i).GetComponentInChildren<BunnyController>()));
+            return holder + "/" + bunnies.GetChild(index).name + "#" + (index + 1);
+        }
+
+        /// <summary>
+        /// Drags the bunny onto the target once no other bunny stands over it (a press there would pick the other
+        /// up), as a player waits for it to come clear.
+        /// </summary>
+        private static void DragBunny(string name, string target)
+        {
+            Transform bunny = Pointer.Find(name).transform;
+            Until(() => Physics2D.OverlapPoint(bunny.position, LayerMask.GetMask("MouseInteract")).GetComponentInParent<BunnyController>().BunnyRootTransform == bunny, 30f);
+            Run("drag " + name + " " + target);
+        }
+
+        [Fact]
+        public void LocationIconsMoveTheViewAndTheBackButtonFollowsTheOrderFlow()
+        {
+            StartMain(false);
+            Run("click ShopIcon", "wait 1");
+            Assert.Equal(Location.Shop, LocationsManager.CurrentLocation);
+            Assert.Equal(40f, RigX, 2);
+            Assert.Equal("BackgroundShop", Find<Image>("Background").sprite.name);
+            Assert.Equal("Exit", Find<Image>("BackButton").sprite.name);
+
+            Run("click OrdersIcon", "wait 1", "click OrderNote(Clone)", "click ShopIcon", "click ConfirmOrderButton", "wait 1");
+            Assert.Equal(Location.Orders, LocationsManager.CurrentLocation);
+            Assert.Equal(4f, RigX, 2);
+
+            Run("click BackButton", "wait 1");
+            Assert.Equal(40f, RigX, 2);
+            Run("click BackButton", "wait 1");
+            Assert.Equal(Location.Bunnies, LocationsManager.CurrentLocation);
+            Assert.Equal(0f, RigX, 2);
+            Assert.Equal("Menu", Find<Image>("BackButton").sprite.name);
+        }
+
+        [Fact]
+        public void AnOrderShipsTheBunnyThatMeetsItRefusesOneThatFailsAndPaysOnCollect()
+        {
+            StartMain(false);
+            BunnyController moko = Find<BunnyController>("Moko/Moko");
+            Run("click OrdersIcon", "wait 1");
+            Assert.Equal(2, Pointer.Find("OrderNotesHolder").transform.childCount);
+            Assert.Equal("x 150", Shown("RewardCounter"));
+            Assert.Equal("x 5", Shown("RewardCounter#2"));
+
+            Run("click OrderNote(Clone)#2", "wait 1");
+            Assert.Equal("Straight-eared", Shown("ChecklistText"));
+            Run("click ConfirmOrderButton", "wait 1", "drag Moko BoxDropZone", "wait 0.5");
+            Assert.True(Find<AudioSource>("BoxRefusalSound").isPlaying);
+            Assert.Same(Find<CageController>("TopLeftCage"), moko.CageController);
+            Assert.Equal(0, Pointer.Find("BoxBunnyHolder").transform.childCount);
+
+            Run("click BackButton", "wait 1", "click OrderNote(Clone)", "click ConfirmOrderButton", "wait 1", "hover Moko");
+            Assert.Equal(2, Ticks("OverlayChecklistPoints"));
+            Run("drag Moko BoxDropZone", "wait 0.5");
+            Assert.Equal("BoxBunnyHolder", moko.BunnyRootTransform.parent.name);
+            Run("click ShipButton", "wait 2");
+            Assert.Equal("x 150", Shown("PopupRewardCounter"));
+            Assert.Single(Pointer.Find("OrderNotesHolder").transform.Cast<Transform>());
+
+            Run("click CollectRewardButton", "wait 2");
+            Assert.Equal(350, InventoryManager.Money);
+            Assert.Equal("350", Shown("MoneyCounter"));
+            Assert.Equal(Location.Bunnies, LocationsManager.CurrentLocation);
+            Assert.True(moko == null);
+        }
+
+        [Fact]
+        public void EachShopShowsItsItemsAndSellsWhatIsAffordableOnly()
+        {
+            StartMain(false);
+            Run("click ShopIcon", "wait 1");
+            Assert.Equal(3, Pointer.Find("CommoditiesUpperShelf").transform.childCount);
+            Assert.Equal(2, Pointer.Find("CommoditiesLowerShelf").transform.childCount);
+            Run("click AdvancedSign", "wait 1");
+            Assert.Equal("SteakOutlined", Pointer.Find("AdvancedUpperShelf/ShopItem(Clone)").transform.Find("ShopItemPicture").GetComponent<Image>().sprite.name);
+            Assert.Contains("AdvancedShop\n", Display.Show("ShopsGroup"));
+            Assert.Contains("CommoditiesShop (off view)", Display.Show("ShopsGroup"));
+
+            Run("click AdvancedUpperShelf/ShopItem(Clone)", "click CommoditiesSign", "wait 1", "click CommoditiesLowerShelf/ShopItem(Clone)#2", "wait 1");
+            Assert.Equal(70, InventoryManager.Money);
+            Assert.Equal("1", Shown("SteakCount"));
+            Color color = Find<TMP_Text>("MoneyCounter").color;
+
+            Run("click CommoditiesLowerShelf/ShopItem(Clone)");
+            Assert.Equal(70, InventoryManager.Money);
+            Assert.NotEqual(color, Find<TMP_Text>("MoneyCounter").color);
+            Assert.True(Pointer.Find("Coin").transform.localScale.x > 1f);
+        }
+
+        [Fact]
+        public void InventoryTabsShowEachStoreWithItsCounts()
+        {
+            StartMain(false);
+            Assert.Equal("20", Shown("HayCount"));
+            Assert.Equal("5", Shown("CarrotCount"));
+
+            Run("click ToolboxTab", "wait 0.5");
+            Assert.Equal("ToolboxPanel", Find<Image>("TabPanel").sprite.name);
+            Assert.Throws<ArgumentException>(() => Pointer.Find("HayCount"));
+            Assert.True(Pointer.Find("Brush").activeInHierarchy);
+            Assert.Throws<ArgumentException>(() => Pointer.Find("Camera"));
+
+            Run("click FoodTab", "wait 0.5");
+            Assert.Equal("20", Shown("HayCount"));
+        }
+
+        [Fact]
+        public void TheScreenshotKeyTakesAPhotoThatIsShownAndKept()
+        {
+            StartMain(false);
+            Run("key F12", "wait 1.5");
+            string path = Assert.Single(SceneSwitcher.ScreenshotPaths);
+            Assert.True(File.Exists(path));
+            Assert.StartsWith(persistentPath, path);
+            Assert.Equal(Screen.width, Find<Image>("PhotoPicture").sprite.texture.width);
+            Assert.Contains("PhotoPicture (picture ", Display.Show("PhotoCanvas"));
+
+            Run("click PhotoGalleryButton", "click PhotoExitButton", "wait 0.5");
+            Assert.False(GameManager.UIController.PhotoController.IsActive);
+            Assert.Equal("PhotoCanvas\n  PhotoFlash\n", Display.Show("PhotoCanvas").Replace("\r", ""));
+        }
+
+        [Fact]
+        public void EscapePausesTimeWithTheMenusOptionsThenResumesOrGoesBackToTheMenu()
+        {
+            StartMain(false);
+            Run("key Escape", "wait 0.5");
+            float time = Time.time;
+            Run("wait 1");
+            Assert.Equal(time, Time.time);
+            Assert.True(GameManager.IsPaused);
+            Assert.Equal("Menu", Shown("PauseHeader"));
+
+            Run("click PauseOptionsButton", "drag MusicVolumeHandle MusicVolumeSlider", "click OptionsCloseButton");
+            Assert.InRange(Find<Slider>("MusicVolumeSlider").value, 0.4f, 0.6f);
+            Assert.Equal("Menu", Shown("PauseHeader"));
+            Run("click ContinueButton", "wait 1");
+            Assert.False(GameManager.IsPaused);
+            Assert.True(Time.time > time + 0.9f);
+
+            Run("key Escape", "click BackToMenuButton", "wait 1");
+            Assert.Equal("Menu", Engine.ActiveScene);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void TheDemoGoesBackToTheMenuOnTheDebugKeyOrAfterNinetySecondsWithoutInput()
+        {
+            StartMain(true);
+            Run("key Debug", "wait 0.5");
+            Assert.Equal("Menu", Engine.ActiveScene);
+
+            Run("wait 1", "click StartButton", "wait 88");
+            Assert.Equal("Main", Engine.ActiveScene);
+            Run("wait 3");
+            Assert.Equal("Menu", Engine.ActiveScene);
+        }
+
+        [Fact]
+        public void BunnySoundsAreMutedAwayFromTheBunniesAndBackThere()
+        {
+            StartMain(false);
+            UnityEngine.Audio.AudioMixer mixer = AssetsManager.AudioMixers["BunnyFXMixer"];
+            Run("click ShopIcon", "wait 1");
+            Assert.True(mixer.GetFloat("Master", out float muted));
+            Assert.Equal(SoundHelper.SliderValueToDecibels(0.001f), muted, 2);
+
+            Run("click BunniesIcon", "wait 1");
+            Assert.True(mixer.GetFloat("Master", out float restored));
+            Assert.Equal(SoundHelper.SliderValueToDecibels(1f), restored, 2);
+        }
+
+        [Fact]
+        public void BunniesLookForAPartnerOnlyInTheBunniesView()
+        {
+            StartMain(false);
+            CageController cage = Find<CageController>("TopLeftCage");
+            Run("click ShopIcon", "wait 0.5");
+            // Eager to breed at once, as the tutorial makes them.
+            foreach (BunnyController bunny in cage.BunniesList) bunny.BunnyReproductionController.SetExcitement(1000f);
+
+            Run("wait 20");
+            Assert.False(cage.IsReproductionHappening);
+            Assert.Equal(2, cage.BunniesList.Count);
+            Run("click BunniesIcon");
+            Until(() => cage.IsReproductionHappening, 12f);
+        }
+
+        [Fact]
+        public void TheTutorialRunsToTheEndOfTheDemoAndBackToTheTitleScreen()
+        {
+            StartMain(true);
+            // Paquerette: Moko comes, eats the hay, and leaves five droppings to clean.
+            foreach (string line in new[] { "Hello", "Let me", "Moko!", "Moko is hungry" }) PassLine(line);
+            Run("drag Hay TopCenterCage");
+            PassLine("Well fed");
+            CageController center = Find<CageController>("TopCenterCage");
+            Until(() => center.PoosCounter == 5, 3f);
+            while (center.PoosCounter > 0)
+            {
+                Vector2 poo = center.PoosHolder.GetChild(0).position;
+                // A click where the bunny stands would pick it up: the player waits for it to walk off.
+                Until(() => Physics2D.OverlapPoint(poo, LayerMask.GetMask("MouseInteract")).GetComponentInParent<BunnyController>() == null, 30f);
+                Run("click TopCenterCagePoos/Poo(Clone)");
+            }
+            PassLine("Spotless");
+            PassLine("Now let us");
+
+            // The shop: coins, a locked item refused, the brush bought; the brush takes Moko to euphoria.
+            Run("click ShopIcon");
+            PassLine("Welcome");
+            PassLine("Here are");
+            Run("click CommoditiesUpperShelf/ShopItem(Clone)");
+            Assert.Equal(75, InventoryManager.Money);
+            Assert.Equal("19", Shown("HayCount"));
+            Run("click CommoditiesLowerShelf/ShopItem(Clone)");
+            Assert.Equal(0, InventoryManager.Money);
+            PassLine("A fine purchase");
+            PassLine("Let us go back");
+            Run("click BunniesIcon");
+            PassLine("There he is");
+            PassLine("Open the toolbox");
+            Run("click ToolboxTab", "drag Brush TopCenterCageBunnies/Bunny(Clone) 2", "drag Brush TopCenterCageBunnies/Bunny(Clone) 4");
+            PassLine("Look at him");
+            PassLine("You have the knack");
+
+            // The clock slides in and counts down Opheline's 40 s, then slides out.
+            RectTransform clock = Find<RectTransform>("Clock"), hand = Find<RectTransform>("ClockHand");
+            Run("wait 5");
+            Assert.Equal(470f, clock.anchoredPosition.y, 1);
+            float angle = hand.localEulerAngles.z;
+            Run("wait 10");
+            Assert.NotEqual(angle, hand.localEulerAngles.z);
+            Run("wait 30");
+            Assert.Equal(640f, clock.anchoredPosition.y, 1);
+
+            // Opheline: a bunny of hers for the free cage; Moko joins it and four lop-eared babies are born.
+            foreach (string line in new[] { "Ha!", "I am", "Opheline", "A gift" }) PassLine(line);
+            DragBunny("BottomLeftCageBunnies/Bunny(Clone)", "TopLeftCage");
+            PassLine("Good choice");
+            PassLine("Put Moko");
+            DragBunny("TopCenterCageBunnies/Bunny(Clone)", "TopLeftCage");
+            CageController left = Find<CageController>("TopLeftCage");
+            PassLine("Babies");
+            Assert.Equal(4, left.BunniesList.Count(b => !b.IsAdult));
+            PassLine("Clients pay");
+
+            // The first order wants a lop-eared baby.
+            Run("click OrdersIcon");
+            PassLine("These are the orders");
+            PassLine("Click on the order");
+            Run("click OrderNote(Clone)");
+            PassLine("Then choose");
+            Run("click ConfirmOrderButton");
+            PassLine("The checklist");
+            PassLine("Drag a bunny");
+            DragBunny(BunnyIn("TopLeftCageBunnies", b => !b.IsAdult), "BoxDropZone");
+            Run("click ShipButton");
+            PassLine("Shipped");
+            Run("click CollectRewardButton");
+            PassLine("Not bad");
+            Assert.Equal(100, InventoryManager.Money);
+
+            // Free time: Opheline's straight-eared, sad bunny fills the order that pays in carrots.
+            Run("click OrdersIcon", "wait 1", "click OrderNote(Clone)#2", "click ConfirmOrderButton", "wait 1");
+            DragBunny(BunnyIn("TopLeftCageBunnies", b => b.Name == "22680"), "BoxDropZone");
+            Run("click ShipButton", "wait 2", "click CollectRewardButton", "wait 2", "click FoodTab");
+            Assert.Equal("10", Shown("CarrotCount"));
+
+            // The demo's time runs out (the player keeps moving the pointer), then its end: stop here.
+            for (int i = 0; i < 12 && !Shown("DialogueText").StartsWith("The day is over"); i++) Run(i % 2 == 0 ? "hover Coin" : "hover MoneyCounter", "wait 25");
+            PassLine("The day is over");
+            PassLine("Do you want");
+            Run("click Stop here");
+            PassLine("Rest well");
+            PassLine("Thank you");
+            Assert.True(Pointer.Find("ClosingCanvas(Clone)").activeInHierarchy);
+            Run("wait 2");
+            Assert.Equal("Menu", Engine.ActiveScene);
+        }
+    }
+}
