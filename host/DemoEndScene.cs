@@ -25,12 +25,7 @@ namespace Host
 
         public static void Build()
         {
-            GameObject camera = Make.Go("Main Camera", null, 0f, 0f);
-            camera.tag = "MainCamera";
-            camera.transform.position = new Vector3(0f, 0f, -10f);
-            camera.AddComponent<Camera>();
-            camera.AddComponent<AudioListener>();
-            EventSystem.current = Make.Go("EventSystem").AddComponent<EventSystem>();
+            Make.CameraAndEventSystem();
 
             GameObject canvas = Make.Ui("DemoEndCanvas", null, 0f, 0f, 1920f, 1080f);
             Make.Add<Canvas>(canvas, "renderMode", RenderMode.ScreenSpaceOverlay);

@@ -29,12 +29,7 @@ namespace Host
 
         public static void Build()
         {
-            GameObject camera = Make.Go("Main Camera", null, 0f, 0f);
-            camera.tag = "MainCamera";
-            camera.transform.position = new Vector3(0f, 0f, -10f);
-            camera.AddComponent<Camera>();
-            camera.AddComponent<AudioListener>();
-            EventSystem.current = Make.Go("EventSystem").AddComponent<EventSystem>();
+            Make.CameraAndEventSystem();
 
             // Background layers move against the mouse, the far one less than the near one.
             Transform backgroundLayers = Make.Go("MenuBackground").transform;

@@ -50,4 +50,38 @@ namespace Tests
 
         protected static string Text(string name) => Host.Pointer.Find(name).GetComponent<TMP_Text>().text;
     }
+
+    /// <summary>A test through the main scene (1), with its tutorial as the demo is saved or without it, as in the editor.</summary>
+    public abstract class MainSceneRun : HostRun
+    {
+        public override void Dispose()
+        {
+            MainScene.StartTutorial = true;
+            base.Dispose();
+        }
+
+        protected void StartMain(bool tutorial)
+        {
+            MainScene.StartTutorial = tutorial;
+            Start("1", 2f);
+        }
+
+        protected static T Find<T>(string name) => Host.Pointer.Find(name).GetComponent<T>();
+
+        protected static void Until(Func<bool> condition, float seconds)
+        {
+            for (float t = 0f; t < seconds && !condition(); t += 0.1f) Engine.Run(0.1f);
+            Xunit.Assert.True(condition(), "not within " + seconds + " s");
+        }
+
+        /// <summary>Lets the line (the one beginning so, if given) type out, then passes it with Return, as a player reads it.</summary>
+        protected static void PassLine(string beginning = "", float seconds = 5f)
+        {
+            TMP_Text text = Find<TMP_Text>("DialogueText");
+            Until(() => text.text.Length > 0 && text.GetParsedText().StartsWith(beginning) && text.maxVisibleCharacters >= text.textInfo.characterCount, seconds);
+            Program.Execute("wait 0.3");
+            Program.Execute("key Return");
+            Program.Execute("wait 0.2");
+        }
+    }
 }

@@ -21,21 +21,8 @@ namespace Tests
     /// pause, the reset to the menu, the bunnies' sounds and breeding by place, and the demo's tutorial to its end.
     /// </summary>
     [Collection("Engine")]
-    public class MainSceneOrdersTests : HostRun
+    public class MainSceneOrdersTests : MainSceneRun
     {
-        public override void Dispose()
-        {
-            MainScene.StartTutorial = true;
-            base.Dispose();
-        }
-
-        private void StartMain(bool tutorial)
-        {
-            MainScene.StartTutorial = tutorial;
-            Start("1", 2f);
-        }
-
-        private static T Find<T>(string name) => Pointer.Find(name).GetComponent<T>();
         private static string Shown(string name) => Find<TMP_Text>(name).GetParsedText();
         private static float RigX => Pointer.Find("CameraRig").transform.position.x;
         private static int Ticks(string checklist) => Pointer.Find(checklist).GetComponentsInChildren<Transform>().Count(t => t.name == "ChecklistTick");
@@ -43,20 +30,6 @@ namespace Tests
         private static void Run(params string[] commands)
         {
             foreach (string command in commands) Program.Execute(command);
-        }
-
-        private static void Until(Func<bool> condition, float seconds)
-        {
-            for (float t = 0f; t < seconds && !condition(); t += 0.1f) Engine.Run(0.1f);
-            Assert.True(condition(), "not within " + seconds + " s");
-        }
-
-        /// <summary>Waits for the line beginning so to type out, then passes it with Return, as a player reads it.</summary>
-        private static void PassLine(string beginning)
-        {
-            TMP_Text text = Find<TMP_Text>("DialogueText");
-            Until(() => text.GetParsedText().StartsWith(beginning) && text.maxVisibleCharacters >= text.textInfo.characterCount, 30f);
-            Run("wait 0.3", "key Return", "wait 0.2");
         }
 
         /// <summary>The NAME#N that points at the first bunny of the holder that passes the test.</summary>
@@ -259,9 +232,9 @@ namespace Tests
         {
             StartMain(true);
             // Paquerette: Moko comes, eats the hay, and leaves five droppings to clean.
-            foreach (string line in new[] { "Hello", "Let me", "Moko!", "Moko is hungry" }) PassLine(line);
+            foreach (string line in new[] { "Hello", "Let me", "Moko!", "Moko is hungry" }) PassLine(line, 30f);
             Run("drag Hay TopCenterCage");
-            PassLine("Well fed");
+            PassLine("Well fed", 30f);
             CageController center = Find<CageController>("TopCenterCage");
             Until(() => center.PoosCounter == 5, 3f);
             while (center.PoosCounter > 0)
@@ -271,26 +244,26 @@ namespace Tests
                 Until(() => Physics2D.OverlapPoint(poo, LayerMask.GetMask("MouseInteract")).GetComponentInParent<BunnyController>() == null, 30f);
                 Run("click TopCenterCagePoos/Poo(Clone)");
             }
-            PassLine("Spotless");
-            PassLine("Now let us");
+            PassLine("Spotless", 30f);
+            PassLine("Now let us", 30f);
 
             // The shop: coins, a locked item refused, the brush bought; the brush takes Moko to euphoria.
             Run("click ShopIcon");
-            PassLine("Welcome");
-            PassLine("Here are");
+            PassLine("Welcome", 30f);
+            PassLine("Here are", 30f);
             Run("click CommoditiesUpperShelf/ShopItem(Clone)");
             Assert.Equal(75, InventoryManager.Money);
             Assert.Equal("19", Shown("HayCount"));
             Run("click CommoditiesLowerShelf/ShopItem(Clone)");
             Assert.Equal(0, InventoryManager.Money);
-            PassLine("A fine purchase");
-            PassLine("Let us go back");
+            PassLine("A fine purchase", 30f);
+            PassLine("Let us go back", 30f);
             Run("click BunniesIcon");
-            PassLine("There he is");
-            PassLine("Open the toolbox");
+            PassLine("There he is", 30f);
+            PassLine("Open the toolbox", 30f);
             Run("click ToolboxTab", "drag Brush TopCenterCageBunnies/Bunny(Clone) 2", "drag Brush TopCenterCageBunnies/Bunny(Clone) 4");
-            PassLine("Look at him");
-            PassLine("You have the knack");
+            PassLine("Look at him", 30f);
+            PassLine("You have the knack", 30f);
 
             // The clock slides in and counts down Opheline's 40 s, then slides out.
             RectTransform clock = Find<RectTransform>("Clock"), hand = Find<RectTransform>("ClockHand");
@@ -303,30 +276,30 @@ namespace Tests
             Assert.Equal(640f, clock.anchoredPosition.y, 1);
 
             // Opheline: a bunny of hers for the free cage; Moko joins it and four lop-eared babies are born.
-            foreach (string line in new[] { "Ha!", "I am", "Opheline", "A gift" }) PassLine(line);
+            foreach (string line in new[] { "Ha!", "I am", "Opheline", "A gift" }) PassLine(line, 30f);
             DragBunny("BottomLeftCageBunnies/Bunny(Clone)", "TopLeftCage");
-            PassLine("Good choice");
-            PassLine("Put Moko");
+            PassLine("Good choice", 30f);
+            PassLine("Put Moko", 30f);
             DragBunny("TopCenterCageBunnies/Bunny(Clone)", "TopLeftCage");
             CageController left = Find<CageController>("TopLeftCage");
-            PassLine("Babies");
+            PassLine("Babies", 30f);
             Assert.Equal(4, left.BunniesList.Count(b => !b.IsAdult));
-            PassLine("Clients pay");
+            PassLine("Clients pay", 30f);
 
             // The first order wants a lop-eared baby.
             Run("click OrdersIcon");
-            PassLine("These are the orders");
-            PassLine("Click on the order");
+            PassLine("These are the orders", 30f);
+            PassLine("Click on the order", 30f);
             Run("click OrderNote(Clone)");
-            PassLine("Then choose");
+            PassLine("Then choose", 30f);
             Run("click ConfirmOrderButton");
-            PassLine("The checklist");
-            PassLine("Drag a bunny");
+            PassLine("The checklist", 30f);
+            PassLine("Drag a bunny", 30f);
             DragBunny(BunnyIn("TopLeftCageBunnies", b => !b.IsAdult), "BoxDropZone");
             Run("click ShipButton");
-            PassLine("Shipped");
+            PassLine("Shipped", 30f);
             Run("click CollectRewardButton");
-            PassLine("Not bad");
+            PassLine("Not bad", 30f);
             Assert.Equal(100, InventoryManager.Money);
 
             // Free time: Opheline's straight-eared, sad bunny fills the order that pays in carrots.
@@ -337,11 +310,11 @@ namespace Tests
 
             // The demo's time runs out (the player keeps moving the pointer), then its end: stop here.
             for (int i = 0; i < 12 && !Shown("DialogueText").StartsWith("The day is over"); i++) Run(i % 2 == 0 ? "hover Coin" : "hover MoneyCounter", "wait 25");
-            PassLine("The day is over");
-            PassLine("Do you want");
+            PassLine("The day is over", 30f);
+            PassLine("Do you want", 30f);
             Run("click Stop here");
-            PassLine("Rest well");
-            PassLine("Thank you");
+            PassLine("Rest well", 30f);
+            PassLine("Thank you", 30f);
             Assert.True(Pointer.Find("ClosingCanvas(Clone)").activeInHierarchy);
             Run("wait 2");
             Assert.Equal("Menu", Engine.ActiveScene);

@@ -22,41 +22,11 @@ namespace Tests
     /// saved, or as in the editor without it (the bunnies placed in the cages), each test from a fresh run.
     /// </summary>
     [Collection("Engine")]
-    public class MainSceneTests : HostRun
+    public class MainSceneTests : MainSceneRun
     {
-        public override void Dispose()
-        {
-            MainScene.StartTutorial = true;
-            base.Dispose();
-        }
-
-        private void StartMain(bool tutorial)
-        {
-            MainScene.StartTutorial = tutorial;
-            Program.Start("1", persistentPath);
-            Program.Execute("wait 2");
-        }
-
-        private static T Find<T>(string name) => Pointer.Find(name).GetComponent<T>();
         private static new string Text(string name) => Find<TMP_Text>(name).GetParsedText();
         private static CageController Cage(string name) => Find<CageController>(name);
         private static float Fill(string gauge) => ((RectTransform)Pointer.Find(gauge + "GaugeFill").transform).sizeDelta.y / 200f;
-
-        private static void Until(Func<bool> condition, float seconds)
-        {
-            for (float t = 0f; t < seconds && !condition(); t += 0.1f) Engine.Run(0.1f);
-            Assert.True(condition(), "not within " + seconds + " s");
-        }
-
-        /// <summary>Lets the line (the one beginning so, if given) type out, then passes it with Return, as a player reads it.</summary>
-        private static void PassLine(string beginning = "")
-        {
-            TMP_Text text = Find<TMP_Text>("DialogueText");
-            Until(() => text.text.Length > 0 && text.GetParsedText().StartsWith(beginning) && text.maxVisibleCharacters >= text.textInfo.characterCount, 5f);
-            Program.Execute("wait 0.3");
-            Program.Execute("key Return");
-            Program.Execute("wait 0.2");
-        }
 
         /// <summary>
         /// Clicks the cage's first poo once no bunny stands over it (a click there would pick the bunny up), as a
