@@ -28,6 +28,8 @@ namespace Tests
 
         private static void NewRun()
         {
+            // The same draws each run, so the bunnies walk and breed alike whichever tests ran before.
+            UnityEngine.Random.InitState(1);
             foreach (GameObject root in Engine.RootObjects().ToArray()) Object.DestroyImmediate(root);
             Addressables.Clear();
             const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
