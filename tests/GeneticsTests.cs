@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Bunnies;
 using Bunnies.SubControllers;
 using Bunnies.Visuals.BodyParts.Ears;
@@ -15,6 +14,7 @@ using Genetics.Diversity.ValueGene;
 using Genetics.Diversity.Vector2Gene;
 using Genetics.PhenotypeBuilders;
 using Genetics.Reproduction;
+using Host;
 using Orders.Requirements.Types;
 using UnityEngine;
 using Xunit;
@@ -24,19 +24,8 @@ namespace Tests
     [Collection("Engine")]
     public class GeneticsTests
     {
-        /// <summary>
-        /// An asset of type T with its serialized fields set as the editor would, given as name/value pairs.
-        /// </summary>
-        private static T Asset<T>(params object[] fields) where T : ScriptableObject
-        {
-            T asset = ScriptableObject.CreateInstance<T>();
-            for (int i = 0; i < fields.Length; i += 2)
-                typeof(T).GetField((string)fields[i], BindingFlags.NonPublic | BindingFlags.Instance).SetValue(asset, fields[i + 1]);
-            return asset;
-        }
-
         private static EarsShapeAllele Ears(EarsShapeAlleleType type, bool isLop) =>
-            Asset<EarsShapeAllele>("type", type, "bunnyEarsPack", Asset<BunnyEarsPack>("isLop", isLop));
+            Make.Asset<EarsShapeAllele>("", "type", type, "bunnyEarsPack", Make.Asset<BunnyEarsPack>("", "isLop", isLop));
 
         /// <summary>
         /// A genome of fresh alleles; the ears gene and the first texture layer's genes may be given.
@@ -45,19 +34,19 @@ namespace Tests
             BoolGene textureIncrementGene = null, TextureGene texture1Gene = null, ValueGene zoomGene = null, ValueGene rotationGene = null,
             Vector2Gene offsetGene = null, HeadShapeGene headShapeGene = null, FaceShapeGene faceShapeGene = null)
         {
-            ColorGene NewColor() => new(Asset<ColorAllele>(), Asset<ColorAllele>());
-            ValueGene NewValue() => new(Asset<ValueAllele>(), Asset<ValueAllele>());
-            TextureGene NewTexture() => new(Asset<TextureAllele>(), Asset<TextureAllele>());
-            Vector2Gene NewOffset() => new(Asset<Vector2Allele>(), Asset<Vector2Allele>());
+            ColorGene NewColor() => new(Make.Asset<ColorAllele>(""), Make.Asset<ColorAllele>(""));
+            ValueGene NewValue() => new(Make.Asset<ValueAllele>(""), Make.Asset<ValueAllele>(""));
+            TextureGene NewTexture() => new(Make.Asset<TextureAllele>(""), Make.Asset<TextureAllele>(""));
+            Vector2Gene NewOffset() => new(Make.Asset<Vector2Allele>(""), Make.Asset<Vector2Allele>(""));
 
             Genome genome = ScriptableObject.CreateInstance<Genome>();
             genome.Init(colorGene ?? NewColor(), colorControlGene ?? NewValue(),
-                textureIncrementGene ?? new BoolGene(Asset<BoolAllele>(), Asset<BoolAllele>()),
+                textureIncrementGene ?? new BoolGene(Make.Asset<BoolAllele>(""), Make.Asset<BoolAllele>("")),
                 texture1Gene ?? NewTexture(), NewTexture(), NewColor(), NewColor(), NewValue(), NewValue(),
                 zoomGene ?? NewValue(), NewValue(), rotationGene ?? NewValue(), NewValue(), offsetGene ?? NewOffset(), NewOffset(),
                 earsShapeGene ?? new EarsShapeGene(Ears(EarsShapeAlleleType.Long, false), Ears(EarsShapeAlleleType.Small, false)),
-                headShapeGene ?? new HeadShapeGene(Asset<HeadShapeAllele>(), Asset<HeadShapeAllele>()),
-                faceShapeGene ?? new FaceShapeGene(Asset<FaceShapeAllele>(), Asset<FaceShapeAllele>()));
+                headShapeGene ?? new HeadShapeGene(Make.Asset<HeadShapeAllele>(""), Make.Asset<HeadShapeAllele>("")),
+                faceShapeGene ?? new FaceShapeGene(Make.Asset<FaceShapeAllele>(""), Make.Asset<FaceShapeAllele>("")));
             return genome;
         }
 
@@ -103,20 +92,20 @@ namespace Tests
         {
             Texture2D textureA = new Texture2D(1, 1), textureB = new Texture2D(1, 1);
             Sprite headA = Sprite.Blank("headA"), headC = Sprite.Blank("headC");
-            BunnyFacesPack facesB = Asset<BunnyFacesPack>(), facesC = Asset<BunnyFacesPack>();
+            BunnyFacesPack facesB = Make.Asset<BunnyFacesPack>(""), facesC = Make.Asset<BunnyFacesPack>("");
             EarsShapeAllele lop = Ears(EarsShapeAlleleType.Lop, true);
 
             Genome genome = NewGenome(
                 new EarsShapeGene(Ears(EarsShapeAlleleType.Long, false), lop),
-                new ColorGene(Asset<ColorAllele>("color", Color.red), Asset<ColorAllele>("color", Color.blue)),
-                new ValueGene(Asset<ValueAllele>("value", 1f), Asset<ValueAllele>("value", 0.5f)),
-                new BoolGene(Asset<BoolAllele>("value", true), Asset<BoolAllele>("value", false)),
-                new TextureGene(Asset<TextureAllele>("type", TextureAlleleType.B, "texture", textureB), Asset<TextureAllele>("type", TextureAlleleType.A, "texture", textureA)),
-                new ValueGene(Asset<ValueAllele>("value", 1f), Asset<ValueAllele>("value", 2f)),
-                new ValueGene(Asset<ValueAllele>("value", 10f), Asset<ValueAllele>("value", 30f)),
-                new Vector2Gene(Asset<Vector2Allele>("value", Vector2.zero), Asset<Vector2Allele>("value", new Vector2(2f, 4f))),
-                new HeadShapeGene(Asset<HeadShapeAllele>("type", HeadShapeAlleleType.A, "sprite", headA), Asset<HeadShapeAllele>("type", HeadShapeAlleleType.C, "sprite", headC)),
-                new FaceShapeGene(Asset<FaceShapeAllele>("type", FaceShapeAlleleType.C, "bunnyFacesPack", facesC), Asset<FaceShapeAllele>("type", FaceShapeAlleleType.B, "bunnyFacesPack", facesB)));
+                new ColorGene(Make.Asset<ColorAllele>("", "color", Color.red), Make.Asset<ColorAllele>("", "color", Color.blue)),
+                new ValueGene(Make.Asset<ValueAllele>("", "value", 1f), Make.Asset<ValueAllele>("", "value", 0.5f)),
+                new BoolGene(Make.Asset<BoolAllele>("", "value", true), Make.Asset<BoolAllele>("", "value", false)),
+                new TextureGene(Make.Asset<TextureAllele>("", "type", TextureAlleleType.B, "texture", textureB), Make.Asset<TextureAllele>("", "type", TextureAlleleType.A, "texture", textureA)),
+                new ValueGene(Make.Asset<ValueAllele>("", "value", 1f), Make.Asset<ValueAllele>("", "value", 2f)),
+                new ValueGene(Make.Asset<ValueAllele>("", "value", 10f), Make.Asset<ValueAllele>("", "value", 30f)),
+                new Vector2Gene(Make.Asset<Vector2Allele>("", "value", Vector2.zero), Make.Asset<Vector2Allele>("", "value", new Vector2(2f, 4f))),
+                new HeadShapeGene(Make.Asset<HeadShapeAllele>("", "type", HeadShapeAlleleType.A, "sprite", headA), Make.Asset<HeadShapeAllele>("", "type", HeadShapeAlleleType.C, "sprite", headC)),
+                new FaceShapeGene(Make.Asset<FaceShapeAllele>("", "type", FaceShapeAlleleType.C, "bunnyFacesPack", facesC), Make.Asset<FaceShapeAllele>("", "type", FaceShapeAlleleType.B, "bunnyFacesPack", facesB)));
 
             GenomeExpressionData expression = genome.ExpressionData;
 

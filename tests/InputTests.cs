@@ -1,10 +1,10 @@
 using System;
 using System.IO;
-using System.Reflection;
 using Bunnies.Poo;
 using Cages;
 using Inputs;
 using Inputs.MouseInteractions;
+using Host;
 using Inventory.Items.CameraItem;
 using Managers;
 using Tools;
@@ -67,10 +67,10 @@ namespace Tests
                 pooObject = new GameObject("Poo") { layer = MouseInteractLayer };
                 pooObject.AddComponent<BoxCollider2D>();
                 poo = pooObject.AddComponent<PooController>();
-                Set(poo, "poo", pooObject);
-                Set(poo, "pooHoveringListener", pooObject.AddComponent<MouseInteractionHandler>());
-                Set(poo, "pooSpriteRenderer", pooObject.AddComponent<SpriteRenderer>());
-                Set(poo, "pooSpritesDuo", ScriptableObject.CreateInstance<PooSpritesDuo>());
+                Make.Set(poo, "poo", pooObject);
+                Make.Set(poo, "pooHoveringListener", pooObject.AddComponent<MouseInteractionHandler>());
+                Make.Set(poo, "pooSpriteRenderer", pooObject.AddComponent<SpriteRenderer>());
+                Make.Set(poo, "pooSpritesDuo", ScriptableObject.CreateInstance<PooSpritesDuo>());
             });
             poo.SetCageController(cage);
             MouseInteractionsManager.Initialize();
@@ -135,19 +135,19 @@ namespace Tests
                 uiObject = new GameObject("UI");
                 UIController ui = uiObject.AddComponent<UIController>();
                 RaycastBlockCanvasController blocker = uiObject.AddComponent<RaycastBlockCanvasController>();
-                Set(blocker, "raycastBlockCanvas", uiObject.AddComponent<Canvas>());
-                Set(blocker, "button", Child<ButtonController>(uiObject, "Blocker"));
+                Make.Set(blocker, "raycastBlockCanvas", uiObject.AddComponent<Canvas>());
+                Make.Set(blocker, "button", Child<ButtonController>(uiObject, "Blocker"));
                 photoController = uiObject.AddComponent<PhotoController>();
                 foreach (string image in new[] { "photo", "envelopeForeground", "envelopeBackground", "flash" })
                 {
-                    Set(photoController, image, Child<Image>(uiObject, image));
+                    Make.Set(photoController, image, Child<Image>(uiObject, image));
                 }
-                Set(photoController, "animator", Child<Animator>(uiObject, "Envelope"));
-                Set(photoController, "envelopeContentAnimator", Child<Animator>(uiObject, "Content"));
-                Set(photoController, "canvasGroup", uiObject.AddComponent<CanvasGroup>());
-                Set(photoController, "exitButton", Child<ButtonController>(uiObject, "Exit"));
-                Set(ui, "photoController", photoController);
-                Set(ui, "raycastBlockCanvasController", blocker);
+                Make.Set(photoController, "animator", Child<Animator>(uiObject, "Envelope"));
+                Make.Set(photoController, "envelopeContentAnimator", Child<Animator>(uiObject, "Content"));
+                Make.Set(photoController, "canvasGroup", uiObject.AddComponent<CanvasGroup>());
+                Make.Set(photoController, "exitButton", Child<ButtonController>(uiObject, "Exit"));
+                Make.Set(ui, "photoController", photoController);
+                Make.Set(ui, "raycastBlockCanvasController", blocker);
                 SetStatic("UIController", ui);
             });
             uiObject.transform.Find("photo").GetComponent<Image>().material = new Material((Shader)null);
@@ -187,22 +187,6 @@ namespace Tests
             return child.AddComponent<T>();
         }
 
-        /// <summary>
-        /// Sets a serialized field as the scene would.
-        /// </summary>
-        private static void Set(object target, string fieldName, object value)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (field != null)
-                {
-                    field.SetValue(target, value);
-                    return;
-                }
-            }
-            throw new ArgumentException(fieldName);
-        }
 
         private static void SetStatic(string propertyName, object value)
         {

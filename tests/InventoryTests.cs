@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Host;
 using Inventory;
 using Inventory.Food;
 using Inventory.Tabs;
@@ -80,8 +81,8 @@ namespace Tests
             Engine.Build(() =>
             {
                 foreach (InventoryStoreType store in Enum.GetValues(typeof(InventoryStoreType)))
-                    Set(tabs, store.ToString().ToLower(), Tab(store));
-                Set(new GameObject("Tabs").AddComponent<TabButtonsGroupController>(), "tabButtonControllersList", tabs);
+                    Make.Set(tabs, store.ToString().ToLower(), Tab(store));
+                Make.Set(new GameObject("Tabs").AddComponent<TabButtonsGroupController>(), "tabButtonControllersList", tabs);
             });
 
             Click(tabs[InventoryStoreType.Food].gameObject);
@@ -109,7 +110,7 @@ namespace Tests
         {
             FoodInventoryItem item = ScriptableObject.CreateInstance<FoodInventoryItem>();
             item.name = "Hay";
-            Set(item, "basePrice", price);
+            Make.Set(item, "basePrice", price);
             return item;
         }
 
@@ -120,13 +121,13 @@ namespace Tests
             {
                 icon = new GameObject("ShopItem").AddComponent<ShopItemController>();
                 var priceTag = new GameObject("PriceTag").AddComponent<ShopPriceTagController>();
-                Set(priceTag, "coinImage", new GameObject("Coin").AddComponent<Image>());
-                Set(priceTag, "priceTag", new GameObject("Price").AddComponent<TextMeshProUGUI>());
-                Set(icon, "priceTag", new GameObject("PriceText").AddComponent<TextMeshProUGUI>());
-                Set(icon, "priceTagController", priceTag);
-                Set(icon, "itemImage", new GameObject("Item").AddComponent<Image>());
-                Set(icon, "selectionBackgroundTransform", new GameObject("Background").transform);
-                Set(icon, "selectionBackgroundImage", new GameObject("BackgroundImage").AddComponent<Image>());
+                Make.Set(priceTag, "coinImage", new GameObject("Coin").AddComponent<Image>());
+                Make.Set(priceTag, "priceTag", new GameObject("Price").AddComponent<TextMeshProUGUI>());
+                Make.Set(icon, "priceTag", new GameObject("PriceText").AddComponent<TextMeshProUGUI>());
+                Make.Set(icon, "priceTagController", priceTag);
+                Make.Set(icon, "itemImage", new GameObject("Item").AddComponent<Image>());
+                Make.Set(icon, "selectionBackgroundTransform", new GameObject("Background").transform);
+                Make.Set(icon, "selectionBackgroundImage", new GameObject("BackgroundImage").AddComponent<Image>());
             });
             icon.Initialize(item, shop);
             return icon;
@@ -136,12 +137,12 @@ namespace Tests
         {
             var gameObject = new GameObject(store + "Tab");
             var tab = gameObject.AddComponent<TabButtonController>();
-            Set(tab, "inventoryStore", store);
-            Set(tab, "button", gameObject.AddComponent<ButtonController>());
+            Make.Set(tab, "inventoryStore", store);
+            Make.Set(tab, "button", gameObject.AddComponent<ButtonController>());
             var panel = new GameObject(store + "Panel");
             panel.transform.SetParent(gameObject.transform);
-            Set(tab, "storePanel", panel);
-            Set(tab, "arrow", new GameObject(store + "Arrow"));
+            Make.Set(tab, "storePanel", panel);
+            Make.Set(tab, "arrow", new GameObject(store + "Arrow"));
             return tab;
         }
 
@@ -163,13 +164,13 @@ namespace Tests
         {
             LocationsManager.Initialize();
             Order order = ScriptableObject.CreateInstance<Order>();
-            Set(order, "orderReward", reward);
+            Make.Set(order, "orderReward", reward);
             UIController ui = Asleep<UIController>();
             OrdersCanvasController ordersCanvas = Asleep<OrdersCanvasController>();
-            Set(ui, "ordersCanvasController", ordersCanvas);
-            Set(ui, "backButtonIconController", Asleep<BackButtonIconController>());
-            Set(ordersCanvas, "orderPrecisionsController", Asleep<OrderPrecisionsController>());
-            Set(ordersCanvas, "orderRewardPopupController", Asleep<OrderRewardPopupController>());
+            Make.Set(ui, "ordersCanvasController", ordersCanvas);
+            Make.Set(ui, "backButtonIconController", Asleep<BackButtonIconController>());
+            Make.Set(ordersCanvas, "orderPrecisionsController", Asleep<OrderPrecisionsController>());
+            Make.Set(ordersCanvas, "orderRewardPopupController", Asleep<OrderRewardPopupController>());
             var locationIcons = new LocationsListOfLocationIconControllers();
             Engine.Build(() =>
             {
@@ -178,13 +179,13 @@ namespace Tests
                 {
                     var icon = new GameObject(location + "Icon").AddComponent<LocationIconController>();
                     icon.transform.SetParent(group.transform);
-                    Set(icon, "image", icon.gameObject.AddComponent<Image>());
-                    Set(locationIcons, location, icon);
+                    Make.Set(icon, "image", icon.gameObject.AddComponent<Image>());
+                    Make.Set(locationIcons, location, icon);
                 }
             });
             var locationIconExtension = Asleep<LocationIconExtensionController>();
-            Set(locationIconExtension, "locationIconControllers", locationIcons);
-            Set(ui, "locationIconExtensionController", locationIconExtension);
+            Make.Set(locationIconExtension, "locationIconControllers", locationIcons);
+            Make.Set(ui, "locationIconExtensionController", locationIconExtension);
             typeof(GameManager).GetProperty(nameof(GameManager.UIController)).SetValue(null, ui);
             GameManager.BoxOrderController = Asleep<BoxOrderController>();
             new OrdersController();
@@ -213,21 +214,5 @@ namespace Tests
         private static void Click(GameObject target) =>
             EventSystem.Execute<IPointerClickHandler>(target, handler => handler.OnPointerClick(new PointerEventData(null)));
 
-        /// <summary>
-        /// Fills a serialized field, as the scene or the asset would.
-        /// </summary>
-        private static void Set(object target, string field, object value)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo fieldInfo = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (fieldInfo != null)
-                {
-                    fieldInfo.SetValue(target, value);
-                    return;
-                }
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
-        }
     }
 }

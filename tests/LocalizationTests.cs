@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
+using Host;
 using Inventory;
 using Localization;
 using Managers;
@@ -70,15 +70,6 @@ namespace Tests
             return table;
         }
 
-        protected static void Set(object target, string field, object value)
-        {
-            for (Type t = target.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new ArgumentException(field);
-        }
 
         protected T Add<T>(string name, Transform parent = null) where T : Component
         {
@@ -107,8 +98,8 @@ namespace Tests
             {
                 text = Add<TextMeshProUGUI>("LocalizedText");
                 var updater = text.gameObject.AddComponent<UILocalizationUpdater>();
-                Set(updater, "textComponentToUpdate", text);
-                Set(updater, "dictionaryKey", key);
+                Make.Set(updater, "textComponentToUpdate", text);
+                Make.Set(updater, "dictionaryKey", key);
             });
             return text;
         }
@@ -125,11 +116,11 @@ namespace Tests
             Engine.Build(() =>
             {
                 options = Add<OptionsController>("Options");
-                Set(options, "languageDropdownPilot", Dropdown<LanguageDropdownPilot>("LanguageDropdown", options.transform));
-                Set(options, "resolutionDropdownPilot", Dropdown<ResolutionDropdownPilot>("ResolutionDropdown", options.transform));
-                Set(options, "fullscreenCheckbox", Checkbox(options.transform));
+                Make.Set(options, "languageDropdownPilot", Dropdown<LanguageDropdownPilot>("LanguageDropdown", options.transform));
+                Make.Set(options, "resolutionDropdownPilot", Dropdown<ResolutionDropdownPilot>("ResolutionDropdown", options.transform));
+                Make.Set(options, "fullscreenCheckbox", Checkbox(options.transform));
                 foreach (string slider in new[] { "masterVolumeSlider", "fxVolumeSlider", "musicVolumeSlider", "voicesVolumeSlider" })
-                    Set(options, slider, Add<Slider>(slider, options.transform));
+                    Make.Set(options, slider, Add<Slider>(slider, options.transform));
             });
             return options;
         }
@@ -137,8 +128,8 @@ namespace Tests
         protected CheckboxController Checkbox(Transform parent)
         {
             var checkbox = Add<CheckboxController>("FullscreenCheckbox", parent);
-            Set(checkbox, "button", checkbox.gameObject.AddComponent<ButtonController>());
-            Set(checkbox, "checkboxImage", checkbox.gameObject.AddComponent<Image>());
+            Make.Set(checkbox, "button", checkbox.gameObject.AddComponent<ButtonController>());
+            Make.Set(checkbox, "checkboxImage", checkbox.gameObject.AddComponent<Image>());
             return checkbox;
         }
 
@@ -151,16 +142,16 @@ namespace Tests
             var element = Engine.MakeAsset(new GameObject("Option")).AddComponent<DropdownElement>();
             var elementText = element.gameObject.AddComponent<TextMeshProUGUI>();
             var fontUpdater = element.gameObject.AddComponent<FontUpdater>();
-            Set(fontUpdater, "textComponentToUpdate", elementText);
-            Set(element, "button", element.gameObject.AddComponent<ButtonController>());
-            Set(element, "textComponent", elementText);
-            Set(element, "fontUpdater", fontUpdater);
-            Set(dropdownParent, "headButton", Button("Head", dropdownParent.transform));
-            Set(dropdownParent, "headTextComponent", Add<TextMeshProUGUI>("HeadText", dropdownParent.transform));
-            Set(dropdownParent, "optionsList", optionsList.gameObject);
-            Set(dropdownParent, "optionsParent", optionsList);
-            Set(dropdownParent, "dropdownElementPrefab", element);
-            Set(pilot, "dropdownParent", dropdownParent);
+            Make.Set(fontUpdater, "textComponentToUpdate", elementText);
+            Make.Set(element, "button", element.gameObject.AddComponent<ButtonController>());
+            Make.Set(element, "textComponent", elementText);
+            Make.Set(element, "fontUpdater", fontUpdater);
+            Make.Set(dropdownParent, "headButton", Button("Head", dropdownParent.transform));
+            Make.Set(dropdownParent, "headTextComponent", Add<TextMeshProUGUI>("HeadText", dropdownParent.transform));
+            Make.Set(dropdownParent, "optionsList", optionsList.gameObject);
+            Make.Set(dropdownParent, "optionsParent", optionsList);
+            Make.Set(dropdownParent, "dropdownElementPrefab", element);
+            Make.Set(pilot, "dropdownParent", dropdownParent);
             return pilot;
         }
     }

@@ -11,8 +11,6 @@ namespace UnityEngine
         public float normalizedTime { get; internal set; }
         public float length => 1f;
         public bool IsName(string name) => hash == Animator.StringToHash(name);
-        public int shortNameHash => hash;
-        public int fullPathHash => hash;
     }
 
     public class Animator : Behaviour
@@ -34,13 +32,10 @@ namespace UnityEngine
         public float GetFloat(string name) => GetFloat(StringToHash(name));
         public void SetInteger(int id, int value) => parameters[id] = value;
         public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
-        public int GetInteger(int id) => parameters.TryGetValue(id, out object v) && v is int i ? i : 0;
         public void SetTrigger(int id) => parameters[id] = "trigger";
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void ResetTrigger(int id) => parameters.Remove(id);
         public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-        /// <summary>Whether a trigger was set and not yet reset (the host reads it).</summary>
-        public bool IsTriggerSet(string name) => parameters.TryGetValue(StringToHash(name), out object v) && v is string;
         public void Play(string stateName) => Play(StringToHash(stateName));
         public void Play(int stateHash) { state.hash = stateHash; foreach (var b in behaviours) b.OnStateEnter(this, state, 0); }
         public void Play(string stateName, int layer, float normalizedTime) { Play(stateName); state.normalizedTime = normalizedTime; }
@@ -49,13 +44,11 @@ namespace UnityEngine
         public T[] GetBehaviours<T>() where T : StateMachineBehaviour => behaviours.FindAll(b => b is T).ConvertAll(b => (T)b).ToArray();
         /// <summary>Adds a behaviour to the animator's states (what the animator controller asset would hold).</summary>
         public T AddBehaviour<T>() where T : StateMachineBehaviour, new() { var b = new T(); behaviours.Add(b); return b; }
-        public void Rebind() => parameters.Clear();
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 }

@@ -9,23 +9,18 @@ using Newtonsoft.Json;
 namespace UnityEngine
 {
     public enum RuntimePlatform { WindowsPlayer = 2, LinuxPlayer = 13 }
-    public enum SystemLanguage { English = 10, French = 14, Unknown = 43 }
 
     public static class Application
     {
         public static string dataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Data");
         public static string persistentDataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "PersistentData");
-        public static bool isEditor => false;
         public static bool isPlaying => true;
         public static string version { get; set; } = "1.0";
         public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static int targetFrameRate { get; set; } = -1;
         public static void OpenURL(string url) => Engine.Log("[open] " + url);
         public static void Quit() => Engine.Quit();
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Debug
     {
@@ -84,16 +79,8 @@ namespace UnityEngine
         }
         public static bool GetKeyUp(KeyCode key) => !held.Contains(key) && wasHeld.Contains(key);
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static bool GetButton(string name) => buttons.Contains(name);
-        public static bool GetButtonDown(string name) => buttons.Contains(name) && !wasButtons.Contains(name);
-        public static bool GetButtonUp(string name) => !buttons.Contains(name) && wasButtons.Contains(name);
         public static bool anyKey => held.Count > 0 || buttons.Count > 0;
-        public static bool anyKeyDown
-        {
-            get { foreach (KeyCode k in held) if (!wasHeld.Contains(k)) return true; return false; }
-        }
         internal static void EndFrame()
         {
             wasHeld.Clear(); wasHeld.UnionWith(held);
@@ -122,12 +109,6 @@ namespace UnityEngine
         public static int height { get; private set; } = 1080;
         public static bool fullScreen { get; set; } = true;
         public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
-        public static Resolution currentResolution => new Resolution { width = width, height = height };
-        public static Resolution[] resolutions { get; set; } =
-        {
-            new Resolution { width = 1280, height = 720 }, new Resolution { width = 1600, height = 900 },
-            new Resolution { width = 1920, height = 1080 }
-        };
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
         public static void SetResolution(int w, int h, FullScreenMode mode) { width = w; height = h; fullScreenMode = mode; fullScreen = mode != FullScreenMode.Windowed; }
     }
@@ -171,13 +152,9 @@ namespace UnityEngine
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values));
         }
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void SetInt(string key, int value) => Set(key, value);
         public static void SetFloat(string key, float value) => Set(key, value);
-        public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) ? Convert.ToInt32(v) : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out object v) ? Convert.ToSingle(v) : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) ? Convert.ToString(v) : defaultValue;
     }
 }

@@ -7,15 +7,11 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum TextureFormat { ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
 
     public class Texture : Object
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
 
     public class Texture2D : Texture
@@ -27,10 +23,6 @@ namespace UnityEngine
             this.width = width; this.height = height;
             pixels = new Color[width * height];
         }
-        public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
-        public void SetPixel(int x, int y, Color c) => pixels[y * width + x] = c;
-        public Color[] GetPixels() => (Color[])pixels.Clone();
-        public void SetPixels(Color[] colors) => pixels = (Color[])colors.Clone();
         /// <summary>Copies a block of the screen; with no renderer the screen is blank, so the pixels turn clear.</summary>
         public void ReadPixels(Rect source, int destX, int destY)
         {
@@ -40,20 +32,12 @@ namespace UnityEngine
         public void Apply() { }
         /// <summary>Encodes the pixels as an uncompressed PNG.</summary>
         public byte[] EncodeToPNG() => Png.Encode(width, height, pixels);
-        public bool LoadImage(byte[] data)
-        {
-            (int w, int h, Color[] p) = Png.Decode(data);
-            if (p == null) return false;
-            width = w; height = h; pixels = p;
-            return true;
-        }
     }
 
     public class RenderTexture : Texture
     {
         public static RenderTexture active { get; set; }
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        public void Release() { }
     }
 
     public class Sprite : Object
@@ -98,11 +82,9 @@ namespace UnityEngine
         public Color GetColor(int id) => properties.TryGetValue(id, out object v) ? (Color)v : Color.clear;
         public void SetVector(int id, Vector4 value) => properties[id] = value;
         public void SetVector(string name, Vector4 value) => SetVector(Shader.PropertyToID(name), value);
-        public Vector4 GetVector(int id) => properties.TryGetValue(id, out object v) ? (Vector4)v : new Vector4();
         public void SetTexture(int id, Texture value) => properties[id] = value;
         public void SetTexture(string name, Texture value) => SetTexture(Shader.PropertyToID(name), value);
         public Texture GetTexture(int id) => properties.TryGetValue(id, out object v) ? (Texture)v : null;
-        public bool HasProperty(int id) => properties.ContainsKey(id);
     }
 
     public class RuntimeAnimatorController : Object { }
@@ -138,8 +120,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
         public SpriteMaskInteraction maskInteraction { get; set; }
         public Vector2 size { get; set; } = Vector2.one;
     }
@@ -157,7 +137,6 @@ namespace UnityEngine
         public void Clear() { }
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2 }
 
     public class Camera : Behaviour
     {
@@ -168,10 +147,7 @@ namespace UnityEngine
         public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         public Color backgroundColor { get; set; }
-        public int cullingMask { get; set; } = -1;
         public RenderTexture targetTexture { get; set; }
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
         public float aspect => (float)Screen.width / Screen.height;
         public void Render() { }
 
@@ -187,7 +163,6 @@ namespace UnityEngine
             Vector3 p = transform.position;
             return new Vector3(p.x + (screen.x - Screen.width / 2f) / unit, p.y + (screen.y - Screen.height / 2f) / unit, p.z + screen.z);
         }
-        public Vector3 ScreenToViewportPoint(Vector3 screen) => new Vector3(screen.x / Screen.width, screen.y / Screen.height, screen.z);
     }
 
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
@@ -200,7 +175,6 @@ namespace UnityEngine
         public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
         public bool overrideSorting { get; set; }
-        public float scaleFactor { get; set; } = 1f;
     }
 
     public class CanvasGroup : Behaviour
@@ -213,7 +187,6 @@ namespace UnityEngine
     public struct SortingLayer
     {
         public static int NameToID(string name) => Shader.PropertyToID("SortingLayer/" + name);
-        public static int GetLayerValueFromName(string name) => NameToID(name);
     }
 }
 

@@ -18,20 +18,15 @@ namespace UnityEngine
         private bool playing;
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
         public bool isPlaying => playing && clip != null && (loop || Time.unscaledTime - startedAt < clip.length);
         public void Play() { playing = true; startedAt = Time.unscaledTime; }
         public void PlayDelayed(float delay) { playing = true; startedAt = Time.unscaledTime + delay; }
-        public void PlayOneShot(AudioClip oneShot) { }
-        public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
         public void Stop() => playing = false;
         public void Pause() => playing = false;
-        public void UnPause() => playing = true;
     }
 
     public class AudioListener : Behaviour

@@ -16,11 +16,8 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float realtimeSinceStartup => unscaledTime;
-        public static int frameCount { get; internal set; }
     }
 
     public class YieldInstruction { }
@@ -78,8 +75,6 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
         public static string ActiveScene { get; private set; } = "";
         public static int ActiveSceneIndex => sceneNames.IndexOf(ActiveScene);
-        /// <summary>Runs once per frame before the scripts' updates (the host feeds input there).</summary>
-        public static event Action BeforeFrame = delegate { };
 
         #region SCENES
         /// <summary>Registers the code that builds a scene, by build index order, under its name.</summary>
@@ -392,12 +387,9 @@ namespace UnityEngine
         /// <summary>Runs one frame of dt seconds of real time.</summary>
         public static void Step(float dt)
         {
-            Time.unscaledDeltaTime = dt;
             Time.unscaledTime += dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.frameCount++;
-            BeforeFrame();
             // The scripts running as the frame begins; those made during the frame start on the next one.
             MonoBehaviour[] running = Running().ToArray();
             foreach (MonoBehaviour b in running)

@@ -8,7 +8,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -16,9 +15,7 @@ namespace UnityEngine
         private readonly int instanceId = ++nextId;
         internal bool destroyed;
         public string name { get; set; } = "";
-        public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() => instanceId;
         public override string ToString() => name;
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
         public override int GetHashCode() => instanceId;
@@ -197,8 +194,6 @@ namespace UnityEngine
             yield return new WaitForSeconds(time);
             GetType().GetMethod(methodName, Engine.AnyInstance)?.Invoke(this, null);
         }
-        public void CancelInvoke() => StopAllCoroutines();
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object

@@ -1,5 +1,5 @@
-// Part of the UnityEngine stand-in: the PNG files that Texture2D.EncodeToPNG writes and LoadImage reads
-// (8-bit RGBA, no interlacing), made with the runtime's zlib.
+// Part of the UnityEngine stand-in: the PNG files that Texture2D.EncodeToPNG writes (8-bit RGBA, no
+// interlacing), made with the runtime's zlib.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -36,34 +36,6 @@ namespace UnityEngine
             return png.ToArray();
         }
 
-        public static (int, int, Color[]) Decode(byte[] png)
-        {
-            if (png == null || png.Length < 8 || !png.AsSpan(0, 8).SequenceEqual(Signature)) return (0, 0, null);
-            int width = 0, height = 0, pos = 8;
-            var idat = new MemoryStream();
-            while (pos + 8 <= png.Length)
-            {
-                int length = ReadInt(png, pos);
-                string type = Encoding.ASCII.GetString(png, pos + 4, 4);
-                if (type == "IHDR") { width = ReadInt(png, pos + 8); height = ReadInt(png, pos + 12); }
-                if (type == "IDAT") idat.Write(png, pos + 8, length);
-                pos += 12 + length;
-            }
-            idat.Position = 0;
-            var raw = new MemoryStream();
-            using (var z = new ZLibStream(idat, CompressionMode.Decompress)) z.CopyTo(raw);
-            byte[] bytes = raw.ToArray();
-            var pixels = new Color[width * height];
-            int stride = width * 4 + 1;
-            for (int row = 0; row < height; row++)
-                for (int x = 0; x < width; x++)
-                {
-                    int i = row * stride + 1 + x * 4;
-                    pixels[(height - 1 - row) * width + x] = new Color(bytes[i] / 255f, bytes[i + 1] / 255f, bytes[i + 2] / 255f, bytes[i + 3] / 255f);
-                }
-            return (width, height, pixels);
-        }
-
         private static void Chunk(Stream s, string type, byte[] data)
         {
             var length = new byte[4];
@@ -89,6 +61,5 @@ namespace UnityEngine
         }
 
         private static void WriteInt(byte[] b, int at, int v) { b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v; }
-        private static int ReadInt(byte[] b, int at) => (b[at] << 24) | (b[at + 1] << 16) | (b[at + 2] << 8) | b[at + 3];
     }
 }

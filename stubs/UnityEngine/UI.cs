@@ -22,7 +22,6 @@ namespace UnityEngine.EventSystems
         public GameObject pointerEnter { get; set; }
         public GameObject pointerDrag { get; set; }
         public GameObject pointerPress { get; set; }
-        public int clickCount { get; set; } = 1;
         public bool dragging { get; set; }
     }
 
@@ -42,7 +41,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get; set; }
         public GameObject currentSelectedGameObject { get; private set; }
         public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
-        public bool IsPointerOverGameObject() => false;
 
         /// <summary>Runs the handler of type T on the object, or on its nearest parent that has one; returns that object.</summary>
         public static GameObject Execute<T>(GameObject target, Action<T> handler) where T : IEventSystemHandler
@@ -70,13 +68,10 @@ namespace UnityEngine.UI
         public bool raycastTarget { get; set; } = true;
         public virtual Material material { get; set; }
         public RectTransform rectTransform => transform as RectTransform;
-        public void SetAllDirty() { }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => color = new Color(color.r, color.g, color.b, alpha);
     }
 
     public class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
     }
 
     public class Image : MaskableGraphic
@@ -84,14 +79,7 @@ namespace UnityEngine.UI
         public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite { get; set; }
         public Type type { get; set; }
-        public float fillAmount { get; set; } = 1f;
-        public bool preserveAspect { get; set; }
         public void SetNativeSize() { }
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture { get; set; }
     }
 
     public class Selectable : UIBehaviour
@@ -133,7 +121,6 @@ namespace UnityEngine.UI
             get => maxValue == minValue ? 0f : (value - minValue) / (maxValue - minValue);
             set => this.value = minValue + Mathf.Clamp01(value) * (maxValue - minValue);
         }
-        public void SetValueWithoutNotify(float v) { valueField = Mathf.Clamp(v, minValue, maxValue); UpdateVisuals(); }
 
         public void OnPointerDown(PointerEventData eventData)
         {
@@ -163,14 +150,6 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable
-    {
-        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-        private bool isOnField;
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-        public bool isOn { get => isOnField; set { if (isOnField == value) return; isOnField = value; onValueChanged.Invoke(value); } }
-    }
-
     public class Button : Selectable, IPointerClickHandler
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
@@ -180,12 +159,10 @@ namespace UnityEngine.UI
 
     public class GraphicRaycaster : BaseRaycaster
     {
-        public bool ignoreReversedGraphics { get; set; } = true;
     }
 
     public class CanvasScaler : UIBehaviour
     {
-        public Vector2 referenceResolution { get; set; } = new Vector2(1920, 1080);
     }
 
     public class LayoutRebuilder
