@@ -116,7 +116,7 @@ namespace Host
                 EarsShapeAlleleType.Fuzzy, EarsShapeAlleleType.Long, HeadShapeAlleleType.D, HeadShapeAlleleType.A, FaceShapeAlleleType.B, FaceShapeAlleleType.A);
 
             // Audio, cursors, music.
-            AudioMixer mainMixer = Named(new AudioMixer(), "MainAudioMixer"), fxMixer = Named(new AudioMixer(), "BunnyFXMixer");
+            AudioMixer mainMixer = Named(new AudioMixer("Master", "FX", "Music", "Voices"), "MainAudioMixer"), fxMixer = Named(new AudioMixer("Master"), "BunnyFXMixer");
             Label("AudioMixers", mainMixer);
             Label("AudioMixers", fxMixer);
             foreach (string cursor in new[] { "Default", "Hover", "Drag" }) Label("Cursors", new Texture2D(32, 32) { name = cursor });

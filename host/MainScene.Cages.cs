@@ -140,8 +140,11 @@ namespace Host
             SpriteRenderer back = Sprite("BoxBackground", scaleGroup.transform), front = Sprite("BoxForeground", scaleGroup.transform);
             GameObject dropZone = Make.Go("BoxDropZone", scaleGroup.transform);
             Collider(dropZone, 3f, 3f, true, Layer("DropInteract"));
-            GameObject canvas = Make.Ui("BoxCanvas", box.transform, 0f, -2f, 3f, 1f);
-            canvas.AddComponent<Canvas>();
+            // Its canvas stands in the world under the box, in canvas pixels of a hundredth of a unit.
+            GameObject canvas = Make.Ui("BoxCanvas", box.transform, 0f, -2f, 300f, 100f);
+            canvas.transform.localScale = Vector3.one * 0.01f;
+            Make.Add<Canvas>(canvas, "renderMode", RenderMode.WorldSpace);
+            canvas.AddComponent<GraphicRaycaster>();
             ButtonController confirm = Button("ShipButton", canvas.transform, 0f, 0f, null);
             Label("ShipButtonText", confirm.transform, "ship");
             var buttonArrow = Make.Add<SimpleTutorialArrowOwner>(confirm.gameObject, "tutorialArrow", Arrow("ShipButtonArrow", confirm.transform, 0f, 60f));

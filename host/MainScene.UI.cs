@@ -37,10 +37,12 @@ namespace Host
             RaycastBlockCanvasController raycastBlock = RaycastBlock();
             DialogueUIController dialogue = DialogueUI();
             LocationIconExtensionController locations = LocationIcons(out BackButtonIconController back);
-            Transform hud = Canvas("HudCanvas", 10).transform;
+            Transform hud = Canvas("HudCanvas", 4).transform;
             GameObject tabPanel = InventoryUI(hud, out TabPanelBackgroundController tabBackground, out TabButtonsGroupController tabButtons);
             Make.Image("Coin", hud, 760f, 480f, 50f, 50f);
-            Make.Add<MoneyDisplayController>(hud.gameObject, "moneyCounterTransform", hud.Find("Coin"), "moneyCounter", Make.Text("MoneyCounter", hud, "0", 840f, 480f));
+            TextMeshProUGUI moneyCounter = Make.Text("MoneyCounter", hud, "0", 840f, 480f);
+            moneyCounter.color = new Color(53f / 255f, 53f / 255f, 53f / 255f);
+            Make.Add<MoneyDisplayController>(hud.gameObject, "moneyCounterTransform", moneyCounter.transform, "moneyCounter", moneyCounter);
             ShopsController shops = Shops(out ShopSignsController signs);
             OrdersCanvasController orders = OrdersUI();
             PhotoController photo = PhotoUI();
@@ -57,8 +59,7 @@ namespace Host
         {
             Canvas canvas = Canvas("RaycastBlockCanvas", 5);
             canvas.enabled = false;
-            // Full screen in the game; its centre is put above the cages, where a click reaches nothing else.
-            Image block = Make.Image("RaycastBlock", canvas.transform, 0f, 450f, 1920f, 1080f);
+            Image block = Make.Image("RaycastBlock", canvas.transform, 0f, 0f, 1920f, 1080f);
             block.color = new Color(0f, 0f, 0f, 0.3f);
             return Make.Add<RaycastBlockCanvasController>(canvas.gameObject, "raycastBlockCanvas", canvas,
                 "button", block.gameObject.AddComponent<ButtonController>(),
@@ -111,6 +112,7 @@ namespace Host
                     "arrow", Arrow(name + "Arrow", image.transform, 0f, -70f), "destination", destination, "isDisabled", isDisabled);
             }
             back = Icon<BackButtonIconController>("BackButton", -200f, Location.Bunnies);
+            back.GetComponent<Image>().sprite = Make.Sprite("Menu");
             var icons = Make.Set(new LocationsListOfLocationIconControllers(), "bunnies", Icon<LocationIconController>("BunniesIcon", -100f, Location.Bunnies),
                 "shop", Icon<LocationIconController>("ShopIcon", 0f, Location.Shop), "orders", Icon<LocationIconController>("OrdersIcon", 100f, Location.Orders),
                 "achievements", Icon<LocationIconController>("AchievementsIcon", 200f, Location.Achievements, true));
@@ -280,6 +282,7 @@ namespace Host
             photo.material = new Material(Shader.Find("UI/PhotoDevelop")) { name = "PhotoDevelop" };
             Image flash = Make.Image("PhotoFlash", canvas.transform, 0f, 0f, 1920f, 1080f);
             flash.color = new Color(1f, 1f, 1f, 0f);
+            flash.raycastTarget = false;
             ButtonController exit = Button("PhotoExitButton", content.transform, 500f, 380f, null, 80f, 80f);
             Make.Add<PhotoSharingController>(content, "facebookButton", Button("ShareFacebookButton", content.transform, -150f, -350f, null, 80f, 80f),
                 "twitterButton", Button("ShareTwitterButton", content.transform, -50f, -350f, null, 80f, 80f));
@@ -289,7 +292,7 @@ namespace Host
             return Make.Add<PhotoController>(content, "photo", photo, "envelopeForeground", Make.Image("EnvelopeForeground", content.transform, 0f, -150f, 900f, 400f),
                 "envelopeBackground", Make.Image("EnvelopeBackground", content.transform, 0f, -100f, 900f, 400f), "flash", flash,
                 "animator", Animator(content, "PhotoAnimator"), "envelopeContentAnimator", Animator(photo.gameObject, "EnvelopeContentAnimator"),
-                "canvasGroup", content.AddComponent<CanvasGroup>(), "exitButton", exit);
+                "canvasGroup", Make.Add<CanvasGroup>(content, "interactable", false, "blocksRaycasts", false), "exitButton", exit);
         }
 
         /// <summary>The clock, waiting above the screen until a countdown brings it down.</summary>

@@ -65,8 +65,11 @@ namespace Host
 
             Canvas dragCanvas = Canvas("DragCanvas", 50);
             Canvas backgroundCanvas = Canvas("BackgroundCanvas", -10);
-            Make.Add<BackgroundController>(backgroundCanvas.gameObject, "background", Make.Image("Background", backgroundCanvas.transform, 0f, 0f, 1920f, 1080f),
-                "backgroundSprites", Locations("Background"));
+            Image background = Make.Image("Background", backgroundCanvas.transform, 0f, 0f, 1920f, 1080f);
+            background.raycastTarget = false;
+            var backgroundSprites = Locations("Background");
+            background.sprite = backgroundSprites.Bunnies;
+            Make.Add<BackgroundController>(backgroundCanvas.gameObject, "background", background, "backgroundSprites", backgroundSprites);
             GameObject loading = Canvas("LoadingCanvas", 100).gameObject;
             Make.Add<LoadingController>(loading, "textComponent", Make.Text("LoadingText", loading.transform, "", 0f, -400f));
             UIController ui = UI(out var pause, out var clock);

@@ -4,17 +4,20 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Host
 {
     /// <summary>
-    /// The player's keyboard and mouse: keys pressed for a frame, and clicks and drags on named objects. A UI object
-    /// gets the pointer events (enter, down, up, click; begin drag, drag, drop, end drag) and a world object gets the
-    /// mouse over its collider, so the game's own input code sees the button go down and up there.
+    /// The player's keyboard and mouse: keys pressed for a frame, and clicks and drags on named objects. The pointer
+    /// goes to the object's place (over a world object's collider) and the UI that takes the pointer there, the top-most,
+    /// gets the pointer events (enter, down, up, click; begin drag, drag, drop, end drag), as the engine's raycasters
+    /// find it; the game's own input code sees the button go down and up there.
     /// </summary>
     public static class Pointer
     {
-        private static GameObject hovered;
+        /// <summary>What lies under the pointer, the top-most first, and each parent up to its root, as the last pointer enter reached them.</summary>
+        private static readonly List<GameObject> hovered = new List<GameObject>();
 
         public static void Key(string name)
         {
@@ -28,8 +31,7 @@ namespace Host
 
         public static void Click(string name)
         {
-            GameObject target = Find(name);
-            MoveTo(target);
+            GameObject target = MoveTo(name);
             PointerEventData data = Data(target);
             Input.SetKey(KeyCode.Mouse0, true);
             EventSystem.Execute<IPointerDownHandler>(target, h => h.OnPointerDown(data));
@@ -43,15 +45,15 @@ namespace Host
         /// <summary>Moves the pointer over the object (no button), for a frame.</summary>
         public static void MoveOver(string name)
         {
-            MoveTo(Find(name));
+            MoveTo(name);
             Engine.Step(Program.Frame);
         }
 
         /// <summary>Press on the first, move over the second, (rub over it for the seconds given,) release there.</summary>
         public static void Drag(string from, string to, float seconds = 0f)
         {
-            GameObject source = Find(from), target = Find(to);
-            MoveTo(source);
+            GameObject target = Find(to);
+            GameObject source = MoveTo(from);
             PointerEventData data = Data(source);
             data.pointerDrag = source;
             Input.SetKey(KeyCode.Mouse0, true);
@@ -59,7 +61,7 @@ namespace Host
             Engine.Step(Program.Frame);
             data.dragging = true;
             EventSystem.Execute<IBeginDragHandler>(source, h => h.OnBeginDrag(data));
-            Vector2 start = ScreenPosition(source), end = ScreenPosition(target);
+            Vector2 start = data.position, end = ScreenPosition(target);
             const int steps = 20;
             void Move(Vector2 p)
             {
@@ -71,9 +73,9 @@ namespace Host
             }
             for (int i = 1; i <= steps; i++) Move(Vector2.Lerp(start, end, (float)i / steps));
             for (int i = 1; i <= seconds / Program.Frame; i++) Move(end + new Vector2(Mathf.Cos(i * 0.5f), Mathf.Sin(i * 0.5f)) * 8f);
-            Hover(target, data);
+            GameObject drop = Aim(to, target, end);
             Input.SetKey(KeyCode.Mouse0, false);
-            if (IsUI(target)) EventSystem.Execute<IDropHandler>(target, h => h.OnDrop(data));
+            EventSystem.Execute<IDropHandler>(drop, h => h.OnDrop(data));
             data.dragging = false;
             EventSystem.Execute<IEndDragHandler>(source, h => h.OnEndDrag(data));
             EventSystem.Execute<IPointerUpHandler>(source, h => h.OnPointerUp(data));
@@ -138,21 +140,92 @@ namespace Host
         }
 
         private static PointerEventData Data(GameObject target) =>
-            new PointerEventData(EventSystem.current) { position = ScreenPosition(target), pointerEnter = target, pointerPress = target };
+            new PointerEventData(EventSystem.current) { position = Input.mousePosition, pointerEnter = target, pointerPress = target };
 
-        private static void MoveTo(GameObject target)
+        /// <summary>Moves the pointer onto the named object; returns what takes the pointer there.</summary>
+        private static GameObject MoveTo(string name)
         {
-            Input.mousePosition = ScreenPosition(target);
-            Hover(target, Data(target));
+            GameObject named = Find(name);
+            return Aim(name, named, ScreenPosition(named));
         }
 
-        private static void Hover(GameObject target, PointerEventData data)
+        /// <summary>
+        /// Puts the pointer at the point, sends the pointer exits and enters, and returns the UI object that takes the
+        /// pointer there; says so when that is not the named object (nor what it holds), or when UI lies over a world object.
+        /// </summary>
+        private static GameObject Aim(string name, GameObject named, Vector2 point)
         {
-            Input.mousePosition = ScreenPosition(target);
-            if (hovered == target) return;
-            if (hovered != null) EventSystem.Execute<IPointerExitHandler>(hovered, h => h.OnPointerExit(data));
-            hovered = target;
-            if (IsUI(target)) EventSystem.Execute<IPointerEnterHandler>(target, h => h.OnPointerEnter(data));
+            Input.mousePosition = point;
+            GameObject hit = Raycast(point);
+            bool lands = IsUI(named) ? hit != null && hit.transform.IsChildOf(named.transform) : hit == null;
+            if (!lands)
+                Console.WriteLine(hit == null ? "[host] nothing at " + name + " takes the pointer"
+                    : "[host] " + name + " lies under " + hit.name + ", which takes the pointer");
+            Hover(hit, point);
+            return hit;
+        }
+
+        /// <summary>
+        /// Pointer exits go to what the pointer has left and enters to what it now lies over: the object hit and each of
+        /// its parents, each to its own handlers, as the engine's event system sends them.
+        /// </summary>
+        private static void Hover(GameObject hit, Vector2 point)
+        {
+            var now = new List<GameObject>();
+            for (Transform t = hit != null ? hit.transform : null; t != null; t = t.parent) now.Add(t.gameObject);
+            var data = new PointerEventData(EventSystem.current) { position = point, pointerEnter = hit };
+            foreach (GameObject left in hovered.Where(g => g != null && !now.Contains(g)).ToArray())
+                foreach (IPointerExitHandler h in Handlers<IPointerExitHandler>(left)) Send(() => h.OnPointerExit(data));
+            foreach (GameObject entered in now.Where(g => !hovered.Contains(g)).ToArray())
+                foreach (IPointerEnterHandler h in Handlers<IPointerEnterHandler>(entered)) Send(() => h.OnPointerEnter(data));
+            hovered.Clear();
+            hovered.AddRange(now);
+        }
+
+        private static T[] Handlers<T>(GameObject go) => go.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToArray();
+
+        private static void Send(Action handler)
+        {
+            try { handler(); }
+            catch (Exception e) { Debug.LogException(e); }
+        }
+
+        /// <summary>
+        /// The UI object that takes the pointer at a screen point, as the engine's graphic raycasters find it: among the
+        /// active graphics with raycastTarget on, on an enabled canvas with an enabled GraphicRaycaster and under no
+        /// CanvasGroup that blocks raycasts, whose rect holds the point, the one on the canvas of the highest sorting
+        /// order, drawn last (last in the hierarchy); null where none is (the world's colliders lie under the canvases).
+        /// </summary>
+        public static GameObject Raycast(Vector2 point)
+        {
+            GameObject top = null;
+            int topOrder = int.MinValue;
+            Vector2 world = Camera.main != null ? (Vector2)Camera.main.ScreenToWorldPoint(point) : point;
+            void Walk(Transform t, Canvas canvas, int order)
+            {
+                if (!t.gameObject.activeInHierarchy || t.GetComponent<CanvasGroup>() is CanvasGroup group && !group.blocksRaycasts) return;
+                if (t.GetComponent<Canvas>() is Canvas own)
+                {
+                    if (!own.enabled) return;
+                    if (canvas == null || own.overrideSorting) order = own.sortingOrder;
+                    canvas = own;
+                }
+                if (canvas != null && order >= topOrder && t is RectTransform rect && t.GetComponent<Graphic>() is Graphic graphic && graphic.enabled
+                    && graphic.raycastTarget && canvas.GetComponent<GraphicRaycaster>() is GraphicRaycaster raycaster && raycaster.enabled)
+                {
+                    Vector2 size = Vector2.Scale(rect.sizeDelta, t.lossyScale);
+                    Vector2 gap = (InWorld(t.gameObject) ? world : point - new Vector2(Screen.width / 2f, Screen.height / 2f))
+                        - ((Vector2)t.position + Vector2.Scale(new Vector2(0.5f, 0.5f) - rect.pivot, size));
+                    if (Mathf.Abs(gap.x) <= Mathf.Abs(size.x) / 2f && Mathf.Abs(gap.y) <= Mathf.Abs(size.y) / 2f)
+                    {
+                        top = t.gameObject;
+                        topOrder = order;
+                    }
+                }
+                foreach (Transform child in t) Walk(child, canvas, order);
+            }
+            foreach (GameObject root in Engine.RootObjects()) Walk(root.transform, null, 0);
+            return top;
         }
     }
 }

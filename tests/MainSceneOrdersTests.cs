@@ -125,7 +125,7 @@ namespace Tests
             Run("click CommoditiesLowerShelf/ShopItem(Clone)");
             Assert.Equal(70, InventoryManager.Money);
             Assert.NotEqual(color, Find<TMP_Text>("MoneyCounter").color);
-            Assert.True(Pointer.Find("Coin").transform.localScale.x > 1f);
+            Assert.True(Pointer.Find("MoneyCounter").transform.localScale.x > 1f);
         }
 
         [Fact]

@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine's audio (AudioClip, AudioSource, AudioListener, UnityEngine.Audio's mixer). Nothing is
 // heard: a clip is a named placeholder with a length, a source keeps its clip, volume and playing state (a
-// clip that does not loop stops once its length has passed), and a mixer keeps its exposed parameters.
+// clip that does not loop stops once its length has passed), and a mixer keeps its exposed parameters and finds its
+// groups by name.
+using System;
 using System.Collections.Generic;
 using UnityEngine.Audio;
 
@@ -46,8 +48,11 @@ namespace UnityEngine.Audio
     public class AudioMixer : Object
     {
         private readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+        private readonly AudioMixerGroup[] groups;
+        /// <summary>A mixer with the groups of those names, as the mixer asset holds them.</summary>
+        public AudioMixer(params string[] groupNames) => groups = Array.ConvertAll(groupNames, n => new AudioMixerGroup { name = n, audioMixer = this });
         public bool SetFloat(string name, float value) { parameters[name] = value; return true; }
         public bool GetFloat(string name, out float value) => parameters.TryGetValue(name, out value);
-        public AudioMixerGroup[] FindMatchingGroups(string path) => new[] { new AudioMixerGroup { name = path, audioMixer = this } };
+        public AudioMixerGroup[] FindMatchingGroups(string path) => Array.FindAll(groups, g => g.name == path);
     }
 }

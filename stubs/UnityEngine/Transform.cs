@@ -73,6 +73,12 @@ namespace UnityEngine
         public void Translate(Vector3 translation) => position += translation;
         public void Translate(Vector3 translation, Space space) => position += space == Space.Self ? rotation * translation : translation;
 
+        public bool IsChildOf(Transform parent)
+        {
+            for (Transform t = this; t != null; t = t.parent) if (t == parent) return true;
+            return false;
+        }
+
         public Transform Find(string path)
         {
             Transform t = this;

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.UI and UnityEngine.EventSystems: graphics keep their colour and sprite, a slider
 // keeps its value and tells its listeners, and the pointer handler interfaces receive the pointer events that the
-// host's clicks send (EventSystem.Execute runs a handler on the object or its nearest parent that has one).
+// host's clicks send (EventSystem.Execute runs a handler on the object or its nearest parent that has one, and logs
+// what a handler throws).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -50,7 +51,12 @@ namespace UnityEngine.EventSystems
                 if (!t.gameObject.activeInHierarchy) return null;
                 T[] found = Array.FindAll(t.gameObject.GetComponents<T>(), h => !(h is Behaviour b) || b.enabled);
                 if (found.Length == 0) continue;
-                foreach (T h in found) handler(h);
+                foreach (T h in found)
+                {
+                    // As the engine's event system: a handler's exception is logged and the others still run.
+                    try { handler(h); }
+                    catch (Exception e) { Debug.LogException(e); }
+                }
                 return t.gameObject;
             }
             return null;
