@@ -7,7 +7,10 @@ using UnityEngine.UI;
 
 namespace Host
 {
-    /// <summary>What the screen shows, as text: the active objects in their hierarchy, with the text they show and the sounds they play.</summary>
+    /// <summary>
+    /// What the screen shows, as text: the active objects in their hierarchy, with the text, sprites and colours they
+    /// show and the sounds they play.
+    /// </summary>
     public static class Display
     {
         public static string Show(string root)
@@ -45,12 +48,17 @@ namespace Host
                 text.Append(" [").Append((bar.sizeDelta.y / frame.sizeDelta.y).ToString("0.00", CultureInfo.InvariantCulture)).Append(']');
             Slider slider = t.GetComponent<Slider>();
             if (slider != null) text.Append(" [").Append(slider.value.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
-            // An image whose sprite the game has swapped (a ticked checkbox) shows that sprite's name, or the size of
-            // a picture that the game has made (a photo).
-            Image image = t.GetComponent<Image>();
-            if (image != null && image.sprite != null && image.sprite.name != t.name.Replace("(Clone)", ""))
-                text.Append(" (").Append(image.sprite.name.Length > 0 ? image.sprite.name
-                    : "picture " + image.sprite.rect.width.ToString(CultureInfo.InvariantCulture) + " x " + image.sprite.rect.height.ToString(CultureInfo.InvariantCulture)).Append(')');
+            // An image or sprite whose sprite the game has swapped (a ticked checkbox, a bunny's face) shows that sprite's
+            // name, or the size of a picture that the game has made (a photo).
+            Sprite sprite = t.GetComponent<Image>() is Image image ? image.sprite : t.GetComponent<SpriteRenderer>() is SpriteRenderer renderer ? renderer.sprite : null;
+            if (sprite != null && sprite.name != t.name.Replace("(Clone)", ""))
+                text.Append(" (").Append(sprite.name.Length > 0 ? sprite.name
+                    : "picture " + sprite.rect.width.ToString(CultureInfo.InvariantCulture) + " x " + sprite.rect.height.ToString(CultureInfo.InvariantCulture)).Append(')');
+            // So does a colour that is not plain white (a tint, a greyed item, a red flash): #RRGGBB, and its alpha if not opaque.
+            Color color = t.GetComponent<Graphic>() is Graphic graphic ? graphic.color : t.GetComponent<SpriteRenderer>() is SpriteRenderer tinted ? tinted.color : Color.white;
+            string Hex(float value) => Mathf.RoundToInt(Mathf.Clamp01(value) * 255f).ToString("X2");
+            string rgba = Hex(color.r) + Hex(color.g) + Hex(color.b) + (Hex(color.a) == "FF" ? "" : Hex(color.a));
+            if (rgba != "FFFFFF") text.Append(" (#").Append(rgba).Append(')');
             // A turned UI piece (a clock's hand) shows its angle.
             int angle = Mathf.RoundToInt(Mathf.Repeat(t.localEulerAngles.z + 180f, 360f) - 180f);
             if (t is RectTransform && angle != 0) text.Append(" (turned ").Append(angle).Append("°)");

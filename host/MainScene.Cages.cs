@@ -88,9 +88,16 @@ namespace Host
                 "itemsHolder", items, "itemDropHandlerReferer", controller, "hoverSprite", hover,
                 "hoverSpriteRenderer", hover.GetComponent<SpriteRenderer>(), "associatedCamera", pictureCamera);
 
+            // The curtain drawn over the cage while its bunnies breed.
             GameObject curtainObject = Make.Go(name + "Curtain", t);
             var particles = Make.Go(name + "CurtainHearts", curtainObject.transform).AddComponent<ParticleSystem>();
-            CurtainController curtain = Make.Add<CurtainController>(curtainObject, "animator", Animator(curtainObject, "CurtainAnimator"),
+            GameObject drape = Sprite(name + "CurtainDrape", curtainObject.transform, 0f, 0f, "CurtainDrape").gameObject;
+            drape.SetActive(false);
+            RuntimeAnimatorController curtainController = Make.Controller("CurtainAnimator", new[] {
+                    new AnimatorState { name = "CurtainOpen", values = { (drape.name, "active", false) } },
+                    new AnimatorState { name = "CurtainClosed", values = { (drape.name, "active", true) } } },
+                (null, "CurtainClosed", "expanding>0"), (null, "CurtainOpen", "expanding<0"));
+            CurtainController curtain = Make.Add<CurtainController>(curtainObject, "animator", Animator(curtainObject, curtainController),
                 "reproductionParticleSystem", particles, "audioSource", Source(curtainObject),
                 "curtainEnterAudioClip", Make.Clip("CurtainEnter", 0.5f), "curtainExitAudioClip", Make.Clip("CurtainExit", 0.5f));
 
@@ -146,10 +153,18 @@ namespace Host
             Label("ShipButtonText", confirm.transform, "ship");
             var buttonArrow = Make.Add<SimpleTutorialArrowOwner>(confirm.gameObject, "tutorialArrow", Arrow("ShipButtonArrow", confirm.transform, 0f, 60f));
             BoxOrderController controller = box.AddComponent<BoxOrderController>();
+            // The box comes down into view for an order and goes back up, or away when shipped (the teaser's enter and exit too).
+            var inBehaviour = ScriptableObject.CreateInstance<BoxOrderInStateMachineBehaviour>();
+            (string, string, object) Place(float y) => (scaleGroup.name, "localPosition", new Vector3(0f, y, 0f));
+            RuntimeAnimatorController boxController = Make.Controller("BoxAnimator", new[] {
+                    new AnimatorState { name = "BoxOut", behaviours = { inBehaviour }, values = { Place(12f) } },
+                    new AnimatorState { name = "BoxIn", behaviours = { inBehaviour }, values = { Place(0f) } },
+                    new AnimatorState { name = "BoxShipped", values = { Place(12f) } } },
+                (null, "BoxIn", "entering>0"), (null, "BoxOut", "entering<0"), (null, "BoxShipped", "ship"), (null, "BoxIn", "enter"), (null, "BoxOut", "exit"));
             Make.Set(controller, "bunnyDropInBoxHandler", Make.Add<BunnyDropInBoxHandler>(dropZone, "boxOrderController", controller,
                     "backgroundSpriteRenderer", back, "foregroundSpriteRenderer", front),
                 "bunnyHolder", Make.Go("BoxBunnyHolder", scaleGroup.transform, 0f, -0.5f).transform, "confirmButton", confirm,
-                "backgroundGameObject", back.gameObject, "foregroundGameObject", front.gameObject, "animator", Animator(box, "BoxAnimator"),
+                "backgroundGameObject", back.gameObject, "foregroundGameObject", front.gameObject, "animator", Animator(box, boxController),
                 "scaleAnimator", Animator(scaleGroup, "BoxScaleAnimator"), "boxScaleGroup", scaleGroup, "boxCanvas", canvas,
                 "buttonTutorialArrowOwner", buttonArrow, "tutorialArrow", Arrow("BoxArrow", box.transform, 0f, 2.5f, false),
                 "closeBoxAudioController", Source(Make.Go("BoxCloseSound", box.transform), "BoxClose"),

@@ -84,11 +84,16 @@ namespace Host
             GameObject Gesture(string name) => Arrow(name, headshot.transform, 100f, -80f);
             HeadshotController headshotController = Make.Add<HeadshotController>(headshot, "headshot", headshot.GetComponent<Image>(),
                 "bossyFinger", Gesture("BossyFinger"), "angryHashtag", Gesture("AngryHashtag"), "laughHand", Gesture("LaughHand"),
-                "heyHand", Gesture("HeyHand"), "headAnimator", Animator(headshot, "HeadshotAnimator"), "anchorAnimator", Animator(anchor, "HeadshotAnchorAnimator"));
+                "heyHand", Gesture("HeyHand"), "headAnimator", Animator(headshot, "HeadshotAnimator"),
+                "anchorAnimator", Animator(anchor, Make.Slide("HeadshotAnchor", anchor.transform, "reset", "isAway", true)));
             GameObject voice = Make.Go("DialogueVoice", canvas.transform, 0f, 0f, true);
             Source(voice);
-            Animator boxAnimator = Animator(canvas.gameObject, "DialogueBoxAnimator");
-            boxAnimator.AddBehaviour<DialogueAnimatorStateBehaviour>();
+            // The box and the headshot fade in and out together.
+            canvas.gameObject.AddComponent<CanvasGroup>();
+            var boxBehaviour = ScriptableObject.CreateInstance<DialogueAnimatorStateBehaviour>();
+            Animator boxAnimator = Animator(canvas.gameObject, Make.Controller("DialogueBoxAnimator",
+                new[] { GroupState("DialogueBoxHidden", false, boxBehaviour), GroupState("DialogueBoxShown", true, boxBehaviour) },
+                (null, "DialogueBoxShown", "entering>0"), (null, "DialogueBoxHidden", "entering<0")));
             return Make.Add<DialogueUIController>(canvas.gameObject, "dialogueBoxAnimator", boxAnimator, "dialogueBoxController", boxController,
                 "dialogueVoiceController", voice.AddComponent<VoiceController>(), "headshotController", headshotController);
         }
@@ -104,10 +109,16 @@ namespace Host
             Make.Add<LocationIconsGroupController>(strip, "baseColor", Color.white, "hoverColor", new Color(1f, 0.85f, 0.9f),
                 "selectedColor", new Color(1f, 0.6f, 0.75f), "disabledColor", Color.gray);
             GameObject background = Make.Image("LocationIconBackground", strip.transform, 0f, 0f, 500f, 100f).gameObject;
+            background.AddComponent<CanvasGroup>();
+            // An icon shows while forced to, or while the strip is expanded unless forced hidden.
+            RuntimeAnimatorController iconController = Make.Controller("LocationIconAnimator", new[] { GroupState("IconShown", true), GroupState("IconHidden", false) },
+                ("IconShown", "IconHidden", "forceHide"), ("IconShown", "IconHidden", "expansion<0 !forceShow"),
+                ("IconHidden", "IconShown", "forceShow"), ("IconHidden", "IconShown", "expansion>0 !forceHide"));
             T Icon<T>(string name, float x, Location destination, bool isDisabled = false) where T : LocationIconController
             {
                 Image image = Make.Image(name, strip.transform, x, 0f, 80f, 80f);
-                return Make.Add<T>(image.gameObject, "animator", Animator(image.gameObject, "LocationIconAnimator"), "image", image,
+                image.gameObject.AddComponent<CanvasGroup>();
+                return Make.Add<T>(image.gameObject, "animator", Animator(image.gameObject, iconController), "image", image,
                     "arrow", Arrow(name + "Arrow", image.transform, 0f, -70f), "destination", destination, "isDisabled", isDisabled);
             }
             back = Icon<BackButtonIconController>("BackButton", -200f, Location.Bunnies);
@@ -115,7 +126,9 @@ namespace Host
                 "shop", Icon<LocationIconController>("ShopIcon", 0f, Location.Shop), "orders", Icon<LocationIconController>("OrdersIcon", 100f, Location.Orders),
                 "achievements", Icon<LocationIconController>("AchievementsIcon", 200f, Location.Achievements, true));
             return Make.Add<LocationIconExtensionController>(strip, "backButtonController", back, "locationIconControllers", icons,
-                "locationIconBackgroundTransform", background.transform, "locationIconExtensionAnimator", Animator(background, "LocationIconBackgroundAnimator"),
+                "locationIconBackgroundTransform", background.transform, "locationIconExtensionAnimator", Animator(background, Make.Controller("LocationIconBackgroundAnimator",
+                    new[] { GroupState("IconBackgroundCollapsed", false), GroupState("IconBackgroundExpanded", true) }, (null, "IconBackgroundCollapsed", "forceCollapse"),
+                    ("IconBackgroundCollapsed", "IconBackgroundExpanded", "expansion>0"), ("IconBackgroundExpanded", "IconBackgroundCollapsed", "expansion<0"))),
                 "locationIconCanvas", canvas, "arrow", Arrow("LocationIconsArrow", strip.transform, -200f, -70f));
         }
 
@@ -126,7 +139,7 @@ namespace Host
         private static GameObject InventoryUI(Transform hud, out TabPanelBackgroundController tabBackground, out TabButtonsGroupController tabButtons)
         {
             GameObject inventory = Make.Ui("Inventory", hud, -560f, -380f, 700f, 260f);
-            Make.Add<InventoryAnimatorController>(inventory, "animator", Animator(inventory, "InventoryAnimator"));
+            Make.Add<InventoryAnimatorController>(inventory, "animator", Animator(inventory, Make.Slide("Inventory", inventory.transform, "exiting<0", "exiting>0", true)));
             Image panel = Make.Image("TabPanel", inventory.transform, 0f, 0f, 700f, 160f);
             tabBackground = Make.Add<TabPanelBackgroundController>(panel.gameObject, "backgroundImage", panel, "backgroundSprites",
                 Make.Set(new InventoryStoreTypesList<Sprite>(), "food", Make.Sprite("FoodPanel"), "toolbox", Make.Sprite("ToolboxPanel"), "laboratory", Make.Sprite("LaboratoryPanel")));
@@ -197,8 +210,9 @@ namespace Host
             }
             signs = Make.Add<ShopSignsController>(signsObject, "signControllers", Make.Set(new ShopTypesListOfSignControllers(),
                 "commodities", Sign(ShopType.Commodities, 200f), "advanced", Sign(ShopType.Advanced, 0f), "cosmetics", Sign(ShopType.Cosmetics, -200f)),
-                "shopSignsAnimator", Animator(signsObject, "ShopSignsAnimator"));
-            return Make.Add<ShopsController>(shops, "shopControllers", shopList, "groupAnimator", Animator(shops, "ShopsGroupAnimator"), "groupTransform", group.transform);
+                "shopSignsAnimator", Animator(signsObject, Make.Slide("ShopSigns", signsObject.transform, "entering>0", "entering<0")));
+            return Make.Add<ShopsController>(shops, "shopControllers", shopList,
+                "groupAnimator", Animator(shops, Make.Slide("ShopsGroup", shops.transform, "transition>0", "transition<0")), "groupTransform", group.transform);
         }
 
         /// <summary>
@@ -210,8 +224,12 @@ namespace Host
             Canvas canvas = ScreenInWorld("OrdersCanvas", 3);
             GameObject orders = Make.Ui("Orders", canvas.transform, 0f, 0f, 1600f, 900f);
             Transform notes = Make.Ui("OrderNotesHolder", orders.transform, 0f, 100f, 1400f, 500f).transform;
-            Animator ordersAnimator = Animator(orders, "OrdersAnimator");
-            ordersAnimator.AddBehaviour<OrderNotesHolderStateMachineBehaviour>();
+            // The notes slide away when one is chosen (forceExit) and back (forceEnter), as with the screen (entering).
+            RuntimeAnimatorController notesSlide = Make.Slide("OrderNotes", notes, "entering>0", "entering<0", false, notes.name);
+            notesSlide.transitions.AddRange(new (string, string, string)[] { (null, "OrderNotesIn", "forceEnter"), (null, "OrderNotesOut", "forceExit") });
+            var notesBehaviour = ScriptableObject.CreateInstance<OrderNotesHolderStateMachineBehaviour>();
+            foreach (AnimatorState state in notesSlide.states) state.behaviours.Add(notesBehaviour);
+            Animator ordersAnimator = Animator(orders, notesSlide);
             Sound<OrdersAudioController>(Make.Go("OrdersSound", orders.transform, 0f, 0f, true), "OrdersOpen");
 
             GameObject precisions = Make.Ui("OrderPrecisions", orders.transform, 0f, -100f, 1000f, 700f);
@@ -219,7 +237,8 @@ namespace Host
             OrderNoteController noteController = NoteParts<OrderNoteController>(note, "Precisions");
             ButtonController confirm = Button("ConfirmOrderButton", precisions.transform, 250f, -250f, null);
             Label("ConfirmOrderButtonText", confirm.transform, "choose_bunny");
-            Make.Add<OrderPrecisionsController>(precisions, "orderNoteController", noteController, "animator", Animator(precisions, "OrderPrecisionsAnimator"),
+            Make.Add<OrderPrecisionsController>(precisions, "orderNoteController", noteController,
+                "animator", Animator(precisions, Make.Slide("OrderPrecisions", precisions.transform, "entering", "exiting")),
                 "checklistController", Checklist("PrecisionsChecklist", precisions.transform, 250f), "transitionAudioSource", Source(precisions, "NoteTransition"),
                 "confirmButton", confirm, "confirmButtonArrowOwner", Make.Add<SimpleTutorialArrowOwner>(confirm.gameObject, "tutorialArrow", Arrow("ConfirmOrderArrow", confirm.transform, 0f, 60f)));
 
@@ -227,14 +246,17 @@ namespace Host
             Canvas overlayCanvas = Canvas("BunniesOrderOverlayCanvas", 4);
             GameObject overlay = Make.Ui("BunniesOrderOverlay", overlayCanvas.transform, 700f, 200f, 400f, 500f);
             Make.Add<BunniesOrderOverlayController>(overlay, "checklistController", Checklist("OverlayChecklist", overlay.transform, 0f),
-                "animator", Animator(overlay, "BunniesOrderOverlayAnimator"));
+                "animator", Animator(overlay, Make.Slide("BunniesOrderOverlay", overlay.transform, "entering>0", "entering<0")));
 
             Canvas popupCanvas = Canvas("RewardPopupCanvas", 7);
             GameObject popup = Make.Ui("RewardPopup", popupCanvas.transform, 0f, 0f, 600f, 600f);
             ButtonController collect = Button("CollectRewardButton", popup.transform, 0f, -220f, null);
             Label("CollectRewardButtonText", collect.transform, "collect");
+            popup.AddComponent<CanvasGroup>();
             OrderRewardPopupController popupController = Make.Add<OrderRewardPopupController>(popup, "canvas", popupCanvas,
-                "animator", Animator(popup, "RewardPopupAnimator"), "orderRewardController", Reward("Popup", popup.transform, 0f),
+                "animator", Animator(popup, Make.Controller("RewardPopupAnimator", new[] { GroupState("RewardPopupHidden", false), GroupState("RewardPopupShown", true) },
+                    (null, "RewardPopupShown", "entering"), (null, "RewardPopupHidden", "exiting"))),
+                "orderRewardController", Reward("Popup", popup.transform, 0f),
                 "bunniesParticleSystem", Make.Go("RewardBunnies", popup.transform, 0f, 0f, true).AddComponent<ParticleSystem>(),
                 "lightRect", Make.Image("RewardLight", popup.transform, 0f, 0f, 800f, 800f).transform, "collectButton", collect,
                 "collectButtonArrowOwner", Make.Add<SimpleTutorialArrowOwner>(collect.gameObject, "tutorialArrow", Arrow("CollectRewardArrow", collect.transform, 0f, 60f)));
@@ -288,7 +310,7 @@ namespace Host
             Make.Add<PhotoGalleryButtonController>(gallery.gameObject, "buttonController", gallery);
             return Make.Add<PhotoController>(content, "photo", photo, "envelopeForeground", Make.Image("EnvelopeForeground", content.transform, 0f, -150f, 900f, 400f),
                 "envelopeBackground", Make.Image("EnvelopeBackground", content.transform, 0f, -100f, 900f, 400f), "flash", flash,
-                "animator", Animator(content, "PhotoAnimator"), "envelopeContentAnimator", Animator(photo.gameObject, "EnvelopeContentAnimator"),
+                "animator", Animator(content, Make.Slide("Photo", content.transform, "enter", "reset")), "envelopeContentAnimator", Animator(photo.gameObject, "EnvelopeContentAnimator"),
                 "canvasGroup", content.AddComponent<CanvasGroup>(), "exitButton", exit);
         }
 
@@ -308,7 +330,10 @@ namespace Host
         {
             ButtonController settings = Button("SettingsButton", hud, 880f, 400f, null, 80f, 80f);
             Make.Add<InGameSettingsButtonController>(settings.gameObject, "buttonController", settings,
-                "buttonStyleController", settings.GetComponent<ColorButtonStyleController>(), "animator", Animator(settings.gameObject, "SettingsButtonAnimator"));
+                "buttonStyleController", settings.GetComponent<ColorButtonStyleController>(), "animator", Animator(settings.gameObject, Make.Controller("SettingsButtonAnimator",
+                    new[] { new AnimatorState { name = "SettingsButtonIdle", values = { ("", "localEulerAngles", Vector3.zero) } },
+                        new AnimatorState { name = "SettingsButtonHovered", values = { ("", "localEulerAngles", new Vector3(0f, 0f, -45f)) } } },
+                    (null, "SettingsButtonHovered", "entering>0"), (null, "SettingsButtonIdle", "entering<0"))));
 
             Canvas canvas = Canvas("PauseCanvas", 20);
             GameObject background = Make.Image("PauseBackground", canvas.transform, 0f, 0f, 1920f, 1080f).gameObject;
@@ -335,7 +360,7 @@ namespace Host
                 "optionsButton", MainButton("PauseOptionsButton", "options", 70f), "backToMenuButton", MainButton("BackToMenuButton", "back_to_menu", -60f),
                 "quitButton", MainButton("PauseQuitButton", "quit", -190f), "mainContent", Group(main, true), "optionsContent", Group(options, false),
                 "optionsController", optionsController, "closeButton", close, "headerTextComponent", header,
-                "boxAnimator", Animator(box, "PauseBoxAnimator"), "pauseBackground", background);
+                "boxAnimator", Animator(box, Make.Slide("PauseBox", box.transform, "entering>0", "entering<0")), "pauseBackground", background);
         }
     }
 }

@@ -169,11 +169,25 @@ namespace Host
             return box;
         }
 
-        private static Animator Animator(GameObject go, string controller)
+        /// <summary>An animator whose controller has no states (its animations decide nothing that is seen or clicked).</summary>
+        private static Animator Animator(GameObject go, string controller) => Animator(go, new RuntimeAnimatorController { name = controller });
+
+        private static Animator Animator(GameObject go, RuntimeAnimatorController controller)
         {
             Animator animator = go.AddComponent<Animator>();
-            animator.runtimeAnimatorController = new RuntimeAnimatorController { name = controller };
+            animator.runtimeAnimatorController = controller;
             return animator;
+        }
+
+        /// <summary>
+        /// A state that shows or hides the animator's own canvas group (its alpha, and whether it takes the pointer),
+        /// carrying the behaviour given.
+        /// </summary>
+        private static AnimatorState GroupState(string name, bool shown, StateMachineBehaviour behaviour = null)
+        {
+            var state = new AnimatorState { name = name, values = { ("", "alpha", shown ? 1f : 0f), ("", "blocksRaycasts", shown) } };
+            if (behaviour != null) state.behaviours.Add(behaviour);
+            return state;
         }
 
         private static AudioSource Source(GameObject go, string clip = null)

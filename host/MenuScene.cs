@@ -91,7 +91,8 @@ namespace Host
             ButtonController creditsClose = Button("CreditsCloseButton", creditsGroup.transform, "close", 0f, -430f);
 
             GameObject optionsPanel = Make.Ui("OptionsPanel", canvas.transform, 0f, 0f, 1920f, 1080f);
-            Animator optionsAnimator = Make.Add<Animator>(optionsPanel, "runtimeAnimatorController", new RuntimeAnimatorController { name = "MenuOptionsAnimator" });
+            Animator optionsAnimator = Make.Add<Animator>(optionsPanel, "runtimeAnimatorController",
+                Make.Slide("MenuOptions", optionsPanel.transform, "entering>0", "entering<0"));
             OptionsController optionsController = Options(optionsPanel.transform, out ButtonController background, out ButtonController close);
             MenuOptionsController menuOptions = Make.Add<MenuOptionsController>(optionsPanel, "optionsController", optionsController,
                 "backgroundButton", background, "closeButton", close);

@@ -89,8 +89,16 @@ namespace Host
             GameObject arrow = Part("TutorialArrow", controllerObject.transform, 0f, 1.8f, 80).gameObject;
             arrow.SetActive(false);
 
+            // Each emotion's trigger, forced or not, leads to its state, whose behaviour shows its react (only Happy and
+            // Angry have one; the others hide both).
+            AnimatorState State(string name, Emotion react) =>
+                new AnimatorState { name = name, behaviours = { Make.Asset<BunnyStateBehaviour>(name + "React", "stateReact", react) } };
             Animator animator = Make.Add<Animator>(controllerObject);
-            animator.runtimeAnimatorController = new RuntimeAnimatorController { name = "BunnyAnimator" };
+            animator.runtimeAnimatorController = Make.Controller("BunnyAnimator",
+                new[] { State("Idle", Emotion.None), State("Happy", Emotion.Happy), State("Angry", Emotion.Angry), State("Scared", Emotion.None), State("Sad", Emotion.None) },
+                (null, "Idle", "isIdle"), (null, "Idle", "isForceIdle"), (null, "Happy", "isHappy"), (null, "Happy", "isForceHappy"),
+                (null, "Angry", "isAngry"), (null, "Angry", "isForceAngry"), (null, "Scared", "isScared"), (null, "Scared", "isForceScared"),
+                (null, "Sad", "isSad"), (null, "Sad", "isForceSad"));
             BunnyController controller = controllerObject.AddComponent<BunnyController>();
             Make.Add<BunnyControllerReferencer>(controllerObject, "reference", controller);
             Make.Add<BunnyControllerReferencer>(hitbox, "reference", controller);

@@ -158,7 +158,7 @@ namespace Tests
 
             Run("click PhotoGalleryButton", "click PhotoExitButton", "wait 0.5");
             Assert.False(GameManager.UIController.PhotoController.IsActive);
-            Assert.Equal("PhotoCanvas\n  PhotoFlash\n", Display.Show("PhotoCanvas").Replace("\r", ""));
+            Assert.Equal("PhotoCanvas\n  PhotoFlash (#FFFFFF00)\n", Display.Show("PhotoCanvas").Replace("\r", ""));
         }
 
         [Fact]

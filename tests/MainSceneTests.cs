@@ -161,11 +161,12 @@ namespace Tests
             StartMain(false);
             CageController cage = Cage("TopLeftCage");
             BunnyController moko = Find<BunnyController>("Moko/Moko"), cachou = Find<BunnyController>("Cachou/Cachou");
+            GameObject drape = Find<Transform>("TopLeftCageCurtain").Find("TopLeftCageCurtainDrape").gameObject;
             bool curtain = false;
-            Until(() => (curtain |= cage.IsReproductionHappening) && cage.BunniesList.Count > 2, 150f);
+            Until(() => (curtain |= cage.IsReproductionHappening && drape.activeSelf) && cage.BunniesList.Count > 2, 150f);
             Until(() => !cage.IsReproductionHappening, 5f);
 
-            Assert.Equal(-1f, Find<Animator>("TopLeftCageCurtain").GetFloat("expanding"));
+            Assert.False(drape.activeSelf);
             BunnyController baby = cage.BunniesList.First(b => !b.IsAdult);
             var head = baby.BunnyGeneticsController.Genome.HeadShapeGene.AllelesPair;
             var alleles = new[] { head.LeftAllele, head.RightAllele };

@@ -1,6 +1,6 @@
-// Stand-in for UnityEngine's assets and renderers. Nothing is drawn: a Sprite, Texture2D, AudioClip, Material or
-// RuntimeAnimatorController is a named blank placeholder that keeps the values set on it; renderers, cameras and
-// canvases keep their state, and a Camera maps world points to screen points and back.
+// Stand-in for UnityEngine's assets and renderers. Nothing is drawn: a Sprite, Texture2D, AudioClip or Material is a
+// named blank placeholder that keeps the values set on it; renderers, cameras and canvases keep their state, and a
+// Camera maps world points to screen points and back.
 using System;
 using System.Collections.Generic;
 
@@ -86,8 +86,6 @@ namespace UnityEngine
         public void SetTexture(string name, Texture value) => SetTexture(Shader.PropertyToID(name), value);
         public Texture GetTexture(int id) => properties.TryGetValue(id, out object v) ? (Texture)v : null;
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     public enum SpriteMaskInteraction { None, VisibleInsideMask, VisibleOutsideMask }
 
