@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using Audio;
 using Bunnies;
+using Bunnies.Visuals.BodyParts.Reacts;
 using Cages;
 using Host;
 using Managers;
@@ -134,6 +135,26 @@ namespace Tests
             Assert.True(moko.BunnyHappinessController.HappinessScore >= 0.95f);
             Assert.Equal(1f, Fill("TopCenterCageHappiness"));
             Until(() => Text("DialogueText").StartsWith("Look at him"), 3f);
+        }
+
+        [Fact]
+        public void ABrushedBunnyShowsItsHappyReactWhileBrushedAndIsSadAgainAfter()
+        {
+            StartMain(false);
+            BunnyController moko = Find<BunnyController>("Moko/Moko");
+            GameObject happyReact = moko.BunnyVisualsReferencesHolder.BunnyReactsReferencesHolder.Happy;
+            moko.BunnyHappinessController.SetHappiness(0.1f);
+            Program.Execute("click ToolboxTab");
+
+            Program.Execute("drag Brush Moko 2");
+            Assert.Equal(Emotion.Happy, moko.BunnyEmotionController.CurrentEmotion);
+            Assert.True(happyReact.activeInHierarchy);
+
+            Program.Execute("wait 3");
+            Assert.InRange(moko.BunnyHappinessController.HappinessScore, 0.15f, 0.3f);
+            Assert.Equal(Emotion.Sad, moko.BunnyEmotionController.CurrentEmotion);
+            Assert.False(happyReact.activeInHierarchy);
+            Assert.StartsWith("Sadface", moko.BunnyVisualsReferencesHolder.FaceSpriteRenderer.sprite.name);
         }
 
         [Fact]

@@ -91,7 +91,7 @@ namespace Bunnies.SubControllers
 
         private void HandleBrushConsideredOver()
         {
-            bunnyController.BunnyEmotionController.SetForcedEmotion(Emotion.None);
+            bunnyController.BunnyEmotionController.SetForcedEmotion(null);
             
             wasBeingBrushed = false;
             OnBrushOver(timeBrushed);
