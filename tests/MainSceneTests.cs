@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using Audio;
 using Bunnies;
+using Bunnies.Visuals.BodyParts.Reacts;
 using Cages;
 using Host;
 using Managers;
@@ -137,6 +138,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ABrushedBunnyShowsItsHappyReactWhileBrushedAndIsSadAgainAfter()
+        {
+            StartMain(false);
+            BunnyController moko = Find<BunnyController>("Moko/Moko");
+            GameObject happyReact = moko.BunnyVisualsReferencesHolder.BunnyReactsReferencesHolder.Happy;
+            moko.BunnyHappinessController.SetHappiness(0.1f);
+            Program.Execute("click ToolboxTab");
+
+            Program.Execute("drag Brush Moko 2");
+            Assert.Equal(Emotion.Happy, moko.BunnyEmotionController.CurrentEmotion);
+            Assert.True(happyReact.activeInHierarchy);
+
+            Program.Execute("wait 3");
+            Assert.InRange(moko.BunnyHappinessController.HappinessScore, 0.15f, 0.3f);
+            Assert.Equal(Emotion.Sad, moko.BunnyEmotionController.CurrentEmotion);
+            Assert.False(happyReact.activeInHierarchy);
+            Assert.StartsWith("Sadface", moko.BunnyVisualsReferencesHolder.FaceSpriteRenderer.sprite.name);
+        }
+
+        [Fact]
         public void ABunnyDraggedIntoAnotherCageMovesThereAndElsewhereGoesBack()
         {
             StartMain(false);
@@ -161,11 +182,12 @@ namespace Tests
             StartMain(false);
             CageController cage = Cage("TopLeftCage");
             BunnyController moko = Find<BunnyController>("Moko/Moko"), cachou = Find<BunnyController>("Cachou/Cachou");
+            GameObject drape = Find<Transform>("TopLeftCageCurtain").Find("TopLeftCageCurtainDrape").gameObject;
             bool curtain = false;
-            Until(() => (curtain |= cage.IsReproductionHappening) && cage.BunniesList.Count > 2, 150f);
+            Until(() => (curtain |= cage.IsReproductionHappening && drape.activeSelf) && cage.BunniesList.Count > 2, 150f);
             Until(() => !cage.IsReproductionHappening, 5f);
 
-            Assert.Equal(-1f, Find<Animator>("TopLeftCageCurtain").GetFloat("expanding"));
+            Assert.False(drape.activeSelf);
             BunnyController baby = cage.BunniesList.First(b => !b.IsAdult);
             var head = baby.BunnyGeneticsController.Genome.HeadShapeGene.AllelesPair;
             var alleles = new[] { head.LeftAllele, head.RightAllele };
