@@ -63,7 +63,7 @@ namespace Host
             block.color = new Color(0f, 0f, 0f, 0.3f);
             return Make.Add<RaycastBlockCanvasController>(canvas.gameObject, "raycastBlockCanvas", canvas,
                 "button", block.gameObject.AddComponent<ButtonController>(),
-                "buttonsParentTransform", Make.Ui("OverlayButtons", canvas.transform, 0f, 0f, 800f, 300f).transform);
+                "buttonsParentTransform", Make.Add<HorizontalLayoutGroup>(Make.Ui("OverlayButtons", canvas.transform, 0f, 0f, 800f, 300f), "spacing", 100f).transform);
         }
 
         /// <summary>The dialogue box: the speaker's headshot with its gestures, name tag, text, click prompt and voice.</summary>
@@ -194,11 +194,12 @@ namespace Host
             Canvas canvas = ScreenInWorld("ShopsCanvas", 2);
             GameObject shops = Make.Ui("Shops", canvas.transform, 0f, 0f, 1400f, 900f);
             GameObject group = Make.Ui("ShopsGroup", shops.transform, 0f, -66.8f, 1400f, 900f);
+            Transform Shelf(string name, Transform shop, float y) => Make.Add<HorizontalLayoutGroup>(Make.Ui(name, shop, 0f, y, 1200f, 200f), "spacing", 50f).transform;
             ShopController Shop(ShopType type, float y)
             {
                 GameObject shop = Make.Image(type + "Shop", group.transform, 0f, y, 1400f, 700f).gameObject;
-                return Make.Add<ShopController>(shop, "shopType", type, "upperShelf", Make.Ui(type + "UpperShelf", shop.transform, 0f, 150f, 1200f, 200f).transform,
-                    "lowerShelf", Make.Ui(type + "LowerShelf", shop.transform, 0f, -150f, 1200f, 200f).transform);
+                return Make.Add<ShopController>(shop, "shopType", type, "upperShelf", Shelf(type + "UpperShelf", shop.transform, 150f),
+                    "lowerShelf", Shelf(type + "LowerShelf", shop.transform, -150f));
             }
             var shopList = Make.Set(new ShopTypesListOfShopControllers(), "commodities", Shop(ShopType.Commodities, 0f),
                 "advanced", Shop(ShopType.Advanced, -1100f), "cosmetics", Shop(ShopType.Cosmetics, -2200f));
@@ -225,7 +226,7 @@ namespace Host
         {
             Canvas canvas = ScreenInWorld("OrdersCanvas", 3);
             GameObject orders = Make.Ui("Orders", canvas.transform, 0f, 0f, 1600f, 900f);
-            Transform notes = Make.Ui("OrderNotesHolder", orders.transform, 0f, 100f, 1400f, 500f).transform;
+            Transform notes = Make.Add<HorizontalLayoutGroup>(Make.Ui("OrderNotesHolder", orders.transform, 0f, 100f, 1400f, 500f), "spacing", 50f).transform;
             // The notes slide away when one is chosen (forceExit) and back (forceEnter), as with the screen (entering).
             RuntimeAnimatorController notesSlide = Make.Slide("OrderNotes", notes, "entering>0", "entering<0", false, notes.name);
             notesSlide.transitions.AddRange(new (string, string, string)[] { (null, "OrderNotesIn", "forceEnter"), (null, "OrderNotesOut", "forceExit") });
@@ -252,6 +253,8 @@ namespace Host
 
             Canvas popupCanvas = Canvas("RewardPopupCanvas", 7);
             GameObject popup = Make.Ui("RewardPopup", popupCanvas.transform, 0f, 0f, 600f, 600f);
+            // The light shines behind the rest of the popup.
+            Transform light = Make.Image("RewardLight", popup.transform, 0f, 0f, 800f, 800f).transform;
             ButtonController collect = Button("CollectRewardButton", popup.transform, 0f, -220f, null);
             Label("CollectRewardButtonText", collect.transform, "collect");
             popup.AddComponent<CanvasGroup>();
@@ -260,7 +263,7 @@ namespace Host
                     (null, "RewardPopupShown", "entering"), (null, "RewardPopupHidden", "exiting"))),
                 "orderRewardController", Reward("Popup", popup.transform, 0f),
                 "bunniesParticleSystem", Make.Go("RewardBunnies", popup.transform, 0f, 0f, true).AddComponent<ParticleSystem>(),
-                "lightRect", Make.Image("RewardLight", popup.transform, 0f, 0f, 800f, 800f).transform, "collectButton", collect,
+                "lightRect", light, "collectButton", collect,
                 "collectButtonArrowOwner", Make.Add<SimpleTutorialArrowOwner>(collect.gameObject, "tutorialArrow", Arrow("CollectRewardArrow", collect.transform, 0f, 60f)));
             Sound<OrderRewardPopupCollectAudioSource>(Make.Go("RewardCollectSound", popup.transform, 0f, 0f, true), "RewardCollect1", "RewardCollect2")
                 .Set("orderRewardPopupController", popupController);
@@ -291,7 +294,7 @@ namespace Host
         private static ChecklistController Checklist(string name, Transform parent, float x)
         {
             GameObject list = Make.Ui(name, parent, x, 0f, 400f, 400f);
-            return Make.Add<ChecklistController>(list, "checklistPointsHolder", Make.Ui(name + "Points", list.transform, 0f, 0f, 400f, 400f).transform,
+            return Make.Add<ChecklistController>(list, "checklistPointsHolder", Make.Add<VerticalLayoutGroup>(Make.Ui(name + "Points", list.transform, 0f, 0f, 400f, 400f)).transform,
                 "tutorialArrow", Arrow(name + "Arrow", list.transform, -220f, 0f));
         }
 
@@ -300,7 +303,10 @@ namespace Host
         {
             Canvas canvas = Canvas("PhotoCanvas", 8);
             GameObject content = Make.Ui("Photo", canvas.transform, 0f, 0f, 1200f, 900f);
+            // The photo stands in its envelope, between the back and the front; the buttons lie over them.
+            Image envelopeBackground = Make.Image("EnvelopeBackground", content.transform, 0f, -100f, 900f, 400f);
             Image photo = Make.Image("PhotoPicture", content.transform, 0f, 80f, 800f, 450f);
+            Image envelopeForeground = Make.Image("EnvelopeForeground", content.transform, 0f, -150f, 900f, 400f);
             photo.material = new Material(Shader.Find("UI/PhotoDevelop")) { name = "PhotoDevelop" };
             Image flash = Make.Image("PhotoFlash", canvas.transform, 0f, 0f, 1920f, 1080f);
             flash.color = new Color(1f, 1f, 1f, 0f);
@@ -311,8 +317,8 @@ namespace Host
             ButtonController gallery = Button("PhotoGalleryButton", content.transform, 150f, -350f, null, 160f, 80f);
             Label("PhotoGalleryButtonText", gallery.transform, "gallery");
             Make.Add<PhotoGalleryButtonController>(gallery.gameObject, "buttonController", gallery);
-            return Make.Add<PhotoController>(content, "photo", photo, "envelopeForeground", Make.Image("EnvelopeForeground", content.transform, 0f, -150f, 900f, 400f),
-                "envelopeBackground", Make.Image("EnvelopeBackground", content.transform, 0f, -100f, 900f, 400f), "flash", flash,
+            return Make.Add<PhotoController>(content, "photo", photo, "envelopeForeground", envelopeForeground,
+                "envelopeBackground", envelopeBackground, "flash", flash,
                 "animator", Animator(content, Make.Slide("Photo", content.transform, "enter", "reset")), "envelopeContentAnimator", Animator(photo.gameObject, "EnvelopeContentAnimator"),
                 "canvasGroup", Make.Add<CanvasGroup>(content, "interactable", false, "blocksRaycasts", false), "exitButton", exit);
         }

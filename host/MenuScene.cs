@@ -119,9 +119,9 @@ namespace Host
             Transform box = Make.Image("OptionsBox", parent, 0f, 0f, 1000f, 900f).transform;
             Label("OptionsTitle", box, "options", 0f, 400f);
             Label("LanguageLabel", box, "language", -250f, 300f);
-            LanguageDropdownPilot language = Dropdown<LanguageDropdownPilot>("Language", box, 200f, 300f, true);
+            LanguageDropdownPilot language = Dropdown<LanguageDropdownPilot>("Language", box, 200f, 300f, true, 6);
             Label("ResolutionLabel", box, "resolution", -250f, 200f);
-            ResolutionDropdownPilot resolution = Dropdown<ResolutionDropdownPilot>("Resolution", box, 200f, 200f, false);
+            ResolutionDropdownPilot resolution = Dropdown<ResolutionDropdownPilot>("Resolution", box, 200f, 200f, false, 5);
             Label("FullscreenLabel", box, "fullscreen", -250f, 100f);
             ButtonController fullscreenButton = Button("FullscreenCheckbox", box, null, 200f, 100f, 60f);
             CheckboxController fullscreen = Make.Add<CheckboxController>(fullscreenButton.gameObject, "button", fullscreenButton,
@@ -170,18 +170,18 @@ namespace Host
         }
 
         /// <summary>
-        /// A dropdown on its own canvas (drawn over the panel): the head showing the chosen option, and the
-        /// folded list that the pilot fills with one option per value.
+        /// A dropdown on its own canvas (drawn over the panel, and over the dropdowns below it that its list covers):
+        /// the head showing the chosen option, and the folded list that the pilot fills with one option per value.
         /// </summary>
-        private static T Dropdown<T>(string name, Transform parent, float x, float y, bool languageFont) where T : DropdownPilot
+        private static T Dropdown<T>(string name, Transform parent, float x, float y, bool languageFont, int order) where T : DropdownPilot
         {
             GameObject root = Make.Ui(name + "Dropdown", parent, x, y, 400f, 60f);
-            Make.Add<Canvas>(root, "overrideSorting", true, "sortingOrder", 5);
+            Make.Add<Canvas>(root, "overrideSorting", true, "sortingOrder", order);
             GraphicRaycaster raycaster = root.AddComponent<GraphicRaycaster>();
             ButtonController head = Button(name + "DropdownHead", root.transform, null, 0f, 0f, 400f, 60f);
             TextMeshProUGUI headText = Label(name + "DropdownHeadText", head.transform, null, 0f, 0f);
             GameObject list = Make.Image(name + "OptionsList", root.transform, 0f, -300f, 400f, 540f).gameObject;
-            Transform options = Make.Ui(name + "Options", list.transform, 0f, 0f, 400f, 540f).transform;
+            Transform options = Make.Add<VerticalLayoutGroup>(Make.Ui(name + "Options", list.transform, 0f, 0f, 400f, 540f)).transform;
             GameObject element = Make.Prefab(name + "Option", go =>
             {
                 ((RectTransform)go.transform).sizeDelta = new Vector2(400f, 40f);

@@ -195,10 +195,12 @@ namespace Host
         /// active graphics with raycastTarget on, on an enabled canvas with an enabled GraphicRaycaster and under no
         /// CanvasGroup that blocks raycasts, whose rect holds the point, the one on the canvas of the highest sorting
         /// order, drawn last (last in the hierarchy); null where none is (the world's colliders lie under the canvases).
+        /// A canvas in the world takes the pointer only in the camera's view, on the screen.
         /// </summary>
         public static GameObject Raycast(Vector2 point)
         {
             GameObject top = null;
+            bool onScreen = point.x >= 0f && point.y >= 0f && point.x <= Screen.width && point.y <= Screen.height;
             int topOrder = int.MinValue;
             Vector2 world = Camera.main != null ? (Vector2)Camera.main.ScreenToWorldPoint(point) : point;
             void Walk(Transform t, Canvas canvas, int order)
@@ -210,7 +212,7 @@ namespace Host
                     if (canvas == null || own.overrideSorting) order = own.sortingOrder;
                     canvas = own;
                 }
-                if (canvas != null && order >= topOrder && t is RectTransform rect && t.GetComponent<Graphic>() is Graphic graphic && graphic.enabled
+                if (canvas != null && order >= topOrder && (onScreen || !InWorld(t.gameObject)) && t is RectTransform rect && t.GetComponent<Graphic>() is Graphic graphic && graphic.enabled
                     && graphic.raycastTarget && canvas.GetComponent<GraphicRaycaster>() is GraphicRaycaster raycaster && raycaster.enabled)
                 {
                     Vector2 size = Vector2.Scale(rect.sizeDelta, t.lossyScale);

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI and UnityEngine.EventSystems: graphics keep their colour and sprite, a slider
-// keeps its value and tells its listeners, and the pointer handler interfaces receive the pointer events that the
-// host's clicks send (EventSystem.Execute runs a handler on the object or its nearest parent that has one, and logs
-// what a handler throws).
+// keeps its value and tells its listeners, layout groups place their children, and the pointer handler interfaces
+// receive the pointer events that the host's clicks send (EventSystem.Execute runs a handler on the object or its
+// nearest parent that has one, and logs what a handler throws).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -161,6 +161,43 @@ namespace UnityEngine.UI
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
         public void OnPointerClick(PointerEventData eventData) { if (interactable) onClick.Invoke(); }
+    }
+
+    /// <summary>
+    /// Lays its active children out each frame, as the engine's layout does: in a row (or a column, top down), each
+    /// its own width (height) and the spacing apart, the whole centred on the group.
+    /// </summary>
+    public abstract class HorizontalOrVerticalLayoutGroup : UIBehaviour
+    {
+        public float spacing { get; set; }
+        protected abstract bool vertical { get; }
+
+        private void LateUpdate()
+        {
+            var children = new System.Collections.Generic.List<RectTransform>();
+            foreach (Transform child in transform) if (child.gameObject.activeSelf && child is RectTransform rect) children.Add(rect);
+            float length = -spacing;
+            foreach (RectTransform child in children) length += Size(child) + spacing;
+            float at = -length / 2f;
+            foreach (RectTransform child in children)
+            {
+                float centre = at + Size(child) / 2f;
+                child.localPosition = vertical ? new Vector3(0f, -centre, child.localPosition.z) : new Vector3(centre, 0f, child.localPosition.z);
+                at += Size(child) + spacing;
+            }
+        }
+
+        private float Size(RectTransform child) => vertical ? child.sizeDelta.y : child.sizeDelta.x;
+    }
+
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    {
+        protected override bool vertical => false;
+    }
+
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
+    {
+        protected override bool vertical => true;
     }
 
     public class GraphicRaycaster : BaseRaycaster
