@@ -45,6 +45,9 @@ namespace Host
             Engine.SetLayerName(8, "MouseInteract");
             Engine.SetLayerName(9, "DropInteract");
             Engine.SetLayerName(10, "EditorBunny");
+            Engine.SetLayerName(11, "Bunny");
+            // The project's collision matrix: the bunnies of the cages walk through one another.
+            Physics2D.IgnoreLayerCollision(11, 11);
 
             // Bunny looks: one sprite per part shape, the faces and ears packs, the texture shapes, the palettes.
             BodyParts("BunnyHeads", "HeadA", "HeadB", "HeadC", "HeadD", "HeadE");

@@ -13,8 +13,8 @@ namespace Host
 {
     public static partial class MainScene
     {
-        /// <summary>A cage's size in world units, and how far below its centre its floor lies.</summary>
-        private const float CageWidth = 5.5f, CageHeight = 4.5f, FloorLevel = -1.2f;
+        /// <summary>A cage's size in world units, how far below its centre its floor lies, and how thick its floor and walls are.</summary>
+        private const float CageWidth = 5.5f, CageHeight = 4.5f, FloorLevel = -1.2f, WallThickness = 0.25f;
 
         /// <summary>
         /// The six cages, two rows of three: the top row shows at the camera's usual zoom, the bottom row once it
@@ -52,10 +52,11 @@ namespace Host
         }
 
         /// <summary>
-        /// A cage, in the scene or in the OrderCage prefab: background and border, the floor the bunnies land on,
-        /// the drop zone that takes bunnies and items (with its spawn zones, hover sprite and the camera that
-        /// pictures the cage), the holders of bunnies, food and poos, the curtain drawn while bunnies breed, its
-        /// sounds, and its canvas with the happiness and hunger gauges, the name tag and the tutorial arrow.
+        /// A cage, in the scene or in the OrderCage prefab: background and border, the floor the bunnies land on and
+        /// the side walls that keep them in, the drop zone that takes bunnies and items (with its spawn zones, hover
+        /// sprite and the camera that pictures the cage), the holders of bunnies, food and poos, the curtain drawn while
+        /// bunnies breed, its sounds, and its canvas with the happiness and hunger gauges, the name tag and the tutorial
+        /// arrow.
         /// </summary>
         private static CageController BuildCage(GameObject cage, string name)
         {
@@ -65,10 +66,12 @@ namespace Host
             Transform poos = Make.Go(name + "Poos", t).transform;
             Transform bunnies = Make.Go(name + "Bunnies", t, 0f, FloorLevel).transform;
             Transform items = Make.Go(name + "Items", t).transform;
-            // Nothing falls here: the floor reaches up over the zone where a drop is gentle, so a bunny let go there lands.
-            GameObject floor = Make.Go(name + "Floor", t, 0f, FloorLevel + 0.1f);
-            Collider(floor, CageWidth, 1.2f, false);
+            // Solid: the floor's top at the floor level, the walls at the cage's sides from its bottom to its top.
+            GameObject floor = Make.Go(name + "Floor", t, 0f, FloorLevel - WallThickness / 2f);
+            Collider(floor, CageWidth, WallThickness, false);
             floor.AddComponent<CageFloorController>();
+            foreach (var (wall, side) in new[] { ("LeftWall", -1f), ("RightWall", 1f) })
+                Collider(Make.Go(name + wall, t, side * (CageWidth + WallThickness) / 2f, 0f), WallThickness, CageHeight, false);
 
             GameObject dropZone = Make.Go(name + "DropZone", t);
             Collider(dropZone, CageWidth, CageHeight, true, Layer("DropInteract"));
@@ -81,8 +84,9 @@ namespace Host
             hover.SetActive(false);
             Camera pictureCamera = Make.Add<Camera>(Make.Go(name + "Camera", t), "orthographicSize", 2.5f);
             CageController controller = cage.AddComponent<CageController>();
-            BunnyDropInCageHandler bunnyDrop = Make.Add<BunnyDropInCageHandler>(dropZone, "spawnZone", Zone("SpawnZone", FloorLevel, 0.05f),
-                "safeDropZone", Zone("SafeDropZone", FloorLevel + 0.3f, 0.7f), "hoverSprite", hover, "cageController", controller);
+            // A bunny is put back just over the floor, and falls gently from up to 0.7 over it.
+            BunnyDropInCageHandler bunnyDrop = Make.Add<BunnyDropInCageHandler>(dropZone, "spawnZone", Zone("SpawnZone", FloorLevel + 0.05f, 0.05f),
+                "safeDropZone", Zone("SafeDropZone", FloorLevel + 0.35f, 0.7f), "hoverSprite", hover, "cageController", controller);
             ItemDropHandler itemDrop = Make.Add<ItemDropHandler>(dropZone,
                 "dropSpawn", Collider(Make.Go(name + "ItemSpawn", dropZone.transform, 0f, FloorLevel + 0.1f), CageWidth - 1.5f, 0.05f, true).Set("enabled", false),
                 "itemsHolder", items, "itemDropHandlerReferer", controller, "hoverSprite", hover,

@@ -50,6 +50,8 @@ namespace Host
                 box.isTrigger = true;
                 areas.Add(Make.Add<BoxColliderBoundsHelper>(go, "boxCollider", box));
             }
+            // The floor they fall onto, under the areas and far past the view's sides, where they may wander.
+            Make.Add<BoxCollider2D>(Make.Go("MenuFloor", bunnies.transform, 0f, -4f), "size", new Vector2(60f, 0.5f));
             Transform holder = Make.Go("BunniesHolder", bunnies.transform).transform;
             MenuBunniesSpawner spawner = Make.Add<MenuBunniesSpawner>(bunnies, "spawnBoundsHelpers", areas, "bunniesHolder", holder);
 

@@ -46,7 +46,7 @@ namespace Host
             TextMeshProUGUI tagText = Make.Text("NameTagText", tag.transform);
 
             GameObject hitbox = Make.Go("Hitbox", controllerObject.transform);
-            if (isInManualMode) hitbox.layer = LayerMask.NameToLayer("EditorBunny");
+            hitbox.layer = LayerMask.NameToLayer(isInManualMode ? "EditorBunny" : "Bunny");
             BoxCollider2D hitboxCollider = Make.Add<BoxCollider2D>(hitbox);
             hitboxCollider.size = new Vector2(1f, 0.8f);
             hitboxCollider.offset = new Vector2(0f, 0.4f);

@@ -55,9 +55,8 @@ namespace Host
             Transform cage = mokoCage.transform;
             cage.localPosition = new Vector3(0f, 0.42f, 0f);
             Make.Add<SortingGroup>(cage.gameObject, "sortingLayerName", "Cage");
+            // The cage's floor and walls, which give way when it breaks.
             var cageColliders = cage.GetComponentsInChildren<Collider2D>().Where(c => !c.isTrigger).ToList();
-            foreach (float x in new[] { -2.75f, 2.75f })
-                cageColliders.Add(Make.Add<BoxCollider2D>(Make.Go(x < 0f ? "MokoCageLeftWall" : "MokoCageRightWall", cage, x, 0f), "size", new Vector2(0.3f, 4.5f)));
 
             GameObject moko = Object.Instantiate(prefabs["Bunny"], Make.Get<Transform>(mokoCage, "bunniesHolder"));
             moko.name = "Moko";

@@ -156,6 +156,29 @@ namespace Tests
         }
 
         [Fact]
+        public void ABunnyDroppedHighLandsAndWalksAndEveryBunnyStaysBetweenItsCageWalls()
+        {
+            StartMain(false);
+            Rigidbody2D azur = Find<BunnyController>("Azur/Azur").BunnyRigidbody;
+            float floor = Find<Collider2D>("TopCenterCageFloor").bounds.max.y;
+
+            Program.Execute("drag Azur TopCenterCageSafeDropZone");
+            Assert.True(azur.position.y > floor + 0.2f);
+            Until(() => Mathf.Abs(azur.position.y - floor) < 0.01f, 1f);
+            float landed = azur.position.x;
+            Until(() => azur.position.x != landed, 5f);
+
+            Program.Execute("wait 90");
+            foreach (BunnyController bunny in Object.FindObjectsOfType<BunnyController>())
+            {
+                string cage = bunny.CageController.name;
+                Assert.Contains(bunny, bunny.CageController.BunniesList);
+                Assert.InRange(bunny.BunnyRigidbody.position.x, Find<Collider2D>(cage + "LeftWall").bounds.max.x, Find<Collider2D>(cage + "RightWall").bounds.min.x);
+                Assert.Equal(Find<Collider2D>(cage + "Floor").bounds.max.y, bunny.BunnyRigidbody.position.y, 2);
+            }
+        }
+
+        [Fact]
         public void TwoAdultsBreedBehindTheCurtainAndTheBabyTakesGenesFromBoth()
         {
             StartMain(false);
