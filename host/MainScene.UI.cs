@@ -66,22 +66,25 @@ namespace Host
                 "buttonsParentTransform", Make.Add<HorizontalLayoutGroup>(Make.Ui("OverlayButtons", canvas.transform, 0f, 0f, 800f, 300f), "spacing", 100f).transform);
         }
 
-        /// <summary>The dialogue box: the speaker's headshot with its gestures, name tag, text, click prompt and voice.</summary>
+        /// <summary>
+        /// The dialogue box, along the top of the screen where it covers nothing that a dialogue asks the player to
+        /// use: the speaker's headshot with its gestures, name tag, text, click prompt and voice.
+        /// </summary>
         private static DialogueUIController DialogueUI()
         {
             Canvas canvas = Canvas("DialogueCanvas", 6);
-            GameObject box = Make.Image("DialogueBox", canvas.transform, 150f, -400f, 1300f, 250f).gameObject;
-            GameObject zone = Make.Ui("DialogueWritableZone", box.transform, 0f, 0f, 1100f, 200f);
+            GameObject box = Make.Image("DialogueBox", canvas.transform, 100f, 400f, 1100f, 200f).gameObject;
+            GameObject zone = Make.Ui("DialogueWritableZone", box.transform, 0f, 0f, 1000f, 160f);
             TextMeshProUGUI text = Make.Text("DialogueText", zone.transform);
-            TextMeshProUGUI prompt = Make.Text("DialogueClickPrompt", box.transform, "", 600f, -90f);
-            TextMeshProUGUI speaker = Make.Text("DialogueSpeaker", box.transform, "", -500f, 110f);
+            TextMeshProUGUI prompt = Make.Text("DialogueClickPrompt", box.transform, "", 450f, -70f);
+            TextMeshProUGUI speaker = Make.Text("DialogueSpeaker", box.transform, "", -400f, 80f);
             DialogueBoxController boxController = Make.Add<DialogueBoxController>(box, "dialogueBoxText", text,
                 "dialogueWritableZoneController", Make.Add<DialogueWritableZoneController>(zone, "zoneRect", zone.transform),
                 "dialogueClickPromptController", prompt.gameObject.AddComponent<DialogueClickPromptController>(),
                 "dialogueNameTagController", Make.Add<DialogueNameTagController>(speaker.gameObject, "nameTagTextComponent", speaker),
                 "boxRect", box.transform);
-            GameObject anchor = Make.Ui("HeadshotAnchor", canvas.transform, -700f, -330f, 300f, 300f);
-            GameObject headshot = Make.Image("Headshot", anchor.transform, 0f, 0f, 300f, 300f).gameObject;
+            GameObject anchor = Make.Ui("HeadshotAnchor", canvas.transform, -650f, 380f, 250f, 250f);
+            GameObject headshot = Make.Image("Headshot", anchor.transform, 0f, 0f, 250f, 250f).gameObject;
             GameObject Gesture(string name) => Arrow(name, headshot.transform, 100f, -80f);
             HeadshotController headshotController = Make.Add<HeadshotController>(headshot, "headshot", headshot.GetComponent<Image>(),
                 "bossyFinger", Gesture("BossyFinger"), "angryHashtag", Gesture("AngryHashtag"), "laughHand", Gesture("LaughHand"),

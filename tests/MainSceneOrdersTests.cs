@@ -55,13 +55,17 @@ namespace Tests
         public void LocationIconsMoveTheViewAndTheBackButtonFollowsTheOrderFlow()
         {
             StartMain(false);
-            Run("click ShopIcon", "wait 1");
+            Run("click ShopIcon");
+            Assert.Equal(Location.Bunnies, LocationsManager.CurrentLocation);
+            Run("hover BunniesIcon", "click ShopIcon", "wait 1");
             Assert.Equal(Location.Shop, LocationsManager.CurrentLocation);
             Assert.Equal(40f, RigX, 2);
             Assert.Equal("BackgroundShop", Find<Image>("Background").sprite.name);
             Assert.Equal("Exit", Find<Image>("BackButton").sprite.name);
+            Run("click BunniesIcon", "wait 1");
+            Assert.Equal(Location.Bunnies, LocationsManager.CurrentLocation);
 
-            Run("click OrdersIcon", "wait 1", "click OrderNote(Clone)", "click ShopIcon", "click ConfirmOrderButton", "wait 1");
+            Run("hover Moko", "hover BunniesIcon", "click OrdersIcon", "wait 1", "click OrderNote(Clone)", "click ConfirmOrderButton", "wait 1");
             Assert.Equal(Location.Orders, LocationsManager.CurrentLocation);
             Assert.Equal(4f, RigX, 2);
 
@@ -78,7 +82,7 @@ namespace Tests
         {
             StartMain(false);
             BunnyController moko = Find<BunnyController>("Moko/Moko");
-            Run("click OrdersIcon", "wait 1");
+            Run("hover BunniesIcon", "click OrdersIcon", "wait 1");
             Assert.Equal(2, Pointer.Find("OrderNotesHolder").transform.childCount);
             Assert.Equal("x 150", Shown("RewardCounter"));
             Assert.Equal("x 5", Shown("RewardCounter#2"));
@@ -109,7 +113,7 @@ namespace Tests
         public void EachShopShowsItsItemsAndSellsWhatIsAffordableOnly()
         {
             StartMain(false);
-            Run("click ShopIcon", "wait 1");
+            Run("hover BunniesIcon", "click ShopIcon", "wait 1");
             Assert.Equal(3, Pointer.Find("CommoditiesUpperShelf").transform.childCount);
             Assert.Equal(2, Pointer.Find("CommoditiesLowerShelf").transform.childCount);
             Run("click AdvancedSign", "wait 1");
@@ -202,7 +206,7 @@ namespace Tests
         {
             StartMain(false);
             UnityEngine.Audio.AudioMixer mixer = AssetsManager.AudioMixers["BunnyFXMixer"];
-            Run("click ShopIcon", "wait 1");
+            Run("hover BunniesIcon", "click ShopIcon", "wait 1");
             Assert.True(mixer.GetFloat("Master", out float muted));
             Assert.Equal(SoundHelper.SliderValueToDecibels(0.001f), muted, 2);
 
@@ -216,7 +220,7 @@ namespace Tests
         {
             StartMain(false);
             CageController cage = Find<CageController>("TopLeftCage");
-            Run("click ShopIcon", "wait 0.5");
+            Run("hover BunniesIcon", "click ShopIcon", "wait 0.5");
             // Eager to breed at once, as the tutorial makes them.
             foreach (BunnyController bunny in cage.BunniesList) bunny.BunnyReproductionController.SetExcitement(1000f);
 
@@ -248,7 +252,7 @@ namespace Tests
             PassLine("Now let us", 30f);
 
             // The shop: coins, a locked item refused, the brush bought; the brush takes Moko to euphoria.
-            Run("click ShopIcon");
+            Run("hover BunniesIcon", "click ShopIcon");
             PassLine("Welcome", 30f);
             PassLine("Here are", 30f);
             Run("click CommoditiesUpperShelf/ShopItem(Clone)");
@@ -287,7 +291,7 @@ namespace Tests
             PassLine("Clients pay", 30f);
 
             // The first order wants a lop-eared baby.
-            Run("click OrdersIcon");
+            Run("hover BunniesIcon", "click OrdersIcon");
             PassLine("These are the orders", 30f);
             PassLine("Click on the order", 30f);
             Run("click OrderNote(Clone)");
@@ -303,7 +307,7 @@ namespace Tests
             Assert.Equal(100, InventoryManager.Money);
 
             // Free time: Opheline's straight-eared, sad bunny fills the order that pays in carrots.
-            Run("click OrdersIcon", "wait 1", "click OrderNote(Clone)#2", "click ConfirmOrderButton", "wait 1");
+            Run("hover BunniesIcon", "click OrdersIcon", "wait 1", "click OrderNote(Clone)#2", "click ConfirmOrderButton", "wait 1");
             DragBunny(BunnyIn("TopLeftCageBunnies", b => b.Name == "22680"), "BoxDropZone");
             Run("click ShipButton", "wait 2", "click CollectRewardButton", "wait 2", "click FoodTab");
             Assert.Equal("10", Shown("CarrotCount"));

@@ -58,6 +58,9 @@ namespace Tests
             TMP_Text text = Find<TMP_Text>("DialogueText");
             Assert.InRange(text.maxVisibleCharacters, 0, text.textInfo.characterCount - 1);
             Assert.True(Find<AudioSource>("MusicPlayer(Clone)").isPlaying);
+            // The block over the cages and the toolbox takes the click while the dialogue talks.
+            Program.Execute("click ToolboxTab");
+            Assert.True(Pointer.Find("FoodPanel").activeInHierarchy);
 
             PassLine();
             PassLine();
@@ -116,6 +119,7 @@ namespace Tests
             while (Cage("TopCenterCage").PoosCounter > 0) CleanPoo(Cage("TopCenterCage"));
             PassLine("Spotless");
             PassLine();
+            Program.Execute("hover BunniesIcon");
             Program.Execute("click ShopIcon");
             PassLine("Welcome");
             PassLine();
