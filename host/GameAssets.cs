@@ -21,14 +21,12 @@ namespace Host
             registered = true;
             RegisterLocalization();
             RegisterShared();
-            RegisterMenu();
             RegisterMain();
             RegisterTeaser();
         }
 
         /// <summary>Each part of the game registers its own assets in its own file.</summary>
         static partial void RegisterShared();
-        static partial void RegisterMenu();
         static partial void RegisterMain();
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace Host
         public static void Click(string name)
         {
             GameObject target = MoveTo(name);
-            PointerEventData data = Data(target);
+            PointerEventData data = Data();
             Input.SetKey(KeyCode.Mouse0, true);
             EventSystem.Execute<IPointerDownHandler>(target, h => h.OnPointerDown(data));
             Engine.Step(Program.Frame);
@@ -54,18 +54,15 @@ namespace Host
         {
             GameObject target = Find(to);
             GameObject source = MoveTo(from);
-            PointerEventData data = Data(source);
-            data.pointerDrag = source;
+            PointerEventData data = Data();
             Input.SetKey(KeyCode.Mouse0, true);
             EventSystem.Execute<IPointerDownHandler>(source, h => h.OnPointerDown(data));
             Engine.Step(Program.Frame);
-            data.dragging = true;
             EventSystem.Execute<IBeginDragHandler>(source, h => h.OnBeginDrag(data));
             Vector2 start = data.position, end = ScreenPosition(target);
             const int steps = 20;
             void Move(Vector2 p)
             {
-                data.delta = p - data.position;
                 data.position = p;
                 Input.mousePosition = p;
                 EventSystem.Execute<IDragHandler>(source, h => h.OnDrag(data));
@@ -76,7 +73,6 @@ namespace Host
             GameObject drop = Aim(to, target, end);
             Input.SetKey(KeyCode.Mouse0, false);
             EventSystem.Execute<IDropHandler>(drop, h => h.OnDrop(data));
-            data.dragging = false;
             EventSystem.Execute<IEndDragHandler>(source, h => h.OnEndDrag(data));
             EventSystem.Execute<IPointerUpHandler>(source, h => h.OnPointerUp(data));
             Engine.Step(Program.Frame);
@@ -139,8 +135,7 @@ namespace Host
             return Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(world) : (Vector2)world;
         }
 
-        private static PointerEventData Data(GameObject target) =>
-            new PointerEventData(EventSystem.current) { position = Input.mousePosition, pointerEnter = target, pointerPress = target };
+        private static PointerEventData Data() => new PointerEventData(EventSystem.current) { position = Input.mousePosition };
 
         /// <summary>Moves the pointer onto the named object; returns what takes the pointer there.</summary>
         private static GameObject MoveTo(string name)
@@ -173,7 +168,7 @@ namespace Host
         {
             var now = new List<GameObject>();
             for (Transform t = hit != null ? hit.transform : null; t != null; t = t.parent) now.Add(t.gameObject);
-            var data = new PointerEventData(EventSystem.current) { position = point, pointerEnter = hit };
+            PointerEventData data = Data();
             foreach (GameObject left in hovered.Where(g => g != null && !now.Contains(g)).ToArray())
                 foreach (IPointerExitHandler h in Handlers<IPointerExitHandler>(left)) Send(() => h.OnPointerExit(data));
             foreach (GameObject entered in now.Where(g => !hovered.Contains(g)).ToArray())

@@ -40,6 +40,8 @@ namespace Host
             // The programs the game starts (Windows Explorer, for the photo gallery) are found beside the host first.
             string path = Environment.GetEnvironmentVariable("PATH") ?? "";
             if (!path.StartsWith(AppContext.BaseDirectory)) Environment.SetEnvironmentVariable("PATH", AppContext.BaseDirectory + Path.PathSeparator + path);
+            // The same draws at each start, so a session's commands play out alike.
+            UnityEngine.Random.InitState(1);
             Scenes.Register();
             GameAssets.Register();
             string name = int.TryParse(scene, out int index) ? Engine.SceneName(index) : scene;

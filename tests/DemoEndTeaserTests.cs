@@ -1,18 +1,13 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using Audio;
 using Bunnies;
 using Bunnies.Data;
 using Host;
 using Localization;
 using Managers;
-using TMPro;
 using UnityEngine;
-using UnityEngine.AddressableAssets;
 using Xunit;
 using Object = UnityEngine.Object;
 using Pointer = Host.Pointer;
@@ -28,11 +23,9 @@ namespace Tests
     {
         private const string StoreAddress = "[open] " + PlatformSpecific.SteamworksManager.StoreURL;
 
-        private static bool IsShown(string name)
-        {
-            try { return Pointer.Find(name) != null; }
-            catch (ArgumentException) { return false; }
-        }
+        /// <summary>Whether the scene's object of that name is active.</summary>
+        private static bool IsShown(string name) =>
+            Engine.RootObjects().SelectMany(r => r.GetComponentsInChildren<Transform>(true)).First(t => t.name == name).gameObject.activeInHierarchy;
 
         private static BunnyController Moko => Pointer.Find("Moko").GetComponentInChildren<BunnyController>();
 

@@ -97,7 +97,7 @@ namespace Tests
 
             Genome genome = NewGenome(
                 new EarsShapeGene(Ears(EarsShapeAlleleType.Long, false), lop),
-                new ColorGene(Make.Asset<ColorAllele>("", "color", Color.red), Make.Asset<ColorAllele>("", "color", Color.blue)),
+                new ColorGene(Make.Asset<ColorAllele>("", "color", new Color(1f, 0f, 0f)), Make.Asset<ColorAllele>("", "color", new Color(0f, 0f, 1f))),
                 new ValueGene(Make.Asset<ValueAllele>("", "value", 1f), Make.Asset<ValueAllele>("", "value", 0.5f)),
                 new BoolGene(Make.Asset<BoolAllele>("", "value", true), Make.Asset<BoolAllele>("", "value", false)),
                 new TextureGene(Make.Asset<TextureAllele>("", "type", TextureAlleleType.B, "texture", textureB), Make.Asset<TextureAllele>("", "type", TextureAlleleType.A, "texture", textureA)),

@@ -28,10 +28,7 @@ namespace Tests
 
         private static void NewRun()
         {
-            // The same draws each run, so the bunnies walk and breed alike whichever tests ran before.
-            UnityEngine.Random.InitState(1);
             foreach (GameObject root in Engine.RootObjects().ToArray()) Object.DestroyImmediate(root);
-            Addressables.Clear();
             const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
             // The host's record of what it registered.
             foreach (FieldInfo field in typeof(GameAssets).GetFields(statics))
@@ -69,6 +66,9 @@ namespace Tests
         }
 
         protected static T Find<T>(string name) => Host.Pointer.Find(name).GetComponent<T>();
+
+        /// <summary>How full a cage's gauge shows: its fill's height against the gauge's 200 pixels.</summary>
+        protected static float Fill(string gauge) => ((RectTransform)Host.Pointer.Find(gauge + "GaugeFill").transform).sizeDelta.y / 200f;
 
         protected static void Until(Func<bool> condition, float seconds)
         {

@@ -8,7 +8,6 @@ using Inventory;
 using Locations;
 using Managers;
 using TMPro;
-using Tools;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -36,8 +35,9 @@ namespace Tests
         private static string BunnyIn(string holder, Func<BunnyController, bool> test)
         {
             Transform bunnies = Pointer.Find(holder).transform;
-            int index = Enumerable.Range(0, bunnies.childCount).First(i => test(bunnies.GetChild(i).GetComponentInChildren<BunnyController>()));
-            return holder + "/" + bunnies.GetChild(index).name + "#" + (index + 1);
+            Transform[] all = bunnies.Cast<Transform>().ToArray();
+            int index = Array.FindIndex(all, b => test(b.GetComponentInChildren<BunnyController>()));
+            return holder + "/" + all[index].name + "#" + (index + 1);
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Tests
             StartMain(false);
             BunnyController moko = Find<BunnyController>("Moko/Moko");
             Run("hover BunniesIcon", "click OrdersIcon", "wait 1");
-            Assert.Equal(2, Pointer.Find("OrderNotesHolder").transform.childCount);
+            Assert.Equal(2, Pointer.Find("OrderNotesHolder").transform.Cast<Transform>().Count());
             Assert.Equal("x 150", Shown("RewardCounter"));
             Assert.Equal("x 5", Shown("RewardCounter#2"));
 
@@ -92,7 +92,7 @@ namespace Tests
             Run("click ConfirmOrderButton", "wait 1", "drag Moko BoxDropZone", "wait 0.5");
             Assert.True(Find<AudioSource>("BoxRefusalSound").isPlaying);
             Assert.Same(Find<CageController>("TopLeftCage"), moko.CageController);
-            Assert.Equal(0, Pointer.Find("BoxBunnyHolder").transform.childCount);
+            Assert.Empty(Pointer.Find("BoxBunnyHolder").transform.Cast<Transform>());
 
             Run("click BackButton", "wait 1", "click OrderNote(Clone)", "click ConfirmOrderButton", "wait 1", "hover Moko");
             Assert.Equal(2, Ticks("OverlayChecklistPoints"));
@@ -114,12 +114,12 @@ namespace Tests
         {
             StartMain(false);
             Run("hover BunniesIcon", "click ShopIcon", "wait 1");
-            Assert.Equal(3, Pointer.Find("CommoditiesUpperShelf").transform.childCount);
-            Assert.Equal(2, Pointer.Find("CommoditiesLowerShelf").transform.childCount);
+            Assert.Equal(3, Pointer.Find("CommoditiesUpperShelf").transform.Cast<Transform>().Count());
+            Assert.Equal(2, Pointer.Find("CommoditiesLowerShelf").transform.Cast<Transform>().Count());
             Run("click AdvancedSign", "wait 1");
             Assert.Equal("SteakOutlined", Pointer.Find("AdvancedUpperShelf/ShopItem(Clone)").transform.Find("ShopItemPicture").GetComponent<Image>().sprite.name);
-            Assert.Contains("AdvancedShop\n", Display.Show("ShopsGroup"));
-            Assert.Contains("CommoditiesShop (off view)", Display.Show("ShopsGroup"));
+            // The group scrolls the advanced shop, a screen below the others, into view.
+            Assert.Equal(1033.2f, Find<RectTransform>("ShopsGroup").localPosition.y, 1);
 
             Run("click AdvancedUpperShelf/ShopItem(Clone)", "click CommoditiesSign", "wait 1", "click CommoditiesLowerShelf/ShopItem(Clone)#2", "wait 1");
             Assert.Equal(70, InventoryManager.Money);
@@ -136,14 +136,15 @@ namespace Tests
         public void InventoryTabsShowEachStoreWithItsCounts()
         {
             StartMain(false);
+            GameObject hay = Pointer.Find("HayCount");
             Assert.Equal("20", Shown("HayCount"));
             Assert.Equal("5", Shown("CarrotCount"));
 
             Run("click ToolboxTab", "wait 0.5");
             Assert.Equal("ToolboxPanel", Find<Image>("TabPanel").sprite.name);
-            Assert.Throws<ArgumentException>(() => Pointer.Find("HayCount"));
+            Assert.False(hay.activeInHierarchy);
             Assert.True(Pointer.Find("Brush").activeInHierarchy);
-            Assert.Throws<ArgumentException>(() => Pointer.Find("Camera"));
+            Assert.False(Pointer.Find("CameraSlot").transform.Find("Camera").gameObject.activeInHierarchy);
 
             Run("click FoodTab", "wait 0.5");
             Assert.Equal("20", Shown("HayCount"));
@@ -158,11 +159,11 @@ namespace Tests
             Assert.True(File.Exists(path));
             Assert.StartsWith(persistentPath, path);
             Assert.Equal(Screen.width, Find<Image>("PhotoPicture").sprite.texture.width);
-            Assert.Contains("PhotoPicture (picture ", Display.Show("PhotoCanvas"));
+            Assert.Equal(1f, Find<CanvasGroup>("Photo").alpha);
 
             Run("click PhotoGalleryButton", "click PhotoExitButton", "wait 0.5");
             Assert.False(GameManager.UIController.PhotoController.IsActive);
-            Assert.Equal("PhotoCanvas\n  PhotoFlash (#FFFFFF00)\n", Display.Show("PhotoCanvas").Replace("\r", ""));
+            Assert.Equal(0f, Find<CanvasGroup>("Photo").alpha);
         }
 
         [Fact]
@@ -208,11 +209,11 @@ namespace Tests
             UnityEngine.Audio.AudioMixer mixer = AssetsManager.AudioMixers["BunnyFXMixer"];
             Run("hover BunniesIcon", "click ShopIcon", "wait 1");
             Assert.True(mixer.GetFloat("Master", out float muted));
-            Assert.Equal(SoundHelper.SliderValueToDecibels(0.001f), muted, 2);
+            Assert.Equal(-60f, muted, 2);
 
             Run("click BunniesIcon", "wait 1");
             Assert.True(mixer.GetFloat("Master", out float restored));
-            Assert.Equal(SoundHelper.SliderValueToDecibels(1f), restored, 2);
+            Assert.Equal(0f, restored, 2);
         }
 
         [Fact]
@@ -237,13 +238,17 @@ namespace Tests
             StartMain(true);
             // Paquerette: Moko comes, eats the hay, and leaves five droppings to clean.
             foreach (string line in new[] { "Hello", "Let me", "Moko!", "Moko is hungry" }) PassLine(line, 30f);
-            Run("drag Hay TopCenterCage");
-            PassLine("Well fed", 30f);
             CageController center = Find<CageController>("TopCenterCage");
+            BunnyController moko = Assert.Single(center.BunniesList);
+            Run("drag Hay TopCenterCage");
+            Assert.Equal("19", Shown("HayCount"));
+            PassLine("Well fed", 30f);
+            Assert.True(moko.BunnyHungerController.HungerScore < 0.1f);
+            Assert.True(Fill("TopCenterCageHunger") > 0.9f);
             Until(() => center.PoosCounter == 5, 3f);
             while (center.PoosCounter > 0)
             {
-                Vector2 poo = center.PoosHolder.GetChild(0).position;
+                Vector2 poo = center.PoosHolder.Cast<Transform>().First().position;
                 // A click where the bunny stands would pick it up: the player waits for it to walk off.
                 Until(() => Physics2D.OverlapPoint(poo, LayerMask.GetMask("MouseInteract")).GetComponentInParent<BunnyController>() == null, 30f);
                 Run("click TopCenterCagePoos/Poo(Clone)");
@@ -266,6 +271,8 @@ namespace Tests
             PassLine("There he is", 30f);
             PassLine("Open the toolbox", 30f);
             Run("click ToolboxTab", "drag Brush TopCenterCageBunnies/Bunny(Clone) 2", "drag Brush TopCenterCageBunnies/Bunny(Clone) 4");
+            Assert.True(moko.BunnyHappinessController.HappinessScore >= 0.95f);
+            Assert.Equal(1f, Fill("TopCenterCageHappiness"));
             PassLine("Look at him", 30f);
             PassLine("You have the knack", 30f);
 

@@ -1,17 +1,10 @@
-using System;
-using System.Collections;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using Audio;
 using Bunnies;
 using Bunnies.Visuals.BodyParts.Reacts;
 using Cages;
 using Host;
-using Managers;
 using TMPro;
 using UnityEngine;
-using UnityEngine.AddressableAssets;
 using Xunit;
 using Object = UnityEngine.Object;
 using Pointer = Host.Pointer;
@@ -27,7 +20,6 @@ namespace Tests
     {
         private static new string Text(string name) => Find<TMP_Text>(name).GetParsedText();
         private static CageController Cage(string name) => Find<CageController>(name);
-        private static float Fill(string gauge) => ((RectTransform)Pointer.Find(gauge + "GaugeFill").transform).sizeDelta.y / 200f;
 
         /// <summary>
         /// Clicks the cage's first poo once no bunny stands over it (a click there would pick the bunny up), as a
@@ -35,16 +27,9 @@ namespace Tests
         /// </summary>
         private static void CleanPoo(CageController cage)
         {
-            GameObject poo = cage.PoosHolder.GetChild(0).gameObject;
+            GameObject poo = cage.PoosHolder.Cast<Transform>().First().gameObject;
             Until(() => Physics2D.OverlapPoint(poo.transform.position, LayerMask.GetMask("MouseInteract")).GetComponentInParent<Bunnies.Poo.PooController>() != null, 30f);
             Program.Execute("click " + cage.name + "Poos/Poo(Clone)");
-        }
-
-        /// <summary>The intro to the feeding: Moko comes, and the fourth line hands the hay over.</summary>
-        private static BunnyController MeetMoko()
-        {
-            for (int i = 0; i < 4; i++) PassLine();
-            return Assert.Single(Cage("TopCenterCage").BunniesList);
         }
 
         [Fact]
@@ -74,24 +59,6 @@ namespace Tests
         }
 
         [Fact]
-        public void HayDraggedIntoTheCageIsEatenByHungryMoko()
-        {
-            StartMain(true);
-            BunnyController moko = MeetMoko();
-            Assert.Equal("20", Text("HayCount"));
-
-            Program.Execute("drag Hay TopCenterCage");
-
-            Assert.Single(Cage("TopCenterCage").FoodList);
-            Assert.Equal("19", Text("HayCount"));
-            Until(() => moko.BunnyFeedingController.IsEating, 5f);
-            Until(() => Cage("TopCenterCage").FoodList.Count == 0, 20f);
-            Assert.True(moko.BunnyHungerController.HungerScore < 0.1f);
-            Assert.True(Fill("TopCenterCageHunger") > 0.9f);
-            Until(() => Text("DialogueText").StartsWith("Well fed"), 3f);
-        }
-
-        [Fact]
         public void BunniesPooOverTimeAndAClickCleansAPoo()
         {
             StartMain(false);
@@ -101,44 +68,10 @@ namespace Tests
             Program.Execute("wait 0.1");
             Assert.All(dirty.BunniesList, b => Assert.Equal(dirty.PoosCounter, b.BunnyHygieneController.CageCleanlinessScore));
 
-            GameObject poo = dirty.PoosHolder.GetChild(0).gameObject;
+            GameObject poo = dirty.PoosHolder.Cast<Transform>().First().gameObject;
             CleanPoo(dirty);
             Assert.True(poo == null);
-            Assert.Equal(dirty.PoosHolder.childCount, dirty.PoosCounter);
-        }
-
-        [Fact]
-        public void BrushingMokoRaisesHisHappinessToEuphoria()
-        {
-            StartMain(true);
-            BunnyController moko = MeetMoko();
-            Program.Execute("drag Hay TopCenterCage");
-            Until(() => Text("DialogueText").StartsWith("Well fed"), 20f);
-            PassLine("Well fed");
-            Until(() => Cage("TopCenterCage").PoosCounter == 5, 3f);
-            while (Cage("TopCenterCage").PoosCounter > 0) CleanPoo(Cage("TopCenterCage"));
-            PassLine("Spotless");
-            PassLine();
-            Program.Execute("hover BunniesIcon");
-            Program.Execute("click ShopIcon");
-            PassLine("Welcome");
-            PassLine();
-            Program.Execute("click CommoditiesLowerShelf/ShopItem(Clone)");
-            PassLine("A fine purchase");
-            PassLine();
-            Program.Execute("click BunniesIcon");
-            PassLine("There he is");
-            PassLine();
-            Program.Execute("click ToolboxTab");
-            float before = moko.BunnyHappinessController.HappinessScore;
-
-            Program.Execute("drag Brush TopCenterCageBunnies/Bunny(Clone) 2");
-            Assert.True(moko.BunnyHappinessController.HappinessScore > before + 0.08f);
-            Program.Execute("drag Brush TopCenterCageBunnies/Bunny(Clone) 4");
-
-            Assert.True(moko.BunnyHappinessController.HappinessScore >= 0.95f);
-            Assert.Equal(1f, Fill("TopCenterCageHappiness"));
-            Until(() => Text("DialogueText").StartsWith("Look at him"), 3f);
+            Assert.Equal(dirty.PoosHolder.Cast<Transform>().Count(), dirty.PoosCounter);
         }
 
         [Fact]
@@ -211,10 +144,10 @@ namespace Tests
             BunnyController moko = Find<BunnyController>("Moko/Moko"), cachou = Find<BunnyController>("Cachou/Cachou");
             GameObject drape = Find<Transform>("TopLeftCageCurtain").Find("TopLeftCageCurtainDrape").gameObject;
             bool curtain = false;
-            Until(() => (curtain |= cage.IsReproductionHappening && drape.activeSelf) && cage.BunniesList.Count > 2, 150f);
+            Until(() => (curtain |= cage.IsReproductionHappening && drape.activeInHierarchy) && cage.BunniesList.Count > 2, 150f);
             Until(() => !cage.IsReproductionHappening, 5f);
 
-            Assert.False(drape.activeSelf);
+            Assert.False(drape.activeInHierarchy);
             BunnyController baby = cage.BunniesList.First(b => !b.IsAdult);
             var head = baby.BunnyGeneticsController.Genome.HeadShapeGene.AllelesPair;
             var alleles = new[] { head.LeftAllele, head.RightAllele };
@@ -239,7 +172,9 @@ namespace Tests
             float hunger = azur.BunnyHungerController.HungerScore;
             Assert.InRange(hunger, 0.04f, 0.07f);
             Assert.Equal(1f - hunger, Fill("TopRightCageHunger"), 2);
-            Assert.Equal(azur.BunnyHappinessController.HappinessScore >= 0.95f ? 1f : azur.BunnyHappinessController.HappinessScore, Fill("TopRightCageHappiness"), 2);
+            // Happiness from 0.95 up shows as a full gauge.
+            Assert.Equal(0.956f, azur.BunnyHappinessController.HappinessScore, 3);
+            Assert.Equal(1f, Fill("TopRightCageHappiness"));
             Assert.Equal("Full", Find<UnityEngine.UI.Image>("TopRightCageHungerGaugeForeground").sprite.name);
             Assert.Equal(Bunnies.Visuals.BodyParts.Reacts.Emotion.None, azur.BunnyEmotionController.CurrentEmotion);
             CageController both = Cage("TopLeftCage");

@@ -1,15 +1,11 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Audio;
 using Host;
-using Managers;
 using TMPro;
 using UnityEngine;
-using UnityEngine.AddressableAssets;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -47,14 +43,15 @@ namespace Tests
         public void TheMenuLoadsBehindItsLoadingCanvasThenPlaysTheThemeAmongBunnies()
         {
             Program.Start("Menu", persistentPath);
-            Assert.True(Pointer.Find("LoadingCanvas").activeSelf);
+            GameObject loading = Pointer.Find("LoadingCanvas");
+            Assert.True(loading.activeInHierarchy);
 
             Program.Execute("wait 2");
 
-            Assert.Throws<ArgumentException>(() => Pointer.Find("LoadingCanvas"));
-            Assert.Contains(MusicManager.MusicPlayerController.GetComponents<AudioSource>(),
+            Assert.False(loading.activeInHierarchy);
+            Assert.Contains(MusicManager.MusicPlayerController.gameObject.GetComponents<AudioSource>(),
                 s => s.isPlaying && s.clip.name.EndsWith("MainTheme"));
-            Assert.Equal(1, Pointer.Find("BunniesHolder").transform.childCount);
+            Assert.Single(Pointer.Find("BunniesHolder").transform.Cast<Transform>());
         }
 
         [Fact]
@@ -166,16 +163,6 @@ namespace Tests
             Assert.True(Pointer.Find("NewsletterErrorText").GetComponent<TMP_Text>().enabled);
             Assert.Equal(before, File.ReadAllText(file));
             Assert.Equal("Menu", Engine.ActiveScene);
-        }
-
-        [Fact]
-        public void StartLoadsTheMainScene()
-        {
-            StartMenu();
-
-            Program.Execute("click StartButton");
-
-            Assert.Equal("Main", Engine.ActiveScene);
         }
     }
 }

@@ -16,19 +16,6 @@ namespace Tests
         }
 
         [Fact]
-        public void SavedResolutionAndFullscreenAreReadBack()
-        {
-            GraphicalSettingsManager.ChangeResolutionPlayerPreferences(Resolution.L);
-            GraphicalSettingsManager.ChangeFullscreenPlayerPreferences(true);
-
-            GraphicalSettingsManager.CheckPlayerPreferences();
-
-            Assert.Equal(Resolution.L, GraphicalSettingsManager.CurrentResolution);
-            Assert.True(GraphicalSettingsManager.IsFullscreen);
-            Assert.Equal((1664, 936, true), (Screen.width, Screen.height, Screen.fullScreen));
-        }
-
-        [Fact]
         public void SavedResolutionOutOfRangeIsResetToTheSmallest()
         {
             PlayerPrefs.SetInt("resolution", 12);

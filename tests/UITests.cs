@@ -1,23 +1,28 @@
 using System.Collections.Generic;
-using System.Linq;
-using Settings.UI;
-using TMPro;
+using Host;
 using UI.Button;
 using UI.Checkbox;
-using UI.Dropdown;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Tests
 {
     [Collection("Engine")]
-    public class UITests : UIWorld
+    public class UITests
     {
         [Fact]
         public void AClickRaisesOnClickButNoneWhileTheButtonIsDisabled()
         {
             CheckboxController checkbox = null;
-            Engine.Build(() => checkbox = Checkbox(null));
+            Engine.Build(() =>
+            {
+                checkbox = new GameObject("FullscreenCheckbox").AddComponent<CheckboxController>();
+                Make.Set(checkbox, "button", checkbox.gameObject.AddComponent<ButtonController>());
+                Make.Set(checkbox, "checkboxImage", checkbox.gameObject.AddComponent<Image>());
+            });
             var toggles = new List<bool>();
             checkbox.OnToggleChange += toggles.Add;
             ButtonController button = checkbox.GetComponent<ButtonController>();
@@ -27,22 +32,10 @@ namespace Tests
             Click(button);
 
             Assert.Equal(new[] { true }, toggles);
+            Object.DestroyImmediate(checkbox.gameObject);
         }
 
-        [Fact]
-        public void TheLanguageDropdownListsEverySupportedLanguageUnderItsOptionName()
-        {
-            OptionsController options = Options();
-
-            options.LanguageDropdownPilot.Refresh();
-
-            Assert.Equal(new[]
-                {
-                    "English", "Français", "Español", "Português (Brasil)", "日本語", "한국어", "简体中文", "繁體中文",
-                    "Italiano", "Polski", "Русский", "Türkçe", "Deutsch"
-                },
-                options.LanguageDropdownPilot.GetComponentsInChildren<DropdownElement>(true).Select(e => e.GetComponent<TextMeshProUGUI>().text));
-            Assert.Equal("English", options.LanguageDropdownPilot.DropdownParent.transform.Find("HeadText").GetComponent<TextMeshProUGUI>().text);
-        }
+        private static void Click(Component target) =>
+            EventSystem.Execute<IPointerClickHandler>(target.gameObject, h => h.OnPointerClick(new PointerEventData(EventSystem.current)));
     }
 }

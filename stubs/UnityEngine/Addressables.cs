@@ -14,15 +14,12 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
     {
         public AsyncOperationStatus Status { get; internal set; }
         public bool IsDone => Status != AsyncOperationStatus.None;
-        public object Result => ResultObject;
-        internal virtual object ResultObject => null;
     }
 
     public class AsyncOperationHandle<T> : AsyncOperationHandle
     {
         private Action<AsyncOperationHandle<T>> completed;
-        public new T Result { get; internal set; }
-        internal override object ResultObject => Result;
+        public T Result { get; internal set; }
         public event Action<AsyncOperationHandle<T>> Completed
         {
             add { completed += value; if (IsDone) value(this); }
@@ -49,7 +46,6 @@ namespace UnityEngine.AddressableAssets
             assets.RemoveAll(a => a.key == key && a.asset.GetType() == asset.GetType());
             assets.Add((key, asset, labels));
         }
-        public static void Clear() => assets.Clear();
 
         public static AsyncOperationHandle<T> LoadAssetAsync<T>(object key)
         {

@@ -8,15 +8,10 @@ using Newtonsoft.Json;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsPlayer = 2, LinuxPlayer = 13 }
-
     public static class Application
     {
         public static string dataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Data");
         public static string persistentDataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "PersistentData");
-        public static bool isPlaying => true;
-        public static string version { get; set; } = "1.0";
-        public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
         public static void OpenURL(string url) => Engine.Log("[open] " + url);
         public static void Quit() => Engine.Quit();
     }
@@ -28,7 +23,6 @@ namespace UnityEngine
         public static void LogWarning(object message) => Engine.Log("[warning] " + message);
         public static void LogError(object message) => Engine.Log("[error] " + message);
         public static void LogException(Exception e) => Engine.Log("[exception] " + e);
-        public static void Assert(bool condition, string message = "") { if (!condition) LogError("Assertion failed " + message); }
     }
 
     public enum KeyCode
@@ -53,8 +47,6 @@ namespace UnityEngine
         /// <summary>Sets a virtual button (from the input settings) as held or released.</summary>
         public static void SetButton(string name, bool down) { if (down) buttons.Add(name); else buttons.Remove(name); }
         public static bool GetKey(KeyCode key) => held.Contains(key);
-        public static bool GetKey(string name) => GetKey(ToKeyCode(name));
-        public static bool GetKeyDown(string name) => GetKeyDown(ToKeyCode(name));
         public static bool GetKeyUp(string name) => GetKeyUp(ToKeyCode(name));
         /// <summary>Unity's key names: "a", "1", "space", "return", "escape", "left shift"...</summary>
         public static KeyCode ToKeyCode(string name)
@@ -95,22 +87,12 @@ namespace UnityEngine
             new Texture2D(Screen.width * Mathf.Max(1, superSize), Screen.height * Mathf.Max(1, superSize));
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-
-    public struct Resolution
-    {
-        public int width, height;
-        public override string ToString() => width + " x " + height;
-    }
-
     public static class Screen
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
         public static bool fullScreen { get; set; } = true;
-        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-        public static void SetResolution(int w, int h, FullScreenMode mode) { width = w; height = h; fullScreenMode = mode; fullScreen = mode != FullScreenMode.Windowed; }
     }
 
     public enum CursorLockMode { None, Locked, Confined }
@@ -119,9 +101,8 @@ namespace UnityEngine
 
     public static class Cursor
     {
-        /// <summary>The cursor's image; the host prints it when it changes.</summary>
-        public static Texture2D current { get; private set; }
-        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) => current = texture;
+        /// <summary>Nothing is drawn: the cursor's image is not kept.</summary>
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) { }
         public static bool visible { get; set; } = true;
         public static CursorLockMode lockState { get; set; }
     }
@@ -146,7 +127,7 @@ namespace UnityEngine
             }
         }
         private static void Set(string key, object value) { Values[key] = value; Save(); }
-        public static void Save()
+        private static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values));

@@ -45,10 +45,8 @@ namespace UnityEngine
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; } = 100f;
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) =>
-            new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture?.name ?? "" };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
+            new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture?.name ?? "" };
         /// <summary>A blank placeholder sprite of the given size in pixels.</summary>
         public static Sprite Blank(string name, int width = 100, int height = 100) =>
             new Sprite { name = name, texture = new Texture2D(1, 1) { name = name }, rect = new Rect(0, 0, width, height), pivot = new Vector2(0.5f, 0.5f) };
@@ -73,18 +71,10 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; color = source.color; foreach (var p in source.properties) properties[p.Key] = p.Value; name = source.name; }
         public void SetFloat(int id, float value) => properties[id] = value;
-        public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
-        public float GetFloat(int id) => properties.TryGetValue(id, out object v) ? (float)v : 0f;
-        public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
         public void SetInt(int id, int value) => properties[id] = (float)value;
         public void SetColor(int id, Color value) => properties[id] = value;
-        public void SetColor(string name, Color value) => SetColor(Shader.PropertyToID(name), value);
-        public Color GetColor(int id) => properties.TryGetValue(id, out object v) ? (Color)v : Color.clear;
         public void SetVector(int id, Vector4 value) => properties[id] = value;
-        public void SetVector(string name, Vector4 value) => SetVector(Shader.PropertyToID(name), value);
         public void SetTexture(int id, Texture value) => properties[id] = value;
-        public void SetTexture(string name, Texture value) => SetTexture(Shader.PropertyToID(name), value);
-        public Texture GetTexture(int id) => properties.TryGetValue(id, out object v) ? (Texture)v : null;
     }
 
     public enum SpriteMaskInteraction { None, VisibleInsideMask, VisibleOutsideMask }
@@ -92,7 +82,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [NonSerialized] private Material materialValue;
-        public bool enabled { get; set; } = true;
         public Material sharedMaterial { get; set; }
         /// <summary>
         /// The renderer's own copy of its shared material, made on first use (and again after the shared material
@@ -109,9 +98,7 @@ namespace UnityEngine
             set { sharedMaterial = value; materialValue = null; }
         }
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
-        public Bounds bounds => new Bounds(transform.position, Vector3.one);
     }
 
     public class SpriteRenderer : Renderer
@@ -119,12 +106,6 @@ namespace UnityEngine
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
         public SpriteMaskInteraction maskInteraction { get; set; }
-        public Vector2 size { get; set; } = Vector2.one;
-    }
-
-    public class SpriteMask : Renderer
-    {
-        public Sprite sprite { get; set; }
     }
 
     public class ParticleSystem : Component
@@ -132,7 +113,6 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void Clear() { }
     }
 
 
@@ -142,7 +122,6 @@ namespace UnityEngine
         {
             get { foreach (Camera c in FindObjectsOfType<Camera>()) if (c.CompareTag("MainCamera")) return c; return null; }
         }
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         public Color backgroundColor { get; set; }
         public RenderTexture targetTexture { get; set; }
@@ -170,7 +149,6 @@ namespace UnityEngine
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
         public bool overrideSorting { get; set; }
     }

@@ -24,7 +24,6 @@ namespace UnityEngine
     public sealed class RequireComponent : Attribute
     {
         public RequireComponent(Type type) { }
-        public RequireComponent(Type type, Type type2) { }
     }
 }
 

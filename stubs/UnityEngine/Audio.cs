@@ -22,19 +22,15 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float time { get; set; }
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
         public bool isPlaying => playing && clip != null && (loop || Time.unscaledTime - startedAt < clip.length);
         public void Play() { playing = true; startedAt = Time.unscaledTime; }
         public void PlayDelayed(float delay) { playing = true; startedAt = Time.unscaledTime + delay; }
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
     }
 
     public class AudioListener : Behaviour
     {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 }
 

@@ -46,13 +46,6 @@ namespace UnityEngine
         public override bool keepWaiting => !predicate();
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-
     /// <summary>Something a coroutine can wait on until it is done (asynchronous operations).</summary>
     public interface IEngineAwaitable { bool IsDone { get; } }
 
@@ -74,7 +67,6 @@ namespace UnityEngine
         public static Action<string> Log = Console.WriteLine;
         public static bool QuitRequested { get; internal set; }
         public static string ActiveScene { get; private set; } = "";
-        public static int ActiveSceneIndex => sceneNames.IndexOf(ActiveScene);
 
         #region SCENES
         /// <summary>Registers the code that builds a scene, by build index order, under its name.</summary>
@@ -462,13 +454,6 @@ namespace UnityEngine
         {
             foreach (Coroutine co in coroutines)
                 if (co.owner == owner && (routine == null || co.stack.Contains(routine))) co.done = true;
-        }
-
-        /// <summary>Stops the coroutines started from the method of that name (compiler-made iterators carry it in their type name).</summary>
-        internal static void StopCoroutines(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine co in coroutines)
-                if (co.owner == owner && co.stack.Any(r => r.GetType().Name.StartsWith("<" + methodName + ">"))) co.done = true;
         }
 
         private static void RunCoroutines(Type phase)

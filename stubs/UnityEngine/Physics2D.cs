@@ -11,8 +11,6 @@ namespace UnityEngine
     {
         internal static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
         public int value;
-        public static implicit operator int(LayerMask mask) => mask.value;
-        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
         public static int NameToLayer(string name) => System.Array.IndexOf(names, name);
         public static int GetMask(params string[] layerNames)
         {
@@ -51,8 +49,6 @@ namespace UnityEngine
         public Collider2D collider { get; internal set; }
         public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
     }
 
     public class Collider2D : Behaviour
@@ -62,7 +58,6 @@ namespace UnityEngine
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         public virtual Bounds bounds => new Bounds(transform.position + (Vector3)offset, Vector3.zero);
         public bool OverlapPoint(Vector2 point) => isActiveAndEnabled && bounds.Contains(point);
-        public virtual bool Overlaps(Collider2D other) => bounds.Intersects(other.bounds);
     }
 
     public class BoxCollider2D : Collider2D

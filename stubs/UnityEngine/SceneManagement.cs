@@ -5,13 +5,12 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
         public static void LoadScene(int sceneBuildIndex) => Engine.RequestLoad(Engine.SceneName(sceneBuildIndex) ?? "#" + sceneBuildIndex);
         public static void LoadScene(string sceneName) => Engine.RequestLoad(sceneName);
-        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene, buildIndex = Engine.ActiveSceneIndex };
+        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene };
     }
 }

@@ -10,20 +10,10 @@ namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour { }
 
-    public class BaseEventData { }
-
-    public enum PointerButton { Left, Right, Middle }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public PointerEventData(EventSystem eventSystem) { }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public PointerButton button { get; set; }
-        public GameObject pointerEnter { get; set; }
-        public GameObject pointerDrag { get; set; }
-        public GameObject pointerPress { get; set; }
-        public bool dragging { get; set; }
     }
 
     public interface IEventSystemHandler { }
@@ -73,7 +63,6 @@ namespace UnityEngine.UI
         public virtual Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
         public virtual Material material { get; set; }
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
     public class MaskableGraphic : Graphic
@@ -82,16 +71,13 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite { get; set; }
-        public Type type { get; set; }
         public void SetNativeSize() { }
     }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public Graphic targetGraphic { get; set; }
         public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
     }
 
@@ -175,7 +161,7 @@ namespace UnityEngine.UI
         private void LateUpdate()
         {
             var children = new System.Collections.Generic.List<RectTransform>();
-            foreach (Transform child in transform) if (child.gameObject.activeSelf && child is RectTransform rect) children.Add(rect);
+            foreach (Transform child in transform) if (child.gameObject.activeInHierarchy && child is RectTransform rect) children.Add(rect);
             float length = -spacing;
             foreach (RectTransform child in children) length += Size(child) + spacing;
             float at = -length / 2f;
@@ -206,10 +192,5 @@ namespace UnityEngine.UI
 
     public class CanvasScaler : UIBehaviour
     {
-    }
-
-    public class LayoutRebuilder
-    {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
     }
 }
