@@ -156,7 +156,7 @@ namespace Host
             if (!lands)
                 Console.WriteLine(hit == null ? "[host] nothing at " + name + " takes the pointer"
                     : "[host] " + name + " lies under " + hit.name + ", which takes the pointer");
-            Hover(hit, point);
+            Hover(hit);
             return hit;
         }
 
@@ -164,7 +164,7 @@ namespace Host
         /// Pointer exits go to what the pointer has left and enters to what it now lies over: the object hit and each of
         /// its parents, each to its own handlers, as the engine's event system sends them.
         /// </summary>
-        private static void Hover(GameObject hit, Vector2 point)
+        private static void Hover(GameObject hit)
         {
             var now = new List<GameObject>();
             for (Transform t = hit != null ? hit.transform : null; t != null; t = t.parent) now.Add(t.gameObject);
@@ -192,7 +192,7 @@ namespace Host
         /// order, drawn last (last in the hierarchy); null where none is (the world's colliders lie under the canvases).
         /// A canvas in the world takes the pointer only in the camera's view, on the screen.
         /// </summary>
-        public static GameObject Raycast(Vector2 point)
+        private static GameObject Raycast(Vector2 point)
         {
             GameObject top = null;
             bool onScreen = point.x >= 0f && point.y >= 0f && point.x <= Screen.width && point.y <= Screen.height;

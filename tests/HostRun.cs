@@ -8,15 +8,14 @@ using Host;
 using Managers;
 using TMPro;
 using UnityEngine;
-using UnityEngine.AddressableAssets;
 using Object = UnityEngine.Object;
 
 namespace Tests
 {
     /// <summary>
     /// A test through the scenes the host builds: each begins and ends as a new start of the game would, with no
-    /// objects, registered assets or loaded tables left from other tests (some register their own assets), no quit
-    /// requested, and a fresh persistent data folder.
+    /// objects, registered assets or loaded tables left from other tests, no quit requested, and a fresh persistent
+    /// data folder.
     /// </summary>
     public abstract class HostRun : IDisposable
     {
