@@ -17,7 +17,10 @@ namespace Host
         {
             var text = new StringBuilder();
             var roots = root.Length > 0 ? new[] { Pointer.Find(root) } : Engine.RootObjects().Where(r => r.activeInHierarchy).ToArray();
-            foreach (GameObject go in roots) Append(text, go.transform, 0);
+            // A named object is left out as it would be in the whole scene: under a group faded out, say.
+            bool Hidden(Transform t) => t != null && (!IsShown(t) || Hidden(t.parent));
+            foreach (GameObject go in roots)
+                if (!Hidden(go.transform.parent)) Append(text, go.transform, 0);
             return text.ToString();
         }
 

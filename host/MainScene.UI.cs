@@ -366,7 +366,7 @@ namespace Host
                 Label(name + "Text", button.transform, key);
                 return button;
             }
-            var optionsController = MenuScene.Options(options.transform, out ButtonController clickAway, out ButtonController close);
+            var optionsController = MenuScene.Options(options.transform, canvas.sortingOrder, out ButtonController clickAway, out ButtonController close);
             Object.DestroyImmediate(clickAway.gameObject);
             return Make.Add<PauseCanvasController>(canvas.gameObject, "continueButton", MainButton("ContinueButton", "continue", 200f),
                 "optionsButton", MainButton("PauseOptionsButton", "options", 70f), "backToMenuButton", MainButton("BackToMenuButton", "back_to_menu", -60f),

@@ -95,7 +95,7 @@ namespace Host
             GameObject optionsPanel = Make.Ui("OptionsPanel", canvas.transform, 0f, 0f, 1920f, 1080f);
             Animator optionsAnimator = Make.Add<Animator>(optionsPanel, "runtimeAnimatorController",
                 Make.Slide("MenuOptions", optionsPanel.transform, "entering>0", "entering<0"));
-            OptionsController optionsController = Options(optionsPanel.transform, out ButtonController background, out ButtonController close);
+            OptionsController optionsController = Options(optionsPanel.transform, 0, out ButtonController background, out ButtonController close);
             MenuOptionsController menuOptions = Make.Add<MenuOptionsController>(optionsPanel, "optionsController", optionsController,
                 "backgroundButton", background, "closeButton", close);
 
@@ -113,17 +113,18 @@ namespace Host
         /// <summary>
         /// The options panel (the menu's, slid in by its animator): a background that takes clicks away from
         /// the dropdowns, the language and resolution dropdowns, the fullscreen checkbox, the four volume
-        /// sliders with the sample sounds of the voices and effects ones, and the close button.
+        /// sliders with the sample sounds of the voices and effects ones, and the close button. Its dropdowns' lists
+        /// draw over the canvas it lies in, of the given order.
         /// </summary>
-        public static OptionsController Options(Transform parent, out ButtonController background, out ButtonController close)
+        public static OptionsController Options(Transform parent, int canvasOrder, out ButtonController background, out ButtonController close)
         {
             background = Button("OptionsBackground", parent, null, 0f, 0f, 1920f, 1080f);
             Transform box = Make.Image("OptionsBox", parent, 0f, 0f, 1000f, 900f).transform;
             Label("OptionsTitle", box, "options", 0f, 400f);
             Label("LanguageLabel", box, "language", -250f, 300f);
-            LanguageDropdownPilot language = Dropdown<LanguageDropdownPilot>("Language", box, 200f, 300f, true, 6);
+            LanguageDropdownPilot language = Dropdown<LanguageDropdownPilot>("Language", box, 200f, 300f, true, canvasOrder + 6);
             Label("ResolutionLabel", box, "resolution", -250f, 200f);
-            ResolutionDropdownPilot resolution = Dropdown<ResolutionDropdownPilot>("Resolution", box, 200f, 200f, false, 5);
+            ResolutionDropdownPilot resolution = Dropdown<ResolutionDropdownPilot>("Resolution", box, 200f, 200f, false, canvasOrder + 5);
             Label("FullscreenLabel", box, "fullscreen", -250f, 100f);
             ButtonController fullscreenButton = Button("FullscreenCheckbox", box, null, 200f, 100f, 60f);
             CheckboxController fullscreen = Make.Add<CheckboxController>(fullscreenButton.gameObject, "button", fullscreenButton,

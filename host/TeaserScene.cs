@@ -35,6 +35,8 @@ namespace Host
             CagesList cages = Make.Get<CagesList>(manager, "cagesList");
             Camera camera = Make.Get<Camera>(manager, "mainCamera");
             BoxOrderController box = Make.Get<BoxOrderController>(manager, "boxOrderController");
+            // The order box is filmed in the middle of the view (the hover box shot), not beside the cages.
+            box.transform.position = new Vector3(0f, box.transform.position.y, 0f);
             var prefabs = Loaded<GameObject>("Prefabs");
 
             // The cages: Moko's in the middle, the others in rows that the finale brings into view.
@@ -77,8 +79,8 @@ namespace Host
             Canvas background = Make.Get<Canvas>(manager, "backgroundCanvas");
             Image backgroundBottom = Make.Image("BackgroundBottom", background.transform, 0f, -390f, 1920f, 300f);
 
-            // The big box the babies fall into once the cage breaks, and the floor that takes away those that miss it.
-            GameObject bigBox = Sprite("BigBox", null, 0f, -3f).gameObject;
+            // The big box that draws in the babies freed where the cage broke, and the floor that takes away those that miss it.
+            GameObject bigBox = Sprite("BigBox", null, 0f, cage.position.y).gameObject;
             Make.Add<BoxAttractor>(bigBox, "centerTransform", Make.Go("BigBoxCenter", bigBox.transform, 0f, 0.5f).transform);
             Collider(bigBox, 7f, 3f);
             GameObject despawner = Make.Go("BabyBunnyDespawner", null, 0f, -12f);
@@ -96,7 +98,10 @@ namespace Host
             OverflowBunniesSpawner Overflow(string name, float y, int count)
             {
                 GameObject spawner = Make.Go(name, null, 0f, y);
-                Animator(spawner, "OverflowSpawnerAnimator");
+                // The swarm slides into view as it enters, and out of it as it exits; saved where it waits out of view,
+                // it spawns its bunnies there.
+                Animator(spawner, Make.Slide(name, spawner.transform, "isEntering !isExiting", "isExiting"));
+                spawner.transform.localPosition += new Vector3(0f, -2000f, 0f);
                 return Make.Add<OverflowBunniesSpawner>(spawner, "bunnyPrefab", overflowBunny, "numberOfBunnies", count,
                     "spawnBox", Collider(Make.Go(name + "Box", spawner.transform), 16f, 3f));
             }
@@ -108,8 +113,12 @@ namespace Host
                 "cameraTransform", camera.transform, "cameraComponent", camera, "bigBox", bigBox, "mokoSyringeGameObject", syringe,
                 "orderBoxAnimator", Make.Get<Animator>(box, "animator"),
                 "mainCageColliders", cageColliders,
-                "cageBackgroundAnimator", Animator(Make.Get<SpriteRenderer>(mokoCage, "backgroundSpriteRenderer").gameObject, "CageBackgroundAnimator"),
-                "cageBordersAnimator", Animator(Make.Get<SpriteRenderer>(mokoCage, "cageBorderSpriteRenderer").gameObject, "CageBordersAnimator"),
+                "cageBackgroundAnimator", Animator(Make.Get<SpriteRenderer>(mokoCage, "backgroundSpriteRenderer").gameObject, Make.Controller("CageBackgroundAnimator",
+                    new[] { new AnimatorState { name = "CageBackgroundWhole" }, Shows("CageBackgroundBroken"),
+                        new AnimatorState { name = "CageBackgroundFallen", values = { ("", "localPosition", new Vector3(0f, -15f, 0f)) } } },
+                    ("CageBackgroundWhole", "CageBackgroundBroken", "isBreaking"), ("CageBackgroundBroken", "CageBackgroundFallen", "isFalling"))),
+                "cageBordersAnimator", Animator(Make.Get<SpriteRenderer>(mokoCage, "cageBorderSpriteRenderer").gameObject, Make.Controller("CageBordersAnimator",
+                    new[] { new AnimatorState { name = "CageBordersWhole" }, Shows("CageBordersBreaking") }, ("CageBordersWhole", "CageBordersBreaking", "isBreaking"))),
                 "mokoCageController", mokoCage, "cagesList", cages, "topCagesRow", topRow, "bottomCagesRow", bottomRow,
                 "babyBunniesSpawner", babySpawner, "farOverflowBunniesSpawner", Overflow("FarOverflowBunnies", 1f, 40),
                 "nearOverflowBunniesSpawner", Overflow("NearOverflowBunnies", -4f, 20));
@@ -148,7 +157,11 @@ namespace Host
             return box;
         }
 
-        private static Animator Animator(GameObject go, string controller) =>
-            Make.Add<Animator>(go, "runtimeAnimatorController", new RuntimeAnimatorController { name = controller });
+        private static Animator Animator(GameObject go, string controller) => Animator(go, new RuntimeAnimatorController { name = controller });
+
+        private static Animator Animator(GameObject go, RuntimeAnimatorController controller) => Make.Add<Animator>(go, "runtimeAnimatorController", controller);
+
+        /// <summary>A state of the cage's animators, in which its sprite renderer shows the state's sprite.</summary>
+        private static AnimatorState Shows(string sprite) => new AnimatorState { name = sprite, values = { ("", "sprite", Make.Sprite(sprite)) } };
     }
 }

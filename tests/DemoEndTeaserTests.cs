@@ -7,6 +7,7 @@ using Bunnies.Data;
 using Host;
 using Localization;
 using Managers;
+using Misc.SteamTeaserScripts;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -77,6 +78,23 @@ namespace Tests
             Assert.False(IsShown("MokoSyringe"));
             Program.Execute("key d");
             Assert.True(IsShown("TeaserDialogueBox"));
+        }
+
+        [Fact]
+        public void TheFinaleBreaksTheCageAndTheBigBoxDrawsInTheFreedBabies()
+        {
+            Start("Teaser", 2f);
+            Program.Execute("key f");
+            foreach (float seconds in new[] { 3f, 5f, 8f })
+            {
+                Program.Execute("key Debug");
+                Program.Execute("wait " + seconds);
+            }
+
+            Vector2 centre = Pointer.Find("BigBoxCenter").transform.position;
+            List<BunnyController> babies = Object.FindObjectOfType<BabyBunniesSpawner>().bunnies.Where(b => b != null).ToList();
+            Assert.NotEmpty(babies);
+            Assert.All(babies, baby => Assert.True(Vector2.Distance(centre, baby.BunnyRigidbody.position) < 0.01f));
         }
 
         [Fact]

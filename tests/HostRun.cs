@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using Audio;
 using Host;
+using Localization;
 using Managers;
 using TMPro;
 using UnityEngine;
@@ -14,8 +15,8 @@ namespace Tests
 {
     /// <summary>
     /// A test through the scenes the host builds: each begins and ends as a new start of the game would, with no
-    /// objects, registered assets or loaded tables left from other tests, no quit requested, and a fresh persistent
-    /// data folder.
+    /// objects, registered assets, loaded tables or chosen language left from other tests, no quit requested, and a
+    /// fresh persistent data folder.
     /// </summary>
     public abstract class HostRun : IDisposable
     {
@@ -35,6 +36,7 @@ namespace Tests
             typeof(GameAssets).GetField("registered", statics).SetValue(null, false);
             typeof(AssetsManager).GetField("areAssetsLoaded", statics).SetValue(null, false);
             typeof(AssetsManager).GetProperty(nameof(AssetsManager.LanguageLocalizedAssetsLoadedIn)).SetValue(null, null);
+            typeof(LocalizationManager).GetProperty(nameof(LocalizationManager.CurrentLanguage)).SetValue(null, default(SupportedLanguage));
             typeof(MusicManager).GetField("hasMusicPlayer", statics).SetValue(null, false);
             typeof(Engine).GetProperty(nameof(Engine.QuitRequested)).SetValue(null, false);
         }

@@ -177,9 +177,11 @@ namespace Tests
             Assert.True(GameManager.IsPaused);
             Assert.Equal("Menu", Shown("PauseHeader"));
 
-            Run("click PauseOptionsButton", "drag MusicVolumeHandle MusicVolumeSlider", "click OptionsCloseButton");
+            Run("click PauseOptionsButton", "click LanguageDropdownHead", "click Français", "wait 1",
+                "drag MusicVolumeHandle MusicVolumeSlider", "click OptionsCloseButton");
             Assert.InRange(Find<Slider>("MusicVolumeSlider").value, 0.4f, 0.6f);
             Assert.Equal("Menu", Shown("PauseHeader"));
+            Assert.Equal("Continuer", Shown("ContinueButtonText"));
             Run("click ContinueButton", "wait 1");
             Assert.False(GameManager.IsPaused);
             Assert.True(Time.time > time + 0.9f);
