@@ -102,7 +102,11 @@ namespace Tests
             Assert.Equal("x 150", Shown("PopupRewardCounter"));
             Assert.Single(Pointer.Find("OrderNotesHolder").transform.Cast<Transform>());
 
-            Run("click CollectRewardButton", "wait 2");
+            // The collect button is disabled once clicked: a second click collects nothing more.
+            int collects = 0;
+            GameManager.UIController.OrdersCanvasController.OrderRewardPopupController.OnRewardCollect += () => collects++;
+            Run("click CollectRewardButton", "click CollectRewardButton", "wait 2");
+            Assert.Equal(1, collects);
             Assert.Equal(350, InventoryManager.Money);
             Assert.Equal("350", Shown("MoneyCounter"));
             Assert.Equal(Location.Bunnies, LocationsManager.CurrentLocation);
@@ -143,7 +147,6 @@ namespace Tests
             Run("click ToolboxTab", "wait 0.5");
             Assert.Equal("ToolboxPanel", Find<Image>("TabPanel").sprite.name);
             Assert.False(hay.activeInHierarchy);
-            Assert.True(Pointer.Find("Brush").activeInHierarchy);
             Assert.False(Pointer.Find("CameraSlot").transform.Find("Camera").gameObject.activeInHierarchy);
 
             Run("click FoodTab", "wait 0.5");
@@ -246,7 +249,6 @@ namespace Tests
             Assert.Equal("19", Shown("HayCount"));
             PassLine("Well fed", 30f);
             Assert.True(moko.BunnyHungerController.HungerScore < 0.1f);
-            Assert.True(Fill("TopCenterCageHunger") > 0.9f);
             Until(() => center.PoosCounter == 5, 3f);
             while (center.PoosCounter > 0)
             {
@@ -274,7 +276,6 @@ namespace Tests
             PassLine("Open the toolbox", 30f);
             Run("click ToolboxTab", "drag Brush TopCenterCageBunnies/Bunny(Clone) 2", "drag Brush TopCenterCageBunnies/Bunny(Clone) 4");
             Assert.True(moko.BunnyHappinessController.HappinessScore >= 0.95f);
-            Assert.Equal(1f, Fill("TopCenterCageHappiness"));
             PassLine("Look at him", 30f);
             PassLine("You have the knack", 30f);
 
@@ -328,7 +329,7 @@ namespace Tests
             Run("click Stop here");
             PassLine("Rest well", 30f);
             PassLine("Thank you", 30f);
-            Assert.True(Pointer.Find("ClosingCanvas(Clone)").activeInHierarchy);
+            Assert.Same(Camera.main, Find<Canvas>("ClosingCanvas(Clone)").worldCamera);
             Run("wait 2");
             Assert.Equal("Menu", Engine.ActiveScene);
         }

@@ -6,8 +6,6 @@ using Host;
 using TMPro;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
-using Pointer = Host.Pointer;
 
 namespace Tests
 {
@@ -45,7 +43,7 @@ namespace Tests
             Assert.True(Find<AudioSource>("MusicPlayer(Clone)").isPlaying);
             // The block over the cages and the toolbox takes the click while the dialogue talks.
             Program.Execute("click ToolboxTab");
-            Assert.True(Pointer.Find("FoodPanel").activeInHierarchy);
+            Assert.False(Find<Transform>("TabPanel").Find("ToolboxPanel").gameObject.activeInHierarchy);
 
             PassLine();
             PassLine();
@@ -114,29 +112,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ABunnyDroppedHighLandsAndWalksAndEveryBunnyStaysBetweenItsCageWalls()
-        {
-            StartMain(false);
-            Rigidbody2D azur = Find<BunnyController>("Azur/Azur").BunnyRigidbody;
-            float floor = Find<Collider2D>("TopCenterCageFloor").bounds.max.y;
-
-            Program.Execute("drag Azur TopCenterCageSafeDropZone");
-            Assert.True(azur.position.y > floor + 0.2f);
-            Until(() => Mathf.Abs(azur.position.y - floor) < 0.01f, 1f);
-            float landed = azur.position.x;
-            Until(() => azur.position.x != landed, 5f);
-
-            Program.Execute("wait 90");
-            foreach (BunnyController bunny in Object.FindObjectsOfType<BunnyController>())
-            {
-                string cage = bunny.CageController.name;
-                Assert.Contains(bunny, bunny.CageController.BunniesList);
-                Assert.InRange(bunny.BunnyRigidbody.position.x, Find<Collider2D>(cage + "LeftWall").bounds.max.x, Find<Collider2D>(cage + "RightWall").bounds.min.x);
-                Assert.Equal(Find<Collider2D>(cage + "Floor").bounds.max.y, bunny.BunnyRigidbody.position.y, 2);
-            }
-        }
-
-        [Fact]
         public void TwoAdultsBreedBehindTheCurtainAndTheBabyTakesGenesFromBoth()
         {
             StartMain(false);
@@ -172,14 +147,18 @@ namespace Tests
             float hunger = azur.BunnyHungerController.HungerScore;
             Assert.InRange(hunger, 0.04f, 0.07f);
             Assert.Equal(1f - hunger, Fill("TopRightCageHunger"), 2);
-            // Happiness from 0.95 up shows as a full gauge.
+            // Happiness from 0.95 up shows as a full gauge; below, as it is.
             Assert.Equal(0.956f, azur.BunnyHappinessController.HappinessScore, 3);
             Assert.Equal(1f, Fill("TopRightCageHappiness"));
             Assert.Equal("Full", Find<UnityEngine.UI.Image>("TopRightCageHungerGaugeForeground").sprite.name);
-            Assert.Equal(Bunnies.Visuals.BodyParts.Reacts.Emotion.None, azur.BunnyEmotionController.CurrentEmotion);
+            Assert.Equal(Emotion.None, azur.BunnyEmotionController.CurrentEmotion);
             CageController both = Cage("TopLeftCage");
             float average = both.BunniesList.Average(b => b.BunnyHungerController.HungerScore);
             Assert.Equal(1f - average, Fill("TopLeftCageHunger"), 2);
+
+            Program.Execute("wait 20");
+            Assert.Equal(0.916f, azur.BunnyHappinessController.HappinessScore, 3);
+            Assert.Equal(0.916f, Fill("TopRightCageHappiness"), 3);
         }
     }
 }

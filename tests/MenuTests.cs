@@ -8,7 +8,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Object = UnityEngine.Object;
 using Pointer = Host.Pointer;
 
 namespace Tests
@@ -43,7 +42,7 @@ namespace Tests
         public void TheMenuLoadsBehindItsLoadingCanvasThenPlaysTheThemeAmongBunnies()
         {
             Program.Start("Menu", persistentPath);
-            GameObject loading = Pointer.Find("LoadingCanvas");
+            GameObject loading = Engine.RootObjects().Single(r => r.name == "LoadingCanvas");
             Assert.True(loading.activeInHierarchy);
 
             Program.Execute("wait 2");

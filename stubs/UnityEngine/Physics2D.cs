@@ -47,7 +47,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
     }
 
@@ -216,8 +215,8 @@ namespace UnityEngine
             }
             else
             {
-                Engine.Send(a.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = b, otherCollider = a });
-                Engine.Send(b.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = a, otherCollider = b });
+                Engine.Send(a.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = b });
+                Engine.Send(b.gameObject, "OnCollision" + phase + "2D", new Collision2D { collider = a });
             }
         }
     }

@@ -3,6 +3,7 @@
 // receive the pointer events that the host's clicks send (EventSystem.Execute runs a handler on the object or its
 // nearest parent that has one, and logs what a handler throws).
 using System;
+using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -30,8 +31,6 @@ namespace UnityEngine.EventSystems
     public class EventSystem : UIBehaviour
     {
         public static EventSystem current { get; set; }
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
 
         /// <summary>Runs the handler of type T on the object, or on its nearest parent that has one; returns that object.</summary>
         public static GameObject Execute<T>(GameObject target, Action<T> handler) where T : IEventSystemHandler
@@ -78,7 +77,8 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
-        public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
+        /// <summary>Selects it in the event system, where nothing here reads the selection.</summary>
+        public void Select() { }
     }
 
     /// <summary>
@@ -91,9 +91,6 @@ namespace UnityEngine.UI
         private float valueField;
         private RectTransform handle;
         private float offset;
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1f;
-        public bool wholeNumbers { get; set; }
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
         public RectTransform handleRect { get => handle; set { handle = value; UpdateVisuals(); } }
         public float value
@@ -101,17 +98,11 @@ namespace UnityEngine.UI
             get => valueField;
             set
             {
-                float v = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue);
-                if (v == valueField) return;
-                valueField = v;
+                if (value == valueField) return;
+                valueField = value;
                 UpdateVisuals();
-                onValueChanged.Invoke(v);
+                onValueChanged.Invoke(value);
             }
-        }
-        public float normalizedValue
-        {
-            get => maxValue == minValue ? 0f : (value - minValue) / (maxValue - minValue);
-            set => this.value = minValue + Mathf.Clamp01(value) * (maxValue - minValue);
         }
 
         public void OnPointerDown(PointerEventData eventData)
@@ -127,7 +118,7 @@ namespace UnityEngine.UI
         public void OnDrag(PointerEventData eventData)
         {
             RectTransform area = Area;
-            normalizedValue = (eventData.position.x - offset - ScreenX(area)) / area.sizeDelta.x + 0.5f;
+            value = Mathf.Clamp01((eventData.position.x - offset - ScreenX(area)) / area.sizeDelta.x + 0.5f);
         }
 
         private RectTransform Area => handle != null && handle.parent is RectTransform parent ? parent : (RectTransform)transform;
@@ -138,7 +129,7 @@ namespace UnityEngine.UI
         private void UpdateVisuals()
         {
             if (handle == null) return;
-            handle.localPosition = new Vector3((normalizedValue - 0.5f) * Area.sizeDelta.x, handle.localPosition.y, handle.localPosition.z);
+            handle.localPosition = new Vector3((value - 0.5f) * Area.sizeDelta.x, handle.localPosition.y, handle.localPosition.z);
         }
     }
 
@@ -160,7 +151,7 @@ namespace UnityEngine.UI
 
         private void LateUpdate()
         {
-            var children = new System.Collections.Generic.List<RectTransform>();
+            var children = new List<RectTransform>();
             foreach (Transform child in transform) if (child.gameObject.activeInHierarchy && child is RectTransform rect) children.Add(rect);
             float length = -spacing;
             foreach (RectTransform child in children) length += Size(child) + spacing;
