@@ -173,9 +173,9 @@ namespace Host
         }
 
         /// <summary>An animator whose controller has no states (its animations decide nothing that is seen or clicked).</summary>
-        private static Animator Animator(GameObject go, string controller) => Animator(go, new RuntimeAnimatorController { name = controller });
+        internal static Animator Animator(GameObject go, string controller) => Animator(go, new RuntimeAnimatorController { name = controller });
 
-        private static Animator Animator(GameObject go, RuntimeAnimatorController controller)
+        internal static Animator Animator(GameObject go, RuntimeAnimatorController controller)
         {
             Animator animator = go.AddComponent<Animator>();
             animator.runtimeAnimatorController = controller;

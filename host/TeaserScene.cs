@@ -93,14 +93,14 @@ namespace Host
             GameObject overflowBunny = Make.Prefab("OverflowBunny", root =>
             {
                 root.AddComponent<SpriteRenderer>().sprite = Make.Sprite("OverflowBunny");
-                Animator(root, "OverflowBunnyAnimator");
+                MainScene.Animator(root, "OverflowBunnyAnimator");
             });
             OverflowBunniesSpawner Overflow(string name, float y, int count)
             {
                 GameObject spawner = Make.Go(name, null, 0f, y);
                 // The swarm slides into view as it enters, and out of it as it exits; saved where it waits out of view,
                 // it spawns its bunnies there.
-                Animator(spawner, Make.Slide(name, spawner.transform, "isEntering !isExiting", "isExiting"));
+                MainScene.Animator(spawner, Make.Slide(name, spawner.transform, "isEntering !isExiting", "isExiting"));
                 spawner.transform.localPosition += new Vector3(0f, -2000f, 0f);
                 return Make.Add<OverflowBunniesSpawner>(spawner, "bunnyPrefab", overflowBunny, "numberOfBunnies", count,
                     "spawnBox", Collider(Make.Go(name + "Box", spawner.transform), 16f, 3f));
@@ -113,11 +113,11 @@ namespace Host
                 "cameraTransform", camera.transform, "cameraComponent", camera, "bigBox", bigBox, "mokoSyringeGameObject", syringe,
                 "orderBoxAnimator", Make.Get<Animator>(box, "animator"),
                 "mainCageColliders", cageColliders,
-                "cageBackgroundAnimator", Animator(Make.Get<SpriteRenderer>(mokoCage, "backgroundSpriteRenderer").gameObject, Make.Controller("CageBackgroundAnimator",
+                "cageBackgroundAnimator", MainScene.Animator(Make.Get<SpriteRenderer>(mokoCage, "backgroundSpriteRenderer").gameObject, Make.Controller("CageBackgroundAnimator",
                     new[] { new AnimatorState { name = "CageBackgroundWhole" }, Shows("CageBackgroundBroken"),
                         new AnimatorState { name = "CageBackgroundFallen", values = { ("", "localPosition", new Vector3(0f, -15f, 0f)) } } },
                     ("CageBackgroundWhole", "CageBackgroundBroken", "isBreaking"), ("CageBackgroundBroken", "CageBackgroundFallen", "isFalling"))),
-                "cageBordersAnimator", Animator(Make.Get<SpriteRenderer>(mokoCage, "cageBorderSpriteRenderer").gameObject, Make.Controller("CageBordersAnimator",
+                "cageBordersAnimator", MainScene.Animator(Make.Get<SpriteRenderer>(mokoCage, "cageBorderSpriteRenderer").gameObject, Make.Controller("CageBordersAnimator",
                     new[] { new AnimatorState { name = "CageBordersWhole" }, Shows("CageBordersBreaking") }, ("CageBordersWhole", "CageBordersBreaking", "isBreaking"))),
                 "mokoCageController", mokoCage, "cagesList", cages, "topCagesRow", topRow, "bottomCagesRow", bottomRow,
                 "babyBunniesSpawner", babySpawner, "farOverflowBunniesSpawner", Overflow("FarOverflowBunnies", 1f, 40),
@@ -156,10 +156,6 @@ namespace Host
             box.isTrigger = true;
             return box;
         }
-
-        private static Animator Animator(GameObject go, string controller) => Animator(go, new RuntimeAnimatorController { name = controller });
-
-        private static Animator Animator(GameObject go, RuntimeAnimatorController controller) => Make.Add<Animator>(go, "runtimeAnimatorController", controller);
 
         /// <summary>A state of the cage's animators, in which its sprite renderer shows the state's sprite.</summary>
         private static AnimatorState Shows(string sprite) => new AnimatorState { name = sprite, values = { ("", "sprite", Make.Sprite(sprite)) } };
