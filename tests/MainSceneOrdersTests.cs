@@ -96,7 +96,11 @@ namespace Tests
 
             Run("click BackButton", "wait 1", "click OrderNote(Clone)", "click ConfirmOrderButton", "wait 1", "hover Moko");
             Assert.Equal(2, Ticks("OverlayChecklistPoints"));
+            int puts = 0, backs = 0;
+            GameManager.OrdersController.OnBunnyPutInBox += () => puts++;
+            GameManager.OrdersController.OnShiftBackFromBunniesView += () => backs++;
             Run("drag Moko BoxDropZone", "wait 0.5");
+            Assert.Equal(1, puts);
             Assert.Equal("BoxBunnyHolder", moko.BunnyRootTransform.parent.name);
             Run("click ShipButton", "wait 2");
             Assert.Equal("x 150", Shown("PopupRewardCounter"));
@@ -111,6 +115,10 @@ namespace Tests
             Assert.Equal("350", Shown("MoneyCounter"));
             Assert.Equal(Location.Bunnies, LocationsManager.CurrentLocation);
             Assert.True(moko == null);
+
+            // The next order's back goes back once.
+            Run("hover BunniesIcon", "click OrdersIcon", "wait 1", "click OrderNote(Clone)", "click ConfirmOrderButton", "wait 1", "click BackButton", "wait 1");
+            Assert.Equal(1, backs);
         }
 
         [Fact]
@@ -150,6 +158,15 @@ namespace Tests
             Assert.False(Pointer.Find("CameraSlot").transform.Find("Camera").gameObject.activeInHierarchy);
 
             Run("click FoodTab", "wait 0.5");
+            Assert.Equal("20", Shown("HayCount"));
+
+            // Escape pressed while the hay is carried ends the drag once: the release ends nothing more.
+            int frames = 0, dragEnds = 0;
+            Find<Inventory.DragAndDrop.ItemDragHandler>("Hay").OnDragAction += () => Input.SetKey(KeyCode.Escape, ++frames == 5);
+            Inputs.MouseInteractions.MouseInteractionsManager.OnItemDragEnd += () => dragEnds++;
+            Run("drag Hay TopLeftCage");
+            Input.SetKey(KeyCode.Escape, false);
+            Assert.Equal(1, dragEnds);
             Assert.Equal("20", Shown("HayCount"));
         }
 

@@ -93,6 +93,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ABunnyWalksToTheFoodInItsCageAndEatsItEvenWhenPickedUpOnTheWay()
+        {
+            StartMain(false);
+            BunnyController moko = Find<BunnyController>("Moko/Moko");
+            Program.Execute("drag Hay TopLeftCage");
+            Program.Execute("wait 0.5");
+            Assert.False(moko.BunnyFeedingController.IsEating);
+
+            // Put down where it was, out of the food's reach.
+            Program.Execute("drag Moko Moko/MouseInteract");
+            Until(() => moko.BunnyFeedingController.IsEating, 5f);
+        }
+
+        [Fact]
         public void ABunnyDraggedIntoAnotherCageMovesThereAndElsewhereGoesBack()
         {
             StartMain(false);
@@ -159,6 +173,11 @@ namespace Tests
             Program.Execute("wait 20");
             Assert.Equal(0.916f, azur.BunnyHappinessController.HappinessScore, 3);
             Assert.Equal(0.916f, Fill("TopRightCageHappiness"), 3);
+
+            // Thirty poos disgust the bunny: happiness drains at 2.25 times the base.
+            for (int i = 0; i < 30; i++) Cage("TopRightCage").IncreasePoosCounter();
+            Program.Execute("wait 10");
+            Assert.Equal(0.871f, azur.BunnyHappinessController.HappinessScore, 3);
         }
     }
 }

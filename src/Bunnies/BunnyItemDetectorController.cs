@@ -14,11 +14,13 @@ namespace Bunnies
         public event Action<FoodController> OnFoodOutOfReach = delegate {  };
         
         private List<FoodController> availableFood;
+        private Dictionary<FoodController, int> collidersInReach;
         public IReadOnlyCollection<FoodController> AvailableFood => availableFood.AsReadOnly();
 
         private void Awake()
         {
             availableFood = new List<FoodController>();
+            collidersInReach = new Dictionary<FoodController, int>();
         }
 
         private void OnTriggerEnter2D(Collider2D other)
@@ -26,6 +28,10 @@ namespace Bunnies
             if (other != null)
             {
                 var collidingFoodController = other.GetComponentInParent<FoodController>();
+                if (collidingFoodController)
+                {
+                    collidersInReach[collidingFoodController] = collidersInReach.GetValueOrDefault(collidingFoodController) + 1;
+                }
                 
                 // The Contains check stops food with several colliders from being listed twice.
                 if (collidingFoodController && !availableFood.Contains(collidingFoodController))
@@ -40,10 +46,10 @@ namespace Bunnies
             if (other != null)
             {
                 var collidingFoodController = other.GetComponentInParent<FoodController>();
-                // OnFoodOutOfReach fires on each collider exit, even while another collider of the
-                // same food is still inside.
-                if (collidingFoodController != null)
+                // The food stays in reach while another of its colliders is still inside.
+                if (collidingFoodController != null && (collidersInReach[collidingFoodController] = collidersInReach.GetValueOrDefault(collidingFoodController) - 1) <= 0)
                 {
+                    collidersInReach.Remove(collidingFoodController);
                     availableFood.Remove(collidingFoodController);
                     OnFoodOutOfReach(collidingFoodController);
                 }

@@ -49,9 +49,8 @@ namespace Bunnies
                 // Placed 0.024 above the cage bottom anchor.
                 shadowTransform.position = new Vector3(shadowPos.x, cageController.BottomAnchorVerticalPosition + 0.024f, shadowPos.z);
 
-                // The position was read before the move, so this distance is measured from the
-                // shadow's previous height.
-                float distanceFromGround = bodyTransform.position.y - shadowPos.y;
+                // Measured from the shadow's new height on the floor.
+                float distanceFromGround = bodyTransform.position.y - shadowTransform.position.y;
                 
                 if (distanceFromGround < 0f)
                 {

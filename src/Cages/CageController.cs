@@ -429,13 +429,14 @@ namespace Cages
         /// This method is called by SpawnerDebugger instance
         public void DestroyAllBunnies()
         {
-            // The list is cleared here without removing hover handlers or dictionary entries.
             foreach (BunnyController bunnyController in bunniesList)
             {
                 Destroy(bunnyController.BunnyRootTransform.gameObject);
             }
 
             bunniesList.Clear();
+            bunniesHoveringStateChangeActions.Clear();
+            HandleBunnyHoverEnd();
             
             rightHandle.SetActive(false);
         }

@@ -41,7 +41,7 @@ namespace Orders
         public IEnumerator SetPreviewSprite()
         {
             // The flag is never cleared, so each order renders its preview at most once; a later
-            // caller returns at once, possibly before PreviewSprite is set.
+            // caller waits until PreviewSprite is set.
             if (!isLoadingPreviewSprite)
             {
                 isLoadingPreviewSprite = true;
@@ -51,6 +51,11 @@ namespace Orders
                     : new OrderNoteSpriteGenerator(orderItem);
                 yield return orderNoteSpriteGenerator.DoSpriteGeneration();
                 PreviewSprite = orderNoteSpriteGenerator.Sprite;    
+            }
+            else
+            {
+                while (PreviewSprite == null)
+                    yield return null;
             }
         }
     }

@@ -140,6 +140,8 @@ namespace Orders
 
                 MouseInteractionsManager.OnBunnyDragStart -= HandleBunnyDragStartDuringOrder;
                 GameManager.BoxOrderController.OnBunnyInBoxDragStart -= HandleBunnyInBoxDragStart;
+                GameManager.BoxOrderController.OnBunnyPutInBox -= HandleBunnyDropInBox;
+                GameManager.UIController.BackButtonIconController.OnBackClick -= HandleBackFromBunniesView;
 
                 // Shipping removes the note and, through the popup, shows the reward.
                 OnOrderShip(selectedOrder);
@@ -180,6 +182,7 @@ namespace Orders
             OnShiftBackFromBunniesView();
             MouseInteractionsManager.OnBunnyDragStart -= HandleBunnyDragStartDuringOrder;
             GameManager.BoxOrderController.OnBunnyInBoxDragStart -= HandleBunnyInBoxDragStart;
+            GameManager.BoxOrderController.OnBunnyPutInBox -= HandleBunnyDropInBox;
             LocationsManager.EnableLocations();
         }
 
@@ -204,7 +207,10 @@ namespace Orders
             if (GameManager.BoxOrderController != null)
             {
                 GameManager.BoxOrderController.OnOrderConfirm -= HandleOrderConfirm;
+                GameManager.BoxOrderController.OnBunnyPutInBox -= HandleBunnyDropInBox;
             }
+
+            MouseInteractionsManager.OnBunnyDragStart -= HandleBunnyDragStartDuringOrder;
             
             GameManager.OnManagerDestroy -= HandleManagerDestruction;
 

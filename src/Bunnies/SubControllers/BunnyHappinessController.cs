@@ -137,15 +137,14 @@ namespace Bunnies.SubControllers
 
             // Check if hygiene
             float hygieneModifier = happinessIncrement;
-            // Because the second branch tests the negation of the first, the disgusted branch is
-            // never reached.
+            // A displeased bunny drains at half the base again; a disgusted one, at 1.25 times it.
             if (!bunnyController.BunnyHygieneController.IsDispleasedWithCageDirtiness)
             {
                 hygieneModifier = 0;
             }
-            else if (bunnyController.BunnyHygieneController.IsDispleasedWithCageDirtiness)
+            else if (!bunnyController.BunnyHygieneController.IsDisgustedByCageDirtiness)
             {
-                hygieneModifier *= .5f; // can't become disgusted
+                hygieneModifier *= .5f;
             }
             else if (bunnyController.BunnyHygieneController.IsDisgustedByCageDirtiness)
             {

@@ -152,8 +152,7 @@ namespace Bunnies.SubControllers {
             if (this.hoveredBunnyDropHandler) {
                 this.hoveredBunnyDropHandler.NotifyMouseDragOverEnd();
 
-                // A refused drop falls back to the default drop, keeping the stale hovered handler
-                // reference until the next drag replaces or clears it.
+                // A refused drop falls back to the default drop.
                 if (this.hoveredBunnyDropHandler.HandleDrop(this.BunnyController)) {
                     IBunnyDropDefaulter newBunnyDropDefaulter = this.hoveredBunnyDropHandler.GetBunnyDropDefaulter();
                     // Handlers without a defaulter keep the previous one, so a default drop always
@@ -164,6 +163,7 @@ namespace Bunnies.SubControllers {
 
                     this.hoveredBunnyDropHandler = null;
                 } else {
+                    this.hoveredBunnyDropHandler = null;
                     this.DoDefaultDrop();
                 }
             } else {
@@ -211,6 +211,7 @@ namespace Bunnies.SubControllers {
             if (this.bunnyController != null) {
                 this.bunnyController.OnFallInBox -= HandleFallInBox;
                 this.bunnyController.OnDropInCage -= HandleDropInCage;
+                this.bunnyController.OnBirth -= HandleBirth;
 
                 if (this.bunnyController.BunnyMouseInteractionHandler != null) {
                     this.bunnyController.BunnyMouseInteractionHandler.OnClick -= HandleLeftClickDown;

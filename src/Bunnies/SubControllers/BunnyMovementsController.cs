@@ -65,12 +65,12 @@ namespace Bunnies.SubControllers {
             // Movement stays blocked until the bunny lands after a drop, not just until the drop.
             this.isBlocked = true;
 
-            // Added on each drag; the handler itself never unsubscribes, so repeated drags stack
-            // extra subscriptions.
+            // Added on each drag and taken off by the handler at the drop.
             this.bunnyController.OnDropInCage += HandleDropInCage;
         }
 
         private void HandleDropInCage(CageController cageController) {
+            this.bunnyController.OnDropInCage -= HandleDropInCage;
             this.bunnyController.BunnyHitboxController.OnTouchGround += HandleGroundTouch;
 
             // Physics is restored one fixed step later so the drop position is applied before
@@ -171,11 +171,15 @@ namespace Bunnies.SubControllers {
 
         public void SetTarget(IBunnyTargetable target) {
             if (target != this.target) {
+                // Assumes a non-null target; a different target replaces the old one, which stops
+                // holding this controller.
+                this.target?.UnsubscribeTargeter(this);
                 this.target = target;
-                // Assumes a non-null target; a different target replaces the old one without
-                // unsubscribing from it.
                 target.SubscribeTargeter(this);
 
+                this.StartMoving();
+            } else if (!this.isMoving) {
+                // Stopped by a drag or a meal of other food, the bunny heads for its target again.
                 this.StartMoving();
             }
         }

@@ -60,10 +60,13 @@ namespace Inventory.DragAndDrop
         public void OnEndDrag(PointerEventData eventData)
         {
             // Drop logic runs while the item and its hover state are still in place, before the
-            // reset and the after-end cleanup.
-            OnEndDragAction();
-            ResetItem();
-            OnAfterEndDragAction();
+            // reset and the after-end cleanup; after a forced end, the gesture's end drops nothing.
+            if (!isForceReset)
+            {
+                OnEndDragAction();
+                ResetItem();
+                OnAfterEndDragAction();
+            }
         }
 
         public void ForceEndDrag()

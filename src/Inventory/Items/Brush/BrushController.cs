@@ -56,10 +56,9 @@ namespace Inventory.Items.Brush
 
         private void OnEndDrag()
         {
-            // isBrushing is not cleared here, so the next drag that starts over a bunny fires no
-            // OnBrushStart.
             if (isBrushing)
                 OnBrushEnd();
+            isBrushing = false;
         }
 
         private void HandleBrush(BunnyMouseInteractionHandler bunnyMouseInteractionHandler)

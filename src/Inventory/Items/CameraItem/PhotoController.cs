@@ -102,8 +102,6 @@ namespace Inventory.Items.CameraItem
             // cannot discard the photo mid-animation.
             yield return new WaitForSeconds(.25f);
             GameManager.UIController.RaycastBlockCanvasController.OnClickOnRaycastCanvas += DiscardPhoto;
-            // Each photo adds one more exit-button subscription, and DiscardPhoto only removes the
-            // raycast-canvas one.
             exitButton.OnClick += DiscardPhoto;
         }
 
@@ -120,6 +118,7 @@ namespace Inventory.Items.CameraItem
             EnableCanvasGroup(false);
             GameManager.UIController.RaycastBlockCanvasController.EndBlockingRaycasts(false);
             GameManager.UIController.RaycastBlockCanvasController.OnClickOnRaycastCanvas -= DiscardPhoto;
+            exitButton.OnClick -= DiscardPhoto;
         }
 
         private void OnDestroy()
