@@ -90,6 +90,13 @@ namespace Tests
             Assert.Equal(Emotion.Sad, moko.BunnyEmotionController.CurrentEmotion);
             Assert.False(happyReact.activeInHierarchy);
             Assert.StartsWith("Sadface", moko.BunnyVisualsReferencesHolder.FaceSpriteRenderer.sprite.name);
+
+            // Escape pressed while brushing ends the drag, and the brush's sparkles with it.
+            int frames = 0;
+            Find<Inventory.DragAndDrop.ItemDragHandler>("Brush").OnDragAction += () => Input.SetKey(KeyCode.Escape, ++frames == 60);
+            Program.Execute("drag Brush Moko 2");
+            Input.SetKey(KeyCode.Escape, false);
+            Assert.False(Host.Pointer.Find("Brush").GetComponentInChildren<ParticleSystem>().isPlaying);
         }
 
         [Fact]

@@ -30,7 +30,7 @@ namespace Inventory.Items.Brush
         private void Awake()
         {
             itemDragHandler.OnDragAction += OnDrag;
-            itemDragHandler.OnEndDragAction += OnEndDrag;
+            itemDragHandler.OnAfterEndDragAction += OnEndDrag;
             isBrushing = false;
         }
 
@@ -81,7 +81,7 @@ namespace Inventory.Items.Brush
             if (itemDragHandler != null)
             {
                 itemDragHandler.OnDragAction -= OnDrag;
-                itemDragHandler.OnEndDragAction -= OnEndDrag;
+                itemDragHandler.OnAfterEndDragAction -= OnEndDrag;
             }
         }
     }
