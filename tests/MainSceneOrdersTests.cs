@@ -1,9 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Bunnies;
 using Cages;
+using Dialogues;
 using Host;
+using Instructors;
 using Inventory;
 using Locations;
 using Managers;
@@ -25,6 +28,10 @@ namespace Tests
         private static string Shown(string name) => Find<TMP_Text>(name).GetParsedText();
         private static float RigX => Pointer.Find("CameraRig").transform.position.x;
         private static int Ticks(string checklist) => Pointer.Find(checklist).GetComponentsInChildren<Transform>().Count(t => t.name == "ChecklistTick");
+
+        /// <summary>The handlers on one of the game's static events.</summary>
+        private static Delegate[] Handlers(Type type, string name) =>
+            ((Delegate)type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).GetInvocationList();
 
         private static void Run(params string[] commands)
         {
@@ -332,6 +339,8 @@ namespace Tests
             Run("click CollectRewardButton");
             PassLine("Not bad", 30f);
             Assert.Equal(100, InventoryManager.Money);
+            // Its end is not played again on a later dialogue's outro.
+            Assert.DoesNotContain(Handlers(typeof(DialogueManager), nameof(DialogueManager.OnDialogueEvent)), d => d.Target is OphelineInOrderInstructor);
 
             // Free time: Opheline's straight-eared, sad bunny fills the order that pays in carrots.
             Run("hover BunniesIcon", "click OrdersIcon", "wait 1", "click OrderNote(Clone)#2", "click ConfirmOrderButton", "wait 1");

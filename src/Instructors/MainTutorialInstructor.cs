@@ -148,7 +148,7 @@ namespace Instructors
 
         private void HandleOphelineIntroOver()
         {
-            ophelineIntroTutorialInstructor.OnOver += HandleOphelineIntroOver;
+            ophelineIntroTutorialInstructor.OnOver -= HandleOphelineIntroOver;
 
             LocationsManager.OnLocationChange += HandleLocationChangeAfterOpheline;
         }
@@ -376,6 +376,8 @@ namespace Instructors
                             {
                                 DialogueManager.OnDialogueEvent -= HandleDialogueEventAfterChoice;
                                 DialogueManager.EndDialogue();
+                                GameManager.UIController.RaycastBlockCanvasController.EndBlockingRaycasts(false);
+                                LocationsManager.EnableLocations();
 
                                 GameManager.Instance.StartCoroutine(LaunchEncoreCoroutine());
 

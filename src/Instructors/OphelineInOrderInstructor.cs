@@ -145,6 +145,7 @@ namespace Instructors
             }
 
             DialogueManager.EndDialogue();
+            DialogueManager.OnDialogueEvent -= HandleDialogueEvent;
 
             GameManager.UIController.RaycastBlockCanvasController.EndBlockingRaycasts(true);
             LocationsManager.EnableLocations();
