@@ -152,6 +152,20 @@ namespace Tests
         }
 
         [Fact]
+        public void AnItemsDescriptionShowsOnEachHoverAfterTheShopIsLeft()
+        {
+            StartMain(false);
+            CanvasGroup box = Find<CanvasGroup>("DialogueCanvas");
+            Run("hover BunniesIcon", "click ShopIcon", "wait 1", "hover CommoditiesUpperShelf/ShopItem(Clone)", "wait 1");
+            Assert.Equal(1f, box.alpha);
+            Run("hover BunniesIcon", "click BunniesIcon", "wait 3");
+            Assert.Equal(0f, box.alpha);
+
+            Run("hover MoneyCounter", "hover BunniesIcon", "click ShopIcon", "wait 1", "hover CommoditiesUpperShelf/ShopItem(Clone)", "wait 1");
+            Assert.Equal(1f, box.alpha);
+        }
+
+        [Fact]
         public void InventoryTabsShowEachStoreWithItsCounts()
         {
             StartMain(false);

@@ -108,7 +108,7 @@ namespace Dialogues
 
         public static void StartItemDescription(ItemDescriptionLine itemDescriptionLine)
         {
-            // Repeating the same description is ignored so it does not restart typing and the
+            // Repeating the description shown is ignored so it does not restart typing and the
             // voice clip.
             if (!areItemDescriptionsIgnored && currentItemDescriptionLine != itemDescriptionLine)
             {
@@ -151,6 +151,7 @@ namespace Dialogues
 
         public static void EndDialogue()
         {
+            currentItemDescriptionLine = null;
             dialogueUIController.DialogueBoxAnimator.SetFloat(Entering, -1f);
 
             if (dialogueEndingCoroutine != null)
