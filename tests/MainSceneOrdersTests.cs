@@ -6,6 +6,7 @@ using Bunnies;
 using Cages;
 using Dialogues;
 using Host;
+using Inputs.MouseInteractions;
 using Instructors;
 using Inventory;
 using Locations;
@@ -238,6 +239,9 @@ namespace Tests
             StartMain(true);
             Run("key Debug", "wait 0.5");
             Assert.Equal("Menu", Engine.ActiveScene);
+            // The main scene's objects left the place and drag events with it.
+            Assert.DoesNotContain(Handlers(typeof(LocationsManager), nameof(LocationsManager.OnLocationChange))
+                .Concat(Handlers(typeof(MouseInteractionsManager), nameof(MouseInteractionsManager.OnBunnyDragEnd))), d => d.Target is UnityEngine.Object o && o == null);
 
             Run("wait 1", "click StartButton", "wait 88");
             Assert.Equal("Main", Engine.ActiveScene);

@@ -223,8 +223,9 @@ namespace Locations.LocationIcons
         /// <summary>
         /// Also detaches the bunnies-view handlers in case the view was never left.
         /// </summary>
-        private void OnDestroy()
+        protected override void OnDestroy()
         {
+            base.OnDestroy();
             if (Managers.GameManager.UIController != null &&
                 Managers.GameManager.UIController.OrdersCanvasController != null)
             {

@@ -104,7 +104,7 @@ namespace Locations.LocationIcons
         public void ShowArrow() => arrow.SetActive(true);
         public void HideArrow() => arrow.SetActive(false);
         #endregion
-        private void OnDestroy()
+        protected virtual void OnDestroy()
         {
             LocationsManager.OnLocationChange -= ResetColor;
             MouseInteractionsManager.OnBunnyDragEnd -= HandleBunnyDragEnd;
