@@ -58,7 +58,13 @@ namespace Dialogues
         
         public void ChangeHeadshotWithNextWaiter(CharacterEmotion characterEmotion, float timeToWait)
         {
-            // The flag reset lets the next async request start a delayed change again.
+            // The flag reset lets the next async request start a delayed change again; one still
+            // waiting is dropped, as this change is newer.
+            if (headshotChangeEnumerator != null)
+            {
+                StopCoroutine(headshotChangeEnumerator);
+            }
+
             ChangeHeadshot(characterEmotion);
             alreadyReceivedAsyncHeadshotChangeRequest = false;
             waitTimer = timeToWait;
