@@ -16,11 +16,11 @@ namespace Inputs
     
         /// <summary>
         /// First-frame constructor: a pressed key counts as a fresh down with no hold time.
-        /// IsKeyPress is left false by this constructor.
         /// </summary>
         public DetailedPlayerInput(T value, bool isKeyPress)
         {
             Value = value;
+            IsKeyPress = isKeyPress;
             IsKeyDown = isKeyPress;
             IsKeyUp = false;
             IsKeyHold = false;

@@ -77,6 +77,7 @@ namespace Instructors
         private void HandleDialogueEnd()
         {
             demoOrderNote.OnClick -= HandleClickOnOrder;
+            GameManager.UIController.OrdersCanvasController.OnOrderCreate -= HandleOrderCreate;
             DialogueManager.EndDialogue();
             GameManager.UIController.OrdersCanvasController.OrderPrecisionsController.ConfirmButtonArrowOwner.ShowArrow();
             GameManager.UIController.RaycastBlockCanvasController.EndBlockingRaycasts();

@@ -50,6 +50,7 @@ namespace Instructors
         {
             GameManager.OnDebugKeyPress -= HandleEuphoriaReached;
             moko.BunnyHappinessController.OnEuphoriaReached -= HandleEuphoriaReached;
+            moko.BunnyBrushingController.OnBrushedFor -= HandleFirstBrush;
             topCenterCageController.HappinessGaugeController.HideTutorialEffect();
             GameManager.UIController.RaycastBlockCanvasController.StartBlockingRaycasts();
             GameManager.UIController.TabButtonsGroupController.TabButtonControllersList[InventoryStoreType.Toolbox].HideArrow();

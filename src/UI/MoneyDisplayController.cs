@@ -103,6 +103,7 @@ namespace UI
         private void OnDestroy()
         {
             displayedMoneySequence?.Kill();
+            failedPurchaseSequence?.Kill();
             InventoryManager.OnMoneyUpdate -= HandleMoneyUpdate;
             if (GameManager.ShopsManager != null)
             {

@@ -72,6 +72,11 @@ namespace UI.Fonts
             {
                 isForced = true;
                 textComponentToUpdate.font = fontsCollection[fontType];
+
+                if(isReward)
+                {
+                    textComponentToUpdate.fontMaterial = fontsCollection.RewardFontMaterial;
+                }
             }
             else
             {

@@ -34,6 +34,7 @@ namespace UI.Menu
 
         private void Awake()
         {
+            isErrorTextEnabled = errorText.enabled;
             EnableErrorText(false);
             playerActivityChecker = new PlayerActivityChecker(this, 60f);
             playerActivityChecker.RestartInactivityCall();
