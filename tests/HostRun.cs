@@ -15,8 +15,8 @@ namespace Tests
 {
     /// <summary>
     /// A test through the scenes the host builds: each begins and ends as a new start of the game would, with no
-    /// objects, registered assets, loaded tables or chosen language left from other tests, no quit requested, and a
-    /// fresh persistent data folder.
+    /// objects, registered assets, loaded tables or chosen language left from other tests, no quit requested, time
+    /// running, and a fresh persistent data folder.
     /// </summary>
     public abstract class HostRun : IDisposable
     {
@@ -39,6 +39,7 @@ namespace Tests
             typeof(LocalizationManager).GetProperty(nameof(LocalizationManager.CurrentLanguage)).SetValue(null, default(SupportedLanguage));
             typeof(MusicManager).GetField("hasMusicPlayer", statics).SetValue(null, false);
             typeof(Engine).GetProperty(nameof(Engine.QuitRequested)).SetValue(null, false);
+            Time.timeScale = 1f;
         }
 
         /// <summary>Starts the game at a scene, as the start command does, and runs the given seconds.</summary>

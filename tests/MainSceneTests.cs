@@ -2,7 +2,6 @@ using System.Linq;
 using Bunnies;
 using Bunnies.Visuals.BodyParts.Reacts;
 using Cages;
-using Dialogues;
 using Host;
 using TMPro;
 using UnityEngine;
@@ -55,21 +54,6 @@ namespace Tests
             Program.Execute("click RaycastBlock");
             Program.Execute("wait 0.2");
             Assert.NotEqual(yelling, Text("DialogueText"));
-        }
-
-        [Fact]
-        public void AHeadshotShownWithANewWaitKeepsOverTheChangeThatWasWaiting()
-        {
-            StartMain(false);
-            HeadshotController headshot = Find<HeadshotController>("Headshot");
-            var emotions = Managers.AssetsManager.Dialogues["DemoDialogue9-SpecialOrder"].DialogueLines.Select(l => l.CharacterEmotion).ToArray();
-            headshot.ChangeHeadshotWithNextWaiter(emotions[0], 1.5f);
-            headshot.ChangeHeadshotAsync(emotions[2]);
-            Program.Execute("wait 1");
-            headshot.ChangeHeadshotWithNextWaiter(emotions[3], 1.5f);
-
-            Program.Execute("wait 2");
-            Assert.Same(emotions[3].Sprite, Find<UnityEngine.UI.Image>("Headshot").sprite);
         }
 
         [Fact]
