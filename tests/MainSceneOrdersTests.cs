@@ -185,7 +185,7 @@ namespace Tests
             // Escape pressed while the hay is carried ends the drag once: the release ends nothing more.
             int frames = 0, dragEnds = 0;
             Find<Inventory.DragAndDrop.ItemDragHandler>("Hay").OnDragAction += () => Input.SetKey(KeyCode.Escape, ++frames == 5);
-            Inputs.MouseInteractions.MouseInteractionsManager.OnItemDragEnd += () => dragEnds++;
+            MouseInteractionsManager.OnItemDragEnd += () => dragEnds++;
             Run("drag Hay TopLeftCage");
             Input.SetKey(KeyCode.Escape, false);
             Assert.Equal(1, dragEnds);
