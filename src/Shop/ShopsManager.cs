@@ -19,9 +19,9 @@ namespace Shop {
             Shops = new ShopTypesListOf<ShopManager>(new ShopManager(), new ShopManager(), new ShopManager());
             // Iterates in the order commodities, advanced, cosmetics, using the enumerator of
             // ShopTypesListOf.
-            foreach (var shopsManager in Shops) {
-                shopsManager.OnFailedPurchase += HandleFailedPurchase;
-                shopsManager.OnContentUpdate += HandleContentUpdate;
+            foreach (var shopManager in Shops) {
+                shopManager.OnFailedPurchase += HandleFailedPurchase;
+                shopManager.OnContentUpdate += HandleContentUpdate;
             }
         }
 
@@ -36,9 +36,9 @@ namespace Shop {
         private void HandleManagerDestruction() {
             GameManager.OnManagerDestroy -= HandleManagerDestruction;
             if (Shops != null) {
-                foreach (var shopsManager in Shops) {
-                    shopsManager.OnFailedPurchase -= HandleFailedPurchase;
-                    shopsManager.OnContentUpdate -= HandleContentUpdate;
+                foreach (var shopManager in Shops) {
+                    shopManager.OnFailedPurchase -= HandleFailedPurchase;
+                    shopManager.OnContentUpdate -= HandleContentUpdate;
                 }
             }
         }
