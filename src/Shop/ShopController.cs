@@ -76,13 +76,13 @@ namespace Shop {
             ClearDisplayedItems();
 
             var itemCount = 0;
-            foreach (var inventoryItem in itemsForSale) {
+            foreach (var itemForSale in itemsForSale) {
                 itemCount++;
-                var shopItemController = inventoryItem.Key.InstantiateShopIcon(associatedShopManager, itemCount <= 3 ? upperShelf : lowerShelf);
+                var shopItemController = itemForSale.Key.InstantiateShopIcon(associatedShopManager, itemCount <= 3 ? upperShelf : lowerShelf);
                 // The dictionary value is true when the item is unlocked, so the lock flag is its
                 // negation.
-                shopItemController.ForceLock(!inventoryItem.Value);
-                shopItems.Add(inventoryItem.Key, shopItemController);
+                shopItemController.ForceLock(!itemForSale.Value);
+                shopItems.Add(itemForSale.Key, shopItemController);
             }
         }
 
