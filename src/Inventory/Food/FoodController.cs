@@ -82,8 +82,8 @@ namespace Inventory.Food
 
             // Feeders and targeters are told before Destroy, so none keeps a reference to
             // destroyed food.
-            foreach (BunnyFeedingController bunnyFoodController in feeders)
-                bunnyFoodController.CancelCurrentFeedingCoroutine();
+            foreach (BunnyFeedingController feeder in feeders)
+                feeder.CancelCurrentFeedingCoroutine();
             foreach (BunnyMovementsController targeter in targeters)
                 targeter.RemoveTarget(this);
 
