@@ -46,12 +46,12 @@ namespace Orders.Checklist {
         /// absent from this list are skipped.
         /// </summary>
         private void HandleBunnyReject(OrderRequirementCheckResult result) {
-            foreach(KeyValuePair<IOrderRequirement, bool> kvPair in result.RequirementChecks) {
-                if(kvPair.Value) {
+            foreach(KeyValuePair<IOrderRequirement, bool> requirementCheck in result.RequirementChecks) {
+                if(requirementCheck.Value) {
                     continue;
                 }
 
-                if(checklistPointControllers.TryGetValue(kvPair.Key, out ChecklistPointController checklistPointController)) {
+                if(checklistPointControllers.TryGetValue(requirementCheck.Key, out ChecklistPointController checklistPointController)) {
                     checklistPointController.StartBlink();
                 }
             }
