@@ -55,11 +55,6 @@ namespace Inventory.DragAndDrop
             ((IItemDropHandlerReferer)itemDropHandlerReferer).NotifyItemDrop(spawnedInventoryItem);
         }
 
-        public Camera GetAssociatedScreenCaptureCamera()
-        {
-            return associatedCamera;
-        }
-
         private Vector2 GetPrefabSpawnPosition()
         {
             // Uniform random point in the cached box, for example x from min.x to max.x.
