@@ -256,7 +256,7 @@ namespace Locations.LocationIcons
 			
 			// The UI controller may already be destroyed during teardown, so it is checked before
 			// unsubscribing.
-			if ((!GameManager.UIController ? null : GameManager.UIController.RaycastBlockCanvasController) != null)
+			if (GameManager.UIController != null && GameManager.UIController.RaycastBlockCanvasController != null)
 			{
 				GameManager.UIController.RaycastBlockCanvasController.OnRaycastBlockOverlayAppear -= SortBehindDialogueCanvas;
 				GameManager.UIController.RaycastBlockCanvasController.OnRaycastBlockOverlayDisappear -= SortOverDialogueCanvas;
