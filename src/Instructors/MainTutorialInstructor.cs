@@ -432,8 +432,8 @@ namespace Instructors
 
         private static void EndDemo()
         {
-            GameObject closingCanvasPrefab = GameObject.Instantiate(AssetsManager.Prefabs["ClosingCanvas"]);
-            closingCanvasPrefab.GetComponent<Canvas>().worldCamera = GameManager.MainCamera;
+            GameObject closingCanvas = GameObject.Instantiate(AssetsManager.Prefabs["ClosingCanvas"]);
+            closingCanvas.GetComponent<Canvas>().worldCamera = GameManager.MainCamera;
 
             GameManager.Instance.StartCoroutine(LaunchTitleScreenCoroutine());
 
