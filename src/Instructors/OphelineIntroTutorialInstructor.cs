@@ -317,7 +317,7 @@ namespace Instructors
                 bunny.EnableBodilyFunctions(false);
             }
 
-            // Started on GameManager because this instructor is not shown to be a MonoBehaviour
+            // Started on GameManager because this instructor is not a MonoBehaviour
             // and cannot run coroutines itself.
             GameManager.Instance.StartCoroutine(HandleReproduction());
         }
