@@ -1,7 +1,6 @@
 using Localization;
 using TMPro;
 using UnityEngine;
-using Font = Localization.Font;
 
 namespace UI.Fonts
 {

@@ -2,7 +2,6 @@ using Managers;
 using TMPro;
 using UI.Menu;
 using UnityEngine;
-using Font = Localization.Font;
 
 namespace UI.Fonts
 {
