@@ -8,9 +8,9 @@ namespace Localization
         /// Suffix of the language's localized asset names, as in "UIDictionary_fr"; unknown values
         /// fall back to English.
         /// </summary>
-        public static string GetLocalizationSuffix(this SupportedLanguage l)
+        public static string GetLocalizationSuffix(this SupportedLanguage language)
         {
-            switch(l)
+            switch(language)
             {
                 case SupportedLanguage.French:
                     return "_fr";
@@ -44,9 +44,9 @@ namespace Localization
         /// <summary>
         /// The language's name written in that language, as the language option lists it.
         /// </summary>
-        public static string GetOptionName(this SupportedLanguage l)
+        public static string GetOptionName(this SupportedLanguage language)
         {
-            switch(l)
+            switch(language)
             {
                 case SupportedLanguage.French:
                     return "Français";

@@ -8,10 +8,10 @@ namespace Settings.Backend
     internal static class ResolutionMethods
     {
         // Here is to add dimensions to the resolution enum
-        public static Tuple<int, int> GetDimensions(this Resolution s)
+        public static Tuple<int, int> GetDimensions(this Resolution resolution)
         {
             // Unknown values fall back to the XS size, so casting a bad int never throws here.
-            return s switch
+            return resolution switch
             {
                 Resolution.XS => new Tuple<int, int>(1024, 576),
                 Resolution.S => new Tuple<int, int>(1152, 648),

@@ -70,9 +70,9 @@ namespace UI.Fonts
         /// Maps a collection enum to its asset name; unknown values fall back to the Latin
         /// collection.
         /// </summary>
-        public static string GetFontsCollectionName(this FontsCollectionEnum l)
+        public static string GetFontsCollectionName(this FontsCollectionEnum fontsCollectionEnum)
         {
-            switch(l)
+            switch(fontsCollectionEnum)
             {
                 case FontsCollectionEnum.Latin:
                     return "LatinFontsCollection";

@@ -10,9 +10,9 @@ namespace UI.Fonts
         /// The fonts collection that writes the language's script; every Latin-script language
         /// shares the Latin one.
         /// </summary>
-        public static FontsCollectionEnum GetFontCollectionEnum(this SupportedLanguage l)
+        public static FontsCollectionEnum GetFontCollectionEnum(this SupportedLanguage language)
         {
-            switch(l)
+            switch(language)
             {
                 case SupportedLanguage.Japanese:
                     return FontsCollectionEnum.Japanese;
