@@ -48,7 +48,7 @@ namespace UI
             
         }
 
-        public void UnzoomFromBunnies(bool toZoom)
+        public void UnzoomFromBunnies(bool toUnzoom)
         {
             // Kills any running zoom first so two sequences never fight over the camera position
             // and orthographic size.
@@ -59,8 +59,8 @@ namespace UI
             cameraRelativePosition = cameraTransform.localPosition;
             // A true argument moves the camera to y = -0.06 with size 6.86, and false moves it to
             // y = 1.32 with size 5.13.
-            var targetPosition = toZoom ? new Vector3(0f, -0.06f, 0f) : new Vector3(0f, 1.32f, 0f);
-            var targetZoomFactor = toZoom ? 6.86f : 5.13f;
+            var targetPosition = toUnzoom ? new Vector3(0f, -0.06f, 0f) : new Vector3(0f, 1.32f, 0f);
+            var targetOrthographicSize = toUnzoom ? 6.86f : 5.13f;
 
             cameraZoomSequence = DOTween.Sequence();
             // Position and orthographic size are joined, so both run over the same 0.3 seconds.
@@ -75,7 +75,7 @@ namespace UI
                 .Join(DOTween
                     .To(() => GameManager.MainCamera.orthographicSize,
                         x => GameManager.MainCamera.orthographicSize = x,
-                        targetZoomFactor, ZoomDuration));
+                        targetOrthographicSize, ZoomDuration));
         }
         
         private void UpdateCameraHandle(Location location)
