@@ -142,7 +142,7 @@ namespace Bunnies.SubControllers
                 bunnyController.BunnyHungerController.ChangeHungerBy(-foodBeingEaten.Food.NutritionalValue * Time.deltaTime);
                 // Happiness from eating is capped at 0.85, so food alone cannot push it into
                 // euphoria at 0.95.
-                bunnyController.BunnyHappinessController.ChangeHappinessBy(foodBeingEaten.Food.HappinessValue * Time.deltaTime, 0.85f);
+                bunnyController.BunnyHappinessController.ChangeHappinessBy(foodBeingEaten.Food.HappinessValue * Time.deltaTime, BunnyHappinessController.HappinessCustomCeilFromEating);
 
                 foodBeingEaten.HandleConsumption(Time.deltaTime);
 
