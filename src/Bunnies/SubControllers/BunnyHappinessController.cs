@@ -85,7 +85,7 @@ namespace Bunnies.SubControllers
             HappinessScore = 1f;
 
             // Temporary
-            happinessCeil = 1f;
+            happinessCeil = MaxHappinessCeil;
         }
 
         #endregion
@@ -160,7 +160,7 @@ namespace Bunnies.SubControllers
         /// </summary>
         /// <param name="value">The given value.</param>
         /// <param name="customCeil">Determines the ceil value that should be reached using the passed value. Ceil is set as 1 by default.</param>
-        public void ChangeHappinessBy(float value, float customCeil = 1f)
+        public void ChangeHappinessBy(float value, float customCeil = MaxHappinessCeil)
         {
             UpdateCeil();
             // The upper bound is never below the current score, so a lower ceiling blocks gains
