@@ -64,7 +64,7 @@ namespace Tests
             Until(() => cages.Any(c => c.PoosCounter > 0), 90f);
             CageController dirty = cages.First(c => c.PoosCounter > 0);
             Program.Execute("wait 0.1");
-            Assert.All(dirty.BunniesList, b => Assert.Equal(dirty.PoosCounter, b.BunnyHygieneController.CageCleanlinessScore));
+            Assert.All(dirty.BunniesList, b => Assert.Equal(dirty.PoosCounter, b.BunnyHygieneController.CageDirtinessScore));
 
             GameObject poo = dirty.PoosHolder.Cast<Transform>().First().gameObject;
             CleanPoo(dirty);

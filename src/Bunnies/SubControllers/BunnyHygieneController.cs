@@ -9,7 +9,7 @@ namespace Bunnies.SubControllers
     {
         #region Values
 
-        public float CageCleanlinessScore { get; private set; }
+        public float CageDirtinessScore { get; private set; }
         public float BunnyCleanlinessScore { get; private set; }
         public bool IsDispleasedWithCageDirtiness { get; private set; }
         public bool IsDisgustedByCageDirtiness { get; private set; }
@@ -20,7 +20,7 @@ namespace Bunnies.SubControllers
 
         public BunnyHygieneController(BunnyController bunnyController) : base(bunnyController)
         {
-            CageCleanlinessScore = 0;
+            CageDirtinessScore = 0;
             BunnyCleanlinessScore = 0;
             IsDisgustedByCageDirtiness = false;
             IsDispleasedWithCageDirtiness = false;
@@ -35,12 +35,12 @@ namespace Bunnies.SubControllers
             // Outside a cage the last scores and flags are kept, not reset.
             if (bunnyController.CurrentBunnyLocation == BunnyLocationType.InCage)
             {
-                // Despite its name this counts poos, so higher means dirtier.
-                CageCleanlinessScore = bunnyController.CageController.PoosCounter;
+                // Counts poos, so higher means dirtier.
+                CageDirtinessScore = bunnyController.CageController.PoosCounter;
                 // Thirty poos or more disgusts the bunny, which also stops it pooping; fifteen or
                 // more displeases it, so disgust always implies displeasure.
-                IsDisgustedByCageDirtiness = CageCleanlinessScore >= 30;
-                IsDispleasedWithCageDirtiness = CageCleanlinessScore >= 15;
+                IsDisgustedByCageDirtiness = CageDirtinessScore >= 30;
+                IsDispleasedWithCageDirtiness = CageDirtinessScore >= 15;
             }
         }
 
