@@ -18,7 +18,7 @@ namespace Bunnies.SubControllers
         private float timeSinceEndOfBrush;
         private bool isBeingBrushed;
         private bool wasBeingBrushed;
-        private bool brushFlag;
+        private bool wasBrushedThisFrame;
         
         /// <summary>
         /// A pause of more than 1.5 seconds without brushing ends the session; brushing again
@@ -55,12 +55,12 @@ namespace Bunnies.SubControllers
         }
         
         /// <summary>
-        /// Must run once per frame after the brush events for that frame. brushFlag holds whether a
-        /// brush event came this frame and is reset at the end.
+        /// Must run once per frame after the brush events for that frame. wasBrushedThisFrame holds
+        /// whether a brush event came this frame and is reset at the end.
         /// </summary>
         public void Update()
         {
-            if (!brushFlag)
+            if (!wasBrushedThisFrame)
             {
                 // First frame without brushing: move to the paused state, and the pause timer
                 // starts on the next frame.
@@ -84,7 +84,7 @@ namespace Bunnies.SubControllers
                 OnBrushedFor(timeBrushed);
             }
 
-            brushFlag = false;
+            wasBrushedThisFrame = false;
         }
 
         public void SetBrushability(bool isBrushable) => IsBrushable = isBrushable;
@@ -108,7 +108,7 @@ namespace Bunnies.SubControllers
         
         private void HandleBrush()
         {
-            brushFlag = true;
+            wasBrushedThisFrame = true;
 
             if (!isBeingBrushed)
             {
