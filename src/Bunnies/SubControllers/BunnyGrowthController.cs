@@ -26,13 +26,13 @@ namespace Bunnies.SubControllers
             float baseBodyScale = Mathf.Lerp(.7f, 1f, bunnyAdultStatus);
             // Young bunnies get heads 1.15 times larger relative to their 0.7 body, the opposite
             // of the body and ears.
-            float heads = Mathf.Lerp(1.15f, 1f, bunnyAdultStatus);
-            float ears = Mathf.Lerp(.75f, 1f, bunnyAdultStatus);
+            float headScale = Mathf.Lerp(1.15f, 1f, bunnyAdultStatus);
+            float earScale = Mathf.Lerp(.75f, 1f, bunnyAdultStatus);
 
             bunnyController.BunnyVisualsReferencesHolder.BunnyScaleGroup.localScale = new(baseBodyScale, baseBodyScale, 1);
-            bunnyController.BunnyVisualsReferencesHolder.BunnyBodyPartsAnchors.HeadAnchor.localScale = new(heads, heads, 1);
-            bunnyController.BunnyVisualsReferencesHolder.BunnyBodyPartsAnchors.LeftEarAnchor.localScale = new(ears, ears, 1);
-            bunnyController.BunnyVisualsReferencesHolder.BunnyBodyPartsAnchors.RightEarAnchor.localScale = new(ears, ears, 1);
+            bunnyController.BunnyVisualsReferencesHolder.BunnyBodyPartsAnchors.HeadAnchor.localScale = new(headScale, headScale, 1);
+            bunnyController.BunnyVisualsReferencesHolder.BunnyBodyPartsAnchors.LeftEarAnchor.localScale = new(earScale, earScale, 1);
+            bunnyController.BunnyVisualsReferencesHolder.BunnyBodyPartsAnchors.RightEarAnchor.localScale = new(earScale, earScale, 1);
         }
 
         #endregion
