@@ -27,8 +27,8 @@ namespace Bunnies.SubControllers {
 
             // Keeps the closure so the same delegate instance can be removed later; a new lambda
             // would not unsubscribe.
-            this.hoveringStateChangeAction = new Action<bool>(b => {
-                if (b) {
+            this.hoveringStateChangeAction = new Action<bool>(isHovering => {
+                if (isHovering) {
                     this.CheckRequirements(order);
                 } else {
                     OrderRequirementsChecker.ResetOrderRequirements(order);
