@@ -3,8 +3,6 @@ using Managers;
 
 using UnityEngine;
 
-using Emotion = Bunnies.Visuals.BodyParts.Reacts.Emotion;
-
 namespace Bunnies.SubControllers
 {
     /// <summary>
