@@ -58,8 +58,8 @@ namespace Bunnies
                     distanceFromGround = 1f;
                 }
                 
-                // Assuming Map takes the input range 0.1 to 1 onto the output range 1 to 0, a
-                // distance of 0.55 gives a scale of 0.5.
+                // Map takes a distance from 1 down to 0 onto a scale from 0.1 up to 1, so a
+                // distance of 0.55 gives a scale of about 0.5.
                 float newScale = MathHelpers.Map(0.1f, 1f, 1f, 0f, distanceFromGround);
                 shadowTransform.localScale = new Vector3(newScale, newScale, shadowScale.z);
             }
