@@ -225,7 +225,7 @@ namespace Bunnies
 
                 // The canPoo, canBeHungry and doesHappinessUpdate flags pause their decay without
                 // stopping feeding, brushing or emotion updates.
-                if (canBeHungry) { BunnyHungerController.DoRegularDecrement(); }
+                if (canBeHungry) { BunnyHungerController.DoRegularIncrement(); }
                 BunnyFeedingController.UpdateFoodSearch();
                 BunnyFeedingController.HandleAvailableFood();
                 

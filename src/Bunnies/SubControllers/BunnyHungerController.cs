@@ -66,7 +66,7 @@ namespace Bunnies.SubControllers
 
         #region Updaters
 
-        public void DoRegularDecrement()
+        public void DoRegularIncrement()
         {
             ChangeHungerBy(hungerIncrement * Time.deltaTime);
         }
