@@ -110,9 +110,9 @@ namespace Tests
             GenomeExpressionData expression = genome.ExpressionData;
 
             // Red and blue blend to purple, then the 0.75 mean colour control darkens it.
-            Assert.Equal(new Color(0.375f, 0f, 0.375f, 1f), ColorPhenotypeBuilder.GetColor(expression.ColorGene, expression.ColorModifier));
+            Assert.Equal(new Color(0.375f, 0f, 0.375f, 1f), ColorPhenotypeBuilder.GetColor(expression.Color, expression.ColorModifier));
             Assert.Equal(1, TextureIncrementPhenotypeBuilder.GetNumberOfTextures(expression));
-            Assert.Same(textureA, TextureTypePhenotypeBuilder.GetTexture(expression.TextureGene1));
+            Assert.Same(textureA, TextureTypePhenotypeBuilder.GetTexture(expression.Texture1));
             Assert.Equal(1.5f, TextureZoomPhenotypeBuilder.GetZoom(expression.Texture1Zoom));
             Assert.Equal(20f, TextureRotationPhenotypeBuilder.GetRotation(expression.Texture1Rotation));
             Assert.Equal(new Vector2(1f, 2f), TextureOffsetPhenotypeBuilder.GetOffset(expression.Texture1Offset));

@@ -62,11 +62,11 @@ namespace Bunnies.SubControllers
             GenomeExpressionData bunnyGenomeExpressionData = Genome.ExpressionData;
 
             // Local functions so each texture is built only when the texture count asks for it.
-            BunnyTextureData BuildFirstTexture() => BuildTexture(bunnyGenomeExpressionData.TextureGene1, bunnyGenomeExpressionData.Texture1Color, bunnyGenomeExpressionData.Texture1ColorControl, bunnyGenomeExpressionData.Texture1Zoom, bunnyGenomeExpressionData.Texture1Offset, bunnyGenomeExpressionData.Texture1Rotation);
+            BunnyTextureData BuildFirstTexture() => BuildTexture(bunnyGenomeExpressionData.Texture1, bunnyGenomeExpressionData.Texture1Color, bunnyGenomeExpressionData.Texture1ColorControl, bunnyGenomeExpressionData.Texture1Zoom, bunnyGenomeExpressionData.Texture1Offset, bunnyGenomeExpressionData.Texture1Rotation);
 
-            BunnyTextureData BuildSecondTexture() => BuildTexture(bunnyGenomeExpressionData.TextureGene2, bunnyGenomeExpressionData.Texture2Color, bunnyGenomeExpressionData.Texture2ColorControl, bunnyGenomeExpressionData.Texture2Zoom, bunnyGenomeExpressionData.Texture2Offset, bunnyGenomeExpressionData.Texture2Rotation);
+            BunnyTextureData BuildSecondTexture() => BuildTexture(bunnyGenomeExpressionData.Texture2, bunnyGenomeExpressionData.Texture2Color, bunnyGenomeExpressionData.Texture2ColorControl, bunnyGenomeExpressionData.Texture2Zoom, bunnyGenomeExpressionData.Texture2Offset, bunnyGenomeExpressionData.Texture2Rotation);
 
-            Color color = ColorPhenotypeBuilder.GetColor(bunnyGenomeExpressionData.ColorGene, bunnyGenomeExpressionData.ColorModifier);
+            Color color = ColorPhenotypeBuilder.GetColor(bunnyGenomeExpressionData.Color, bunnyGenomeExpressionData.ColorModifier);
 
             // One or two textures map to the matching genes; any other count gives no texture
             // layer.

@@ -15,12 +15,12 @@ namespace Genetics.Architecture
 	/// </summary>
 	public class GenomeExpressionData
     {
-        public readonly ColorGeneExpressionData ColorGene;
+        public readonly ColorGeneExpressionData Color;
         public readonly ValueGeneExpressionData ColorModifier;
         
         public readonly BoolGeneExpressionData TextureIncrement;
-        public readonly TextureGeneExpressionData TextureGene1;
-        public readonly TextureGeneExpressionData TextureGene2;
+        public readonly TextureGeneExpressionData Texture1;
+        public readonly TextureGeneExpressionData Texture2;
         public readonly ColorGeneExpressionData Texture1Color;
         public readonly ColorGeneExpressionData Texture2Color;
         public readonly ValueGeneExpressionData Texture1ColorControl;
@@ -42,13 +42,12 @@ namespace Genetics.Architecture
         /// </summary>
         public GenomeExpressionData(Genome genome)
         {
-            // ColorGene here holds expression data, not a gene, despite the name.
-            ColorGene = genome.ColorGene.GetExpressionData();
+            Color = genome.ColorGene.GetExpressionData();
             ColorModifier = genome.ColorControlGene.GetExpressionData();
             
             TextureIncrement = genome.TextureIncrementGene.GetExpressionData();
-            TextureGene1 = genome.Texture1Gene.GetExpressionData();
-            TextureGene2 = genome.Texture2Gene.GetExpressionData();
+            Texture1 = genome.Texture1Gene.GetExpressionData();
+            Texture2 = genome.Texture2Gene.GetExpressionData();
             Texture1Color = genome.Texture1ColorGene.GetExpressionData();
             Texture2Color = genome.Texture2ColorGene.GetExpressionData();
             Texture1ColorControl = genome.Texture1ColorControlGene.GetExpressionData();
