@@ -110,7 +110,7 @@ namespace Tests
             GenomeExpressionData expression = genome.ExpressionData;
 
             // Red and blue blend to purple, then the 0.75 mean colour control darkens it.
-            Assert.Equal(new Color(0.375f, 0f, 0.375f, 1f), ColorPhenotypeBuilder.GetColor(expression.Color, expression.ColorModifier));
+            Assert.Equal(new Color(0.375f, 0f, 0.375f, 1f), ColorPhenotypeBuilder.GetColor(expression.Color, expression.ColorControl));
             Assert.Equal(1, TextureIncrementPhenotypeBuilder.GetNumberOfTextures(expression));
             Assert.Same(textureA, TextureTypePhenotypeBuilder.GetTexture(expression.Texture1));
             Assert.Equal(1.5f, TextureZoomPhenotypeBuilder.GetZoom(expression.Texture1Zoom));

@@ -66,7 +66,7 @@ namespace Bunnies.SubControllers
 
             BunnyTextureData BuildSecondTexture() => BuildTexture(bunnyGenomeExpressionData.Texture2, bunnyGenomeExpressionData.Texture2Color, bunnyGenomeExpressionData.Texture2ColorControl, bunnyGenomeExpressionData.Texture2Zoom, bunnyGenomeExpressionData.Texture2Offset, bunnyGenomeExpressionData.Texture2Rotation);
 
-            Color color = ColorPhenotypeBuilder.GetColor(bunnyGenomeExpressionData.Color, bunnyGenomeExpressionData.ColorModifier);
+            Color color = ColorPhenotypeBuilder.GetColor(bunnyGenomeExpressionData.Color, bunnyGenomeExpressionData.ColorControl);
 
             // One or two textures map to the matching genes; any other count gives no texture
             // layer.

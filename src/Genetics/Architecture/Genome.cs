@@ -19,8 +19,7 @@ namespace Genetics.Architecture
     {
         /// <summary>
         /// The colour control and texture colour control genes are read into fields named
-        /// ColorModifier in GenomeExpressionData and ColorModifierAllele in GameteGenome; the names
-        /// differ but refer to the same gene.
+        /// ColorModifierAllele in GameteGenome; the names differ but refer to the same gene.
         /// </summary>
         [SerializeField] private ColorGene colorGene;
         [SerializeField] private ValueGene colorControlGene;

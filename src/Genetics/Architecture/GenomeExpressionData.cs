@@ -16,7 +16,7 @@ namespace Genetics.Architecture
 	public class GenomeExpressionData
     {
         public readonly ColorGeneExpressionData Color;
-        public readonly ValueGeneExpressionData ColorModifier;
+        public readonly ValueGeneExpressionData ColorControl;
         
         public readonly BoolGeneExpressionData TextureIncrement;
         public readonly TextureGeneExpressionData Texture1;
@@ -43,7 +43,7 @@ namespace Genetics.Architecture
         public GenomeExpressionData(Genome genome)
         {
             Color = genome.ColorGene.GetExpressionData();
-            ColorModifier = genome.ColorControlGene.GetExpressionData();
+            ColorControl = genome.ColorControlGene.GetExpressionData();
             
             TextureIncrement = genome.TextureIncrementGene.GetExpressionData();
             Texture1 = genome.Texture1Gene.GetExpressionData();
