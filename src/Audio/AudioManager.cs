@@ -63,15 +63,15 @@ namespace Audio
 
             // Starts from the mixer's current level as a slider value, falling back to 1 when the
             // parameter cannot be read.
-            currentBunnyFXVolume = bunnyFXAudioMixer.GetFloat("Master", out float currentLinearVolume) ? SoundHelper.DecibelsToSliderValue(currentLinearVolume) : 1;
+            currentBunnyFXVolume = bunnyFXAudioMixer.GetFloat("Master", out float currentDecibels) ? SoundHelper.DecibelsToSliderValue(currentDecibels) : 1;
 
             // Fades the "Master" parameter to slider value 1 over 0.5 seconds. The setter converts
             // each step to decibels.
             currentAudioTweener = DOTween.To(() => currentBunnyFXVolume, x =>
             {
-                float linearVolume = SoundHelper.SliderValueToDecibels(x);
-                currentBunnyFXVolume = linearVolume;
-                bunnyFXAudioMixer.SetFloat("Master", linearVolume);
+                float decibels = SoundHelper.SliderValueToDecibels(x);
+                currentBunnyFXVolume = decibels;
+                bunnyFXAudioMixer.SetFloat("Master", decibels);
             }, 1, 0.5f);
         }
 
@@ -80,13 +80,13 @@ namespace Audio
             currentAudioTweener?.Kill();
             currentAudioTweener?.Kill();
 
-            currentBunnyFXVolume = bunnyFXAudioMixer.GetFloat("Master", out float currentLinearVolume) ? SoundHelper.DecibelsToSliderValue(currentLinearVolume) : 1;
+            currentBunnyFXVolume = bunnyFXAudioMixer.GetFloat("Master", out float currentDecibels) ? SoundHelper.DecibelsToSliderValue(currentDecibels) : 1;
 
             currentAudioTweener = DOTween.To(() => currentBunnyFXVolume, x =>
             {
-                float linearVolume = SoundHelper.SliderValueToDecibels(x);
-                currentBunnyFXVolume = linearVolume;
-                bunnyFXAudioMixer.SetFloat("Master", linearVolume);
+                float decibels = SoundHelper.SliderValueToDecibels(x);
+                currentBunnyFXVolume = decibels;
+                bunnyFXAudioMixer.SetFloat("Master", decibels);
             }, 0.001f, 0.5f);
         }
 
