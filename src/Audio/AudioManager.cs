@@ -78,7 +78,6 @@ namespace Audio
         private void MuteBunnyFX()
         {
             currentAudioTweener?.Kill();
-            currentAudioTweener?.Kill();
 
             currentBunnyFXVolume = bunnyFXAudioMixer.GetFloat("Master", out float currentDecibels) ? SoundHelper.DecibelsToSliderValue(currentDecibels) : 1;
 
