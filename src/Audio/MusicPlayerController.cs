@@ -89,12 +89,12 @@ namespace Audio
             float duration = musicAudioSource.AudioSource.volume / transitionSpeed;
 
             musicAudioSource.AudioSourceTweener = DOTween.To(() => musicAudioSource.AudioSource.volume, x => musicAudioSource.AudioSource.volume = x, 0, duration)
-                                                       .OnComplete(Action);
+                                                       .OnComplete(StopAndClearClip);
             return;
 
             // Stops the source and clears the clip once silent, so the next fade-in starts from a
             // stopped source.
-            void Action()
+            void StopAndClearClip()
             {
                 musicAudioSource.AudioSource.Stop();
                 musicAudioSource.AudioSource.clip = null;
