@@ -28,10 +28,10 @@ namespace Cages
 
         public override bool HandleDrop(BunnyController bunny)
         {
-            // Drops outside the safe zone are passed as true to DoBunnyDrop; inside the zone count
-            // as happy drops.
-            bool isDropHappiness = safeDropZone.IsPositionWithinBounds(bunny.BunnyMovementsController.BunnyPosition);
-            cageController.DoBunnyDrop(bunny, !isDropHappiness);
+            // Drops outside the safe zone are passed as true to DoBunnyDrop, which then sends the
+            // bunny to the spawn zone.
+            bool isInSafeDropZone = safeDropZone.IsPositionWithinBounds(bunny.BunnyMovementsController.BunnyPosition);
+            cageController.DoBunnyDrop(bunny, !isInSafeDropZone);
             // Always reports the drop as handled.
             return true;
         }
